@@ -8,10 +8,8 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using VIBlend.WinForms.DataGridView;
 using SettingPribors.Objects;
-using SettingPribors.ControlEdit;
 using System.IO.Ports;
 using Microsoft.Win32;
-using SettingPribors.FormSend;
 
 using VIBlend.Utilities;
 using VIBlend.WinForms.Controls;

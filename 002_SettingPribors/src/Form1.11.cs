@@ -8,17 +8,12 @@ using System.Data.OleDb;
 using VIBlend.WinForms.Controls;
 using VIBlend.WinForms.DataGridView;
 using SettingPribors.Objects;
-using ContainerSettingPribor.src;
 
 
 namespace SettingPribors
 {
     public partial class Form1 : Form
     {
-        /// <summary>
-        /// Делегат для обработки событий от кнопки добавить ключ
-        /// </summary>
-        delegate void AddIdentifKeyDelegate(string action, byte[] keyData, int type);
         /// <summary>
         /// В зависимости от события добавить/найти, обработать
         /// </summary>
@@ -66,10 +61,6 @@ namespace SettingPribors
         }
 
         
-        /// <summary>
-        /// Делегат для смены режимов андализа пакетов. Штатный или удаление устройств
-        /// </summary>
-        delegate void ChangeAnalisTypeDelegate(string act);
         /// <summary>
         /// В зависимости от события, обработать
         /// </summary>

@@ -5,11 +5,6 @@ using System.Data.OleDb;
 
 namespace SettingPribors {
     public partial class Form1 : Form {
-        OleDbConnection connIntegr = null;
-        bool isConnectOld = false,
-            isConnect = false;
-        int countCMDforPercent = 0, waitNumberDevice = 0;
-        string buttonRW = "";
         /// <summary>
         /// Enables or disables the controls by archive-connection state; isConn only opens the
         /// controls that work on the loaded settings when vTabControl2 is also visible. With no
@@ -72,7 +67,6 @@ namespace SettingPribors {
             isConnectOld = isConnect;
         }
 
-        Queue queue = new Queue();
         /// <summary>
         /// Refreshes the progress display and the control lock; meant to be called repeatedly while
         /// commands drain from queue.

@@ -29,6 +29,22 @@ namespace SettingPribors
         private delegate void isConnectD(bool isConn);
         private delegate void AddDeviceRREventD(int nummZone, int type, int address);
         private delegate void AddIdentifKeyDelegate(string action, byte[] keyData, int type);
+
+        /// <summary>
+        /// Экспорт настроек прибора в XML файл
+        /// </summary>
+        private void ExportToFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            HideEditingControls();
+            if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(Container));
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(saveFileDialog1.FileName))
+                {
+                    serializer.Serialize(writer, pribor.GetContainer());
+                }
+            }
+        }
     }
 
 

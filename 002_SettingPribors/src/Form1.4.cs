@@ -6,40 +6,11 @@ using System.Security.Cryptography;
 using VIBlend.Utilities;
 using VIBlend.WinForms.Controls;
 using VIBlend.WinForms.DataGridView;
-using ContainerSettingPribor;
 
 namespace SettingPribors
 {
     public partial class Form1 : Form
     {
-        private Granit pribor;
-        //Выбранные строка и столбец в гриде
-        int rowHS;
-        //ID версии БД
-        int verDB;
-        //Выбранные строка и столбец в гриде
-        int rowGrid;
-        //Выбранные строка и столбец в гриде
-        int columnGrid;
-        // Гриды настроек
-        private vDataGridView DGVGenParamm;
-        private vDataGridView DGVSHParamm;
-        private vDataGridView DGVKey;
-        private vDataGridView DGVTemperature;
-        private vDataGridView DGVBalans;
-        private vDataGridView DGVKomm;
-        private vComboBox cbZ;
-        private vComboBox cbP;
-        private vDataGridView DGVUsers;
-        private vLabel labl2;
-        private vLabel labl1;
-        // комбобокс в грид
-        private ComboBox cb;
-        // Название программы
-        private string nameProgramms;
-        //Имя объекта грида
-        private string nameGrid;
-
 
 
         /// <summary>

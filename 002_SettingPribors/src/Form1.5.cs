@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using VIBlend.WinForms.DataGridView;
 using VIBlend.WinForms.Controls;
 using System.Data.OleDb;
-using MCCommon;
 
 namespace SettingPribors
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO.Ports;
 using System.Timers;
-using IniFiles;
 using VIBlend.WinForms.Controls;
 using VIBlend.WinForms.DataGridView;
 using VIBlend.Utilities;

@@ -7,7 +7,6 @@ using VIBlend.WinForms.DataGridView;
 using System.Collections;
 using System.Drawing;
 using System.Data;
-using ContainerSettingPribor;
 namespace SettingPribors
 {
     public partial class Form1 : Form

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using VIBlend.Utilities;
 using VIBlend.WinForms.Controls;
 using VIBlend.WinForms.DataGridView;
-using ContainerSettingPribor;
 
 namespace SettingPribors
 {

@@ -62,6 +62,9 @@ namespace SettingPribors
         StreamWriter sw;
         int rowGrid;
         int columnGrid;
+        /// <summary>
+        /// The index of the next page to print (0 to 3). It is reset to 0 after the last page.
+        /// </summary>
         int counterPrinting;
         int rTemp;
         int cTemp;
@@ -102,6 +105,9 @@ namespace SettingPribors
         bool isErrorSettingsRR;
         DateTime dt2;
 
+        /// <summary>
+        /// When this is 0, the serial number is printed as absent.
+        /// </summary>
         int identifPribor = -1; //для того, чтобы определить заливалась ли прошивка
 
         string operationLavina = ""; //определяет работает ли конфигуратор отаправки записи в Лавину через контекстное меню
@@ -116,6 +122,10 @@ namespace SettingPribors
 
         string nameProgramms = "Конфигуратор Гранит 3.0.2B Автономный (НПО \"Полярный Рубеж\")";
 
+        /// <summary>
+        /// An empty string means there is no communicator. Otherwise it holds the text printed
+        /// after "Коммуникатор - ".
+        /// </summary>
         string isGSMKomm1 = ""; //чтение номера GSM модуля чтение
 
         string isGSMKomm2 = ""; //запись номера GSM модуля чтение
@@ -175,11 +185,9 @@ namespace SettingPribors
 
         #region //------------------------------ элементы формы -----------------------------
 
-        private IContainer components;
         private MenuStrip menuStrip1;
         private ToolStripMenuItem файлToolStripMenuItem;
         private ToolStripMenuItem ExitToolStripMenuItem;
-        private ToolStripMenuItem сервисToolStripMenuItem;
         private ToolStripMenuItem WriteSoftToolStripMenuItem;
         private ToolStripMenuItem помощToolStripMenuItem;
         private ToolStripMenuItem AboutToolStripMenuItem;
@@ -191,7 +199,6 @@ namespace SettingPribors
         private SaveFileDialog saveFileDialog1;
         private OpenFileDialog openFileDialog1;
         private ImageList ilTemp;
-        private vTabControl vTabControl2;
         private vTabPage vTabPage8;
         private vDataGridView DGVGenParamm;
         private vTabPage vTabPage9;
@@ -217,22 +224,11 @@ namespace SettingPribors
         private ToolStripStatusLabel infoHW;
         private ToolStripStatusLabel infoRR;
         private ToolStripStatusLabel infoKomm1;
-        private ToolStrip toolStrip2;
-        private ToolStripButton toolStripButton1;
         private ToolStripStatusLabel infoKomm2;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton toolStripButton4;
         private ToolStripSeparator toolStripSeparator2;
-        private ToolStripButton toolStripButton6;
-        private ToolStripButton toolStripButton2;
-        private ToolStripButton toolStripButton7;
-        private ToolStripMenuItem записатьВПриборToolStripMenuItem;
-        private ToolStripMenuItem загрузитьИзАрхиваToolStripMenuItem;
         private ToolStripSeparator toolStripMenuItem1;
-        private ToolStripMenuItem записатьВПриборToolStripMenuItem1;
-        private ToolStripMenuItem сохранитьВАрхивToolStripMenuItem;
         private ToolStripSeparator toolStripMenuItem2;
-        private ToolStripMenuItem печатьКарточкиToolStripMenuItem;
         private ToolStripSeparator toolStripMenuItem3;
         private vComboBox cbZ;
         private vComboBox cbP;
@@ -246,7 +242,6 @@ namespace SettingPribors
         private ToolStripSeparator toolStripSeparator5;
         private ToolStrip toolStrip1;
         private ToolStripButton toolStripButton8;
-        private ToolStripMenuItem конфигурацияToolStripMenuItem;
         private ToolStripMenuItem основныеНастройкиToolStripMenuItem;
         private ToolStripMenuItem шлейфыToolStripMenuItem;
         private ToolStripMenuItem ключиToolStripMenuItem;
@@ -276,10 +271,6 @@ namespace SettingPribors
         private ToolStripStatusLabel infoIdentif;
         private vStripsRenderer vStripsRenderer1;
         private Panel panel1;
-        private vProgressBar infoProgressBar;
-        private vLabel labelInfo;
-        private ToolStripMenuItem tsmSelectDB;
-        private ToolStripMenuItem ExportToFileToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator3;
         private vLabel labNummPribor;
         private vLabel labl2;
@@ -426,6 +417,7 @@ namespace SettingPribors
                     else
                     {
                         connectDBDefault();
+                        fillObjects();
                         isDbL();
                         if (connIntegr != null)
                         {
@@ -509,6 +501,7 @@ namespace SettingPribors
                 // Without conf.ini the program goes straight to the DB folder next to the
                 // executable. A successful check there creates conf.ini through Ini.WriteValue.
                 connectDBDefault();
+                fillObjects();
                 isDbL();
                 if (connIntegr != null)
                 {
@@ -567,6 +560,8 @@ namespace SettingPribors
             }
             // The write helper is built last, after the database choice is final, and receives the
             // NBase connection as it stands at this point.
+            conn = new OleDbConnection(Func.GetConnectionString(Application.StartupPath + @"\DB\NBase.sar"));
+            LoadImageList();
             createRegistryKey();
             wd = new WriteDevice(this, conn); // конструктор класса - запись в прибор
             this.ResizeControls();

@@ -6,7 +6,6 @@ namespace SettingPribors
     using System.Drawing.Printing;
     using System.Windows.Forms;
     using VIBlend.WinForms.DataGridView;
-    using VIBlend.WinForms.Utilities;
 
     public partial class Form1 : Form
     {

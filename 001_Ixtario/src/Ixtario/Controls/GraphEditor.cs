@@ -2961,6 +2961,7 @@ namespace Ixtario.Controls
         /// </summary>
         private void panel2_Resize(object sender, EventArgs e)
         {
+            if (graphPanel1 == null) return;
             if (!graphPanel1.EditMode)
             {
                 // подгоняем размеры

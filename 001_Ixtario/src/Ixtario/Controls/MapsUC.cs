@@ -276,6 +276,7 @@ namespace Ixtario.Controls
                 if (listViewExt != null)
                 {
                     listViewExt.SmallImageList = imageList1;
+                    listViewExt.ListViewItemSorter = new ListViewItemComparer(enumListViewSortItem.ByCode);
                     listViewExt.LargeImageList = imageList1;
                     listViewExt.View = System.Windows.Forms.View.List;
                     listViewExt.HotTracking = false;
