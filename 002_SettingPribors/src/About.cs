@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace SettingPribors
@@ -10,8 +11,9 @@ namespace SettingPribors
         public About()
         {
             InitializeComponent();
-            lbName.Text = Application.ProductName;
-            lbVersion.Text = "Версия " + Application.ProductVersion;
+            AssemblyName name = Assembly.GetExecutingAssembly().GetName();
+            lbName.Text = name.Name;
+            lbVersion.Text = "Версия " + name.Version;
         }
 
         private void btOK_Click(object sender, System.EventArgs e)

@@ -152,6 +152,7 @@ namespace SettingPribors
             this.vToolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.vStripsRenderer1 = new VIBlend.WinForms.Controls.vStripsRenderer();
             this.SuspendLayout();
+            this.ClientSize = new System.Drawing.Size(1024, 700);
             // 
             // menuStrip1
             // 
@@ -291,22 +292,26 @@ namespace SettingPribors
             // 
             // infoProgressBar, labelInfo, labNummPribor, labl1, labl2, btUpdate
             // 
-            this.infoProgressBar.Location = new System.Drawing.Point(800, 27);
+            this.infoProgressBar.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.infoProgressBar.Location = new System.Drawing.Point(820, 27);
             this.infoProgressBar.Size = new System.Drawing.Size(200, 20);
             this.infoProgressBar.Visible = false;
-            this.labelInfo.Location = new System.Drawing.Point(560, 30);
+            this.labelInfo.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.labelInfo.Location = new System.Drawing.Point(580, 30);
             this.labelInfo.Size = new System.Drawing.Size(230, 16);
             this.labelInfo.Text = "";
-            this.labNummPribor.Location = new System.Drawing.Point(420, 52);
-            this.labNummPribor.Size = new System.Drawing.Size(360, 18);
+            this.labNummPribor.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.labNummPribor.Location = new System.Drawing.Point(480, 54);
+            this.labNummPribor.Size = new System.Drawing.Size(330, 16);
             this.labNummPribor.Text = "";
-            this.labl1.Location = new System.Drawing.Point(420, 30);
+            this.labl1.Location = new System.Drawing.Point(150, 54);
             this.labl1.Size = new System.Drawing.Size(60, 16);
             this.labl1.Text = "Лавина:";
-            this.labl2.Location = new System.Drawing.Point(480, 30);
+            this.labl2.Location = new System.Drawing.Point(210, 54);
             this.labl2.Size = new System.Drawing.Size(80, 16);
             this.labl2.Text = "база АРМ";
-            this.btUpdate.Location = new System.Drawing.Point(850, 52);
+            this.btUpdate.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.btUpdate.Location = new System.Drawing.Point(850, 51);
             this.btUpdate.Size = new System.Drawing.Size(150, 22);
             this.btUpdate.Text = "Обновить состояния";
             this.btUpdate.Visible = false;
@@ -314,6 +319,7 @@ namespace SettingPribors
             // 
             // vTabControl2
             // 
+            this.vTabControl2.Size = new System.Drawing.Size(1024, 600);
             this.vTabControl2.Controls.Add(this.vTabPage8);
             this.vTabControl2.Controls.Add(this.vTabPage9);
             this.vTabControl2.Controls.Add(this.vTabPage10);
@@ -329,6 +335,7 @@ namespace SettingPribors
             // 
             this.vTabPage8.Controls.Add(this.DGVGenParamm);
             this.vTabPage8.Text = "Основные настройки";
+            this.vTabPage8.Size = new System.Drawing.Size(1016, 574);
             this.DGVGenParamm.Dock = System.Windows.Forms.DockStyle.Fill;
             this.DGVGenParamm.Name = "DGVGenParamm";
             this.DGVGenParamm.CellMouseDown += new VIBlend.WinForms.DataGridView.vDataGridView.CellMouseEventHandler(this.DGVGenParamm_CellMouseDown);
@@ -338,6 +345,7 @@ namespace SettingPribors
             // 
             this.vTabPage9.Controls.Add(this.DGVSHParamm);
             this.vTabPage9.Text = "Шлейфы";
+            this.vTabPage9.Size = new System.Drawing.Size(1016, 574);
             this.DGVSHParamm.Dock = System.Windows.Forms.DockStyle.Fill;
             this.DGVSHParamm.ImageList = this.imgListIconHS;
             this.DGVSHParamm.Name = "DGVSHParamm";
@@ -349,6 +357,7 @@ namespace SettingPribors
             this.vTabPage10.Controls.Add(this.splitContainer1);
             this.vTabPage10.Controls.Add(this.vLabelInfoKey);
             this.vTabPage10.Text = "Ключи";
+            this.vTabPage10.Size = new System.Drawing.Size(1016, 574);
             this.vLabelInfoKey.Dock = System.Windows.Forms.DockStyle.Top;
             this.vLabelInfoKey.Height = 20;
             this.vLabelInfoKey.ForeColor = System.Drawing.Color.Red;
@@ -356,7 +365,7 @@ namespace SettingPribors
             this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer1.Panel1.Controls.Add(this.splitContainer2);
             this.splitContainer1.Panel2.Controls.Add(this.sCKey);
-            this.splitContainer1.SplitterDistance = 200;
+            this.splitContainer1.SplitterDistance = 220;
             this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer2.Panel1.Controls.Add(this.DGVPartition);
             this.splitContainer2.Panel2.Controls.Add(this.label2);
@@ -407,6 +416,7 @@ namespace SettingPribors
             this.vTabPage1.Controls.Add(this.vGroupBox2);
             this.vTabPage1.Controls.Add(this.vGroupBox1);
             this.vTabPage1.Text = "Радиоустройства";
+            this.vTabPage1.Size = new System.Drawing.Size(1016, 574);
             this.vGroupBox1.Controls.Add(this.vLabel1);
             this.vGroupBox1.Controls.Add(this.cbP);
             this.vGroupBox1.Controls.Add(this.vLabel2);
@@ -457,6 +467,7 @@ namespace SettingPribors
             this.vTabPage11.Controls.Add(this.vPanel2);
             this.vTabPage11.Controls.Add(this.panel1);
             this.vTabPage11.Text = "Коммуникатор";
+            this.vTabPage11.Size = new System.Drawing.Size(1016, 574);
             this.panel1.Controls.Add(this.DGVKomm);
             this.panel1.Controls.Add(this.DGVBalans);
             this.panel1.Controls.Add(this.DGVTemperature);
@@ -467,10 +478,12 @@ namespace SettingPribors
             this.DGVKomm.CellMouseDown += new VIBlend.WinForms.DataGridView.vDataGridView.CellMouseEventHandler(this.DGVKomm_CellMouseDown);
             this.DGVKomm.Resize += new System.EventHandler(this.DGVKomm_Resize);
             this.DGVBalans.Name = "DGVBalans";
+            this.DGVBalans.Location = new System.Drawing.Point(335, 0);
             this.DGVBalans.Size = new System.Drawing.Size(330, 250);
             this.DGVBalans.CellMouseDown += new VIBlend.WinForms.DataGridView.vDataGridView.CellMouseEventHandler(this.DGVBalans_CellMouseDown);
             this.DGVBalans.Resize += new System.EventHandler(this.DGVBalans_Resize);
             this.DGVTemperature.Name = "DGVTemperature";
+            this.DGVTemperature.Location = new System.Drawing.Point(670, 0);
             this.DGVTemperature.Size = new System.Drawing.Size(330, 250);
             this.DGVTemperature.CellMouseDown += new VIBlend.WinForms.DataGridView.vDataGridView.CellMouseEventHandler(this.DGVTemperature_CellMouseDown);
             this.DGVTemperature.Resize += new System.EventHandler(this.DGVTemperature_Resize);
@@ -495,10 +508,11 @@ namespace SettingPribors
             // 
             this.vTabPage12.Controls.Add(this.splitContainer3);
             this.vTabPage12.Text = "Состояния";
+            this.vTabPage12.Size = new System.Drawing.Size(1016, 574);
             this.splitContainer3.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer3.Panel1.Controls.Add(this.splitContainer4);
             this.splitContainer3.Panel2.Controls.Add(this.splitContainer5);
-            this.splitContainer3.SplitterDistance = 480;
+            this.splitContainer3.SplitterDistance = 500;
             this.splitContainer4.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer4.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer4.Panel1.Controls.Add(this.panel5);
@@ -543,7 +557,7 @@ namespace SettingPribors
             this.splitContainer6.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer6.Panel1.Controls.Add(this.panel8);
             this.splitContainer6.Panel2.Controls.Add(this.panel9);
-            this.splitContainer6.SplitterDistance = 200;
+            this.splitContainer6.SplitterDistance = 170;
             this.panel8.Controls.Add(this.DGVStateDeviceRR);
             this.panel8.Controls.Add(this.vLabel6);
             this.panel8.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -574,7 +588,6 @@ namespace SettingPribors
             // 
             // Form1
             // 
-            this.ClientSize = new System.Drawing.Size(1024, 700);
             this.Controls.Add(this.btUpdate);
             this.Controls.Add(this.labNummPribor);
             this.Controls.Add(this.labl2);

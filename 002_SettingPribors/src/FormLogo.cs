@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace SettingPribors
@@ -10,8 +11,19 @@ namespace SettingPribors
         public FormLogo()
         {
             InitializeComponent();
-            lbName.Text = Application.ProductName;
-            lbVersion.Text = "Версия " + Application.ProductVersion;
+            AssemblyName name = Assembly.GetExecutingAssembly().GetName();
+            lbName.Text = name.Name;
+            lbVersion.Text = "Версия " + name.Version;
+        }
+
+        /// <summary>
+        /// Показать заставку и сразу нарисовать: Form1 после показа долго загружается
+        /// без обработки сообщений
+        /// </summary>
+        public new void Show()
+        {
+            base.Show();
+            Application.DoEvents();
         }
     }
 }

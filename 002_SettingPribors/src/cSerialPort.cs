@@ -62,10 +62,13 @@ namespace ServerPort
                 sp.ReadTimeout = timeOutRead;
                 count = sp.Read(buffer, 0, buffer.Length);
                 // дочитываем посылку, пока байты идут без паузы
+                // (0 прочитанных байт - линия закрыта другой стороной)
                 sp.ReadTimeout = timeOutByte;
-                while (count < buffer.Length)
+                int n = count;
+                while (count < buffer.Length && n > 0)
                 {
-                    count += sp.Read(buffer, count, buffer.Length - count);
+                    n = sp.Read(buffer, count, buffer.Length - count);
+                    count += n;
                 }
             }
             catch (TimeoutException)

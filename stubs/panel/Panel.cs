@@ -580,7 +580,7 @@ namespace PanelStandIn
                     img[3072 + i * 4 + j] = zones[i, j];
 
             // general settings at 3200
-            img[3200] = 0x09;   // ПЦН1 mode 1, ПЦН2 mode 2
+            img[3200] = 0x0D;   // ПЦН1 mode 1, ПЦН2 mode 3
             img[3201] = 0x6B;   // fault on ПЦН1, on 220 V loss, sound, auto-restore, bit 6
             img[3202] = 0x02;   // ПЦН3 mode 2
 

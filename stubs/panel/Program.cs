@@ -18,13 +18,21 @@
 //            is saved back to it.
 //     FIFO   a named pipe for test commands (made if missing); the same commands are read from
 //            standard input. One command per line, e.g.  echo "pin 1234" > FIFO
+//            (from C# under Mono open it with new FileStream(FIFO, FileMode.Open,
+//            FileAccess.Write); File.AppendAllText seeks and fails on a pipe)
 //     PORT   the name the program's end of the line is published under (default /dev/ttyUSB0;
 //            Mono's SerialPort.GetPortNames lists /dev/ttyS*, /dev/ttyUSB*, /dev/ttyACM*).
 //
 //   Needs socat. The line is a socat pty pair; the program opens PORT with the real
 //   System.IO.Ports.SerialPort, under LD_PRELOAD of stubs/tty (libtty.so). The stand-in
 //   prints "ready ..." once PORT exists, logs one line per request, and stops on "quit",
-//   "stop", SIGINT or SIGTERM (socat then removes the links).
+//   "stop", SIGINT or SIGTERM (socat then removes the links). Run one stand-in per PORT.
+//
+//   Example (from the repository root, as root):
+//     dotnet build stubs/panel/panel.csproj
+//     gcc -shared -fPIC -O2 -o stubs/tty/libtty.so stubs/tty/tty.c -ldl
+//     mono stubs/panel/bin/Debug/panel.exe /tmp/panel/image.bin /tmp/panel/panel.fifo &
+//     LD_PRELOAD=$PWD/stubs/tty/libtty.so MONO_IOMAP=all mono 002_SettingPribors/bin/Debug/SettingPribors.exe
 //
 // TEST COMMANDS
 //   key <14 hex> [tt]     a key at the reader: 8C FF 68 k0..k6 00 CS

@@ -20,7 +20,6 @@
 #include <sys/ioctl.h>
 #include <sys/stat.h>
 #include <sys/sysmacros.h>
-#include <termios.h>
 
 /* Lines driven by the PC, kept per pty (by device number). A new pty starts with both off. */
 #define MAX_LINES 64

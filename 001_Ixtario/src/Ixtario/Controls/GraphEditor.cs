@@ -2786,6 +2786,7 @@ namespace Ixtario.Controls
             fcb.Visible = true;
             fcb.Enabled = true;
             fcb.Show();
+            fcb.SelectedIndexChanged += vFontComboBox1_SelectedIndexChanged;
         }
 
         private void MenuItem_Click(object sender, EventArgs e)

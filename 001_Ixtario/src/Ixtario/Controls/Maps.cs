@@ -129,10 +129,10 @@ namespace Ixtario.Controls
                 if (s * size / 360.0 >= 80) step = s;
             string format = "F" + (step < 1 ? (int)Math.Ceiling(-Math.Log10(step)) : 0);
 
-            PointF tl = GeographicCoordinats(topLeftCorner, zoom);
-            PointF br2 = GeographicCoordinats(new Point(topLeftCorner.X + Width, topLeftCorner.Y + Height), zoom);
-            double lonLeft = Math.Max(tl.X, -180), lonRight = Math.Min(br2.X, 180);
-            double latTop = Math.Min(tl.Y, 85), latBottom = Math.Max(br2.Y, -85);
+            PointF geoTL = GeographicCoordinats(topLeftCorner, zoom);
+            PointF geoBR = GeographicCoordinats(new Point(topLeftCorner.X + Width, topLeftCorner.Y + Height), zoom);
+            double lonLeft = Math.Max(geoTL.X, -180), lonRight = Math.Min(geoBR.X, 180);
+            double latTop = Math.Min(geoTL.Y, 85), latBottom = Math.Max(geoBR.Y, -85);
 
             using (Pen pn = new Pen(Color.LightSteelBlue, 1))
             using (Font ft = new Font("Arial", 7))
