@@ -14,6 +14,7 @@ if [ -z "$DISPLAY" ]; then
     export DISPLAY=:99
     sleep 1
 fi
+rm -f "$BIN/results.xml"
 set +e
 (cd "$BIN" && LD_PRELOAD=$PWD/../../../stubs/panel/bin/Debug/libtty.so MONO_IOMAP=all \
     mono xunit.console.exe Tests.dll -noshadow -parallel none -xml results.xml)

@@ -101,7 +101,8 @@ namespace Tests
         {
             foreach (Form f in new List<Form>(EnumerateForms()))
             {
-                if (!f.Visible || seen.Contains(f)) continue;
+                // only the windows of this thread: another test's leftover window is not ours
+                if (!f.Visible || seen.Contains(f) || f.InvokeRequired) continue;
                 if (f.GetType().Name == "MessageBoxForm")
                 {
                     seen.Add(f);

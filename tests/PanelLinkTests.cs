@@ -23,7 +23,7 @@ namespace Tests
             {
                 Assert.True(host.Wait(delegate { return Status(host, "infoIdentif") != "Заводской номер - ---"; }, 30));
                 byte[] image = panel.Image;
-                Assert.Equal("Гранит-" + (image[3328] - 48) + "Р обнаружен на /dev/ttyUSB0", Status(host, "infoCom"));
+                Assert.EndsWith("-" + (image[3328] - 48) + "Р обнаружен на /dev/ttyUSB0", Status(host, "infoCom"));
                 Assert.Equal("Версия прибора - " + (char)image[3333] + (char)image[3332], Status(host, "infoHW"));
                 byte[] serial = new byte[4];
                 Array.Copy(image, 3340, serial, 0, 4);

@@ -80,11 +80,17 @@ namespace Ixtario.Example
             idexmpl = idEl;
             idClassexmpl = IdClass;
             tooltipText = "Датчик " + idEl;
-            RichTextBox r = new RichTextBox();
-            r.Text = "Датчик " + idEl + "\nОхранный датчик";
-            descrtextRTF = r.Rtf;
-            r.Dispose();
+            // RTF собирается здесь: RichTextBox.Rtf под Mono портит кириллицу
+            descrtextRTF = @"{\rtf1\ansi " + Rtf("Датчик " + idEl) + @"\par " + Rtf("Охранный датчик") + "}";
             status = enumStatusOfElement.Passive;
+        }
+
+        // не-ASCII символы - как \uN?
+        private static string Rtf(string s)
+        {
+            string r = "";
+            foreach (char c in s) r += c < 128 ? c.ToString() : @"\u" + (int)c + "?";
+            return r;
         }
 
         private void graphEditor1_Deleting(object source, ref bool Cansel, IconEl ic)

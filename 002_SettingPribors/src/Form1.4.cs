@@ -507,14 +507,14 @@ namespace SettingPribors
                     {
                         dat = Convert.ToInt32(((ListItem)cb.SelectedItem).Value);
                         text = ((ListItem)cb.SelectedItem).Text;
+                        // The user index comes from the row caption, as in cb_TextChanged: rows
+                        // keep their user number after a user above them is deleted.
+                        key = Convert.ToInt32(DGVUsers.RowsHierarchy.Items[rowGrid].Caption) - 1;
                         switch (columnGrid)
                         {
                             case 2:
                                 {
-                                    // Users are indexed here by grid position. cb_TextChanged
-                                    // instead uses the row caption minus 1, so both agree only
-                                    // while rows keep their caption order.
-                                    pribor._arrUsers[rowGrid]._Canal = dat;
+                                    pribor._arrUsers[key]._Canal = dat;
                                     DGVUsers.CellsArea.SetCellValue(
                                         DGVUsers.RowsHierarchy.Items[rowGrid], 
                                         DGVUsers.ColumnsHierarchy.Items[columnGrid], 
@@ -523,7 +523,7 @@ namespace SettingPribors
                                 }
                             case 3:
                                 {
-                                    pribor._arrUsers[rowGrid]._TimeDialing = dat;
+                                    pribor._arrUsers[key]._TimeDialing = dat;
                                     DGVUsers.CellsArea.SetCellValue(
                                         DGVUsers.RowsHierarchy.Items[rowGrid],
                                         DGVUsers.ColumnsHierarchy.Items[columnGrid], 
@@ -532,7 +532,7 @@ namespace SettingPribors
                                 }
                             case 6:
                                 {
-                                    pribor._arrUsers[rowGrid]._SettingSMS = dat;
+                                    pribor._arrUsers[key]._SettingSMS = dat;
                                     DGVUsers.CellsArea.SetCellValue(
                                         DGVUsers.RowsHierarchy.Items[rowGrid], 
                                         DGVUsers.ColumnsHierarchy.Items[columnGrid], 
@@ -541,7 +541,7 @@ namespace SettingPribors
                                 }
                             case 7:
                                 {
-                                    pribor._arrUsers[rowGrid]._IdKey = dat;
+                                    pribor._arrUsers[key]._IdKey = dat;
                                     // -1 means no key is bound. Any other value is used directly
                                     // as an index into _arrKey, so it must be a valid key index.
                                     if (dat == -1)
@@ -574,7 +574,7 @@ namespace SettingPribors
                                 }
                             case 8:
                                 {
-                                    pribor._arrUsers[rowGrid]._NotSendTM = dat;
+                                    pribor._arrUsers[key]._NotSendTM = dat;
                                     DGVUsers.CellsArea.SetCellValue(
                                         DGVUsers.RowsHierarchy.Items[rowGrid],
                                         DGVUsers.ColumnsHierarchy.Items[columnGrid], 
@@ -583,7 +583,7 @@ namespace SettingPribors
                                 }
                             case 10:
                                 {
-                                    pribor._arrUsers[rowGrid]._FailtGSM = dat;
+                                    pribor._arrUsers[key]._FailtGSM = dat;
                                     DGVUsers.CellsArea.SetCellValue(
                                         DGVUsers.RowsHierarchy.Items[rowGrid],
                                         DGVUsers.ColumnsHierarchy.Items[columnGrid], 

@@ -328,7 +328,7 @@ namespace SettingPribors
                     cb.DropDownStyle = ComboBoxStyle.DropDownList;
                     break;
                 case "DGVUsers":
-                    pribor.controlField(columnGrid, rowGrid, nameGrid, connIntegr);
+                    pribor.controlField(columnGrid, Convert.ToInt32(DGVUsers.RowsHierarchy.Items[rowGrid].Caption) - 1, nameGrid, connIntegr);
                     cb.DropDownStyle = ComboBoxStyle.DropDown;
                     break;
                 default:

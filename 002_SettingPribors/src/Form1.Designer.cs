@@ -305,11 +305,11 @@ namespace SettingPribors
             this.labNummPribor.Size = new System.Drawing.Size(330, 16);
             this.labNummPribor.Text = "";
             this.labl1.Location = new System.Drawing.Point(150, 54);
-            this.labl1.Size = new System.Drawing.Size(60, 16);
-            this.labl1.Text = "Лавина:";
-            this.labl2.Location = new System.Drawing.Point(210, 54);
-            this.labl2.Size = new System.Drawing.Size(80, 16);
-            this.labl2.Text = "база АРМ";
+            this.labl1.Size = new System.Drawing.Size(45, 16);
+            this.labl1.Text = "База:";
+            this.labl2.Location = new System.Drawing.Point(195, 54);
+            this.labl2.Size = new System.Drawing.Size(120, 16);
+            this.labl2.Text = "АРМ Инженера";
             this.btUpdate.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.btUpdate.Location = new System.Drawing.Point(850, 51);
             this.btUpdate.Size = new System.Drawing.Size(150, 22);

@@ -50,7 +50,6 @@ namespace SettingPribors
             this.tbDir.Name = "tbDir";
             this.tbDir.Size = new System.Drawing.Size(350, 20);
             this.tbDir.TabIndex = 1;
-            this.tbDir.TextChanged += new System.EventHandler(this.tbDir_TextChanged);
             // 
             // btBrowse
             // 
@@ -65,7 +64,6 @@ namespace SettingPribors
             // btOK
             // 
             this.btOK.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.btOK.Enabled = false;
             this.btOK.Location = new System.Drawing.Point(236, 80);
             this.btOK.Name = "btOK";
             this.btOK.Size = new System.Drawing.Size(105, 28);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 
 namespace SettingPribors
@@ -21,14 +20,6 @@ namespace SettingPribors
         {
             InitializeComponent();
             tbDir.Text = Application.StartupPath + "\\DB";
-        }
-
-        // "ОК" доступна, только если в папке есть все три файла баз
-        private void tbDir_TextChanged(object sender, EventArgs e)
-        {
-            btOK.Enabled = File.Exists(Path.Combine(tbDir.Text, "Integrity.sar"))
-                && File.Exists(Path.Combine(tbDir.Text, "Graphical.sar"))
-                && File.Exists(Path.Combine(tbDir.Text, "Archive.sar"));
         }
 
         private void btBrowse_Click(object sender, EventArgs e)

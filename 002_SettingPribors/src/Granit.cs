@@ -1519,7 +1519,7 @@ namespace SettingPribors
             line._notm = Func.getIntFromByte(b[1], 7, 1);
             line._delSiriZv = Func.getIntFromByte(b[2], 0, 1);
             line._typeLine = b[3] == 1 ? 4 : line._typeLine;
-            b[1] = Func.getByteFromInt(b[1], 0, 7);
+            b[1] = Func.getByteFromInt(b[1] & 0x7F, 0, 7);
             // The partition number must be between 1 and the zone count. A value of 0 or one past
             // the zone count falls back to partition 1. Example: 12 zones and a stored 13 give
             // partition 1.
@@ -3080,7 +3080,7 @@ namespace SettingPribors
                     arrRR[nummDev]._nameDevice = td._nameDevice;
                     DataView dvNummZones = Func.getSelectDb(connIntegr, "select НОМЕР_ЗОНЫ from ЗОНА where КОД_ЗОНЫ = " + dataDevice["КОД_ЗОНЫ"].ToString());
                     arrRR[nummDev]._nummLine = Convert.ToInt32(dvNummZones[0]["НОМЕР_ЗОНЫ"]);
-                    arrRR[nummDev]._nummDevice = Convert.ToInt32(dataDevice["НОМЕР_ДАТЧИКА"]);
+                    arrRR[nummDev]._addressDevice = Convert.ToInt32(dataDevice["НОМЕР_ДАТЧИКА"]);
                 }
                 i++;
             }

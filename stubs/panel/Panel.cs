@@ -384,7 +384,8 @@ namespace PanelStandIn
                     case "learn":
                         {
                             // learn <type> [14 hex]: a radio device asks to be learned
-                            learnType = int.Parse(w[1]);
+                            // the id is parsed first, so a bad command leaves no half-presented device
+                            int type = int.Parse(w[1]);
                             if (w.Length > 2)
                                 learnId = ParseHex(w[2], 7);
                             else
@@ -392,6 +393,7 @@ namespace PanelStandIn
                                 learnId = new byte[7];
                                 rnd.NextBytes(learnId);
                             }
+                            learnType = type;
                             Console.WriteLine("device of type " + learnType + " with id " + Frame.Hex(learnId) + " presented");
                             break;
                         }

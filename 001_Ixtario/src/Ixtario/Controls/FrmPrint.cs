@@ -32,6 +32,8 @@ namespace Ixtario.Controls
             toolStrip1.Items.Add(new ToolStripSeparator());
             toolStrip1.Items.Add(new ToolStripButton("<", null, new EventHandler(btnPage_Click), "btnBack"));
             toolStrip1.Items.Add(new ToolStripButton(">", null, new EventHandler(btnPage_Click), "btnForward"));
+            toolStrip1.Items.Add(new ToolStripSeparator());
+            toolStrip1.Items.Add(new ToolStripButton("Закрыть", null, delegate { Close(); }, "btnClose"));
             Controls.Add(printPreviewControl1);
             Controls.Add(toolStrip1);
             Text = "Печать - " + documentName;
