@@ -32,7 +32,7 @@ namespace Tests
             return conn;
         }
 
-        static void Read(ProgramHost host)
+        internal static void Read(ProgramHost host)
         {
             host.WaitIdle(30);
             host.Call("toolStripButton1_Click", null, EventArgs.Empty);

@@ -20,13 +20,6 @@ namespace Tests
     /// </summary>
     public class PrintExportTests
     {
-        static void Read(ProgramHost host)
-        {
-            host.WaitIdle(30);
-            host.Call("toolStripButton1_Click", null, EventArgs.Empty);
-            Assert.True(host.Wait(delegate { return Reflect.Get<string>(host.Form, "actionRead") == "" && Reflect.Get<System.Collections.Queue>(host.Form, "queue").Count == 0; }, 60), "read not finished");
-        }
-
         [Fact]
         public void ExportWritesTheSettingsReadAsXml()
         {
@@ -35,7 +28,7 @@ namespace Tests
             using (PanelStandIn panel = new PanelStandIn())
             using (ProgramHost host = new ProgramHost())
             {
-                Read(host);
+                ArchiveTests.Read(host);
                 // окно сохранения файла: имя файла и кнопка "Сохранить"
                 SaveFileDialog dialog = host.Get<SaveFileDialog>("saveFileDialog1");
                 host.Ui(delegate
@@ -80,7 +73,7 @@ namespace Tests
             using (PanelStandIn panel = new PanelStandIn())
             using (ProgramHost host = new ProgramHost())
             {
-                Read(host);
+                ArchiveTests.Read(host);
                 List<int> pages = host.Ui(delegate
                 {
                     List<int> drawn = new List<int>();

@@ -419,11 +419,6 @@ namespace VIBlend.WinForms.DataGridView
 
     public class CellEventArgs : EventArgs
     {
-        internal CellEventArgs(GridCell cell)
-        {
-            Cell = cell;
-        }
-
         public GridCell Cell { get; private set; }
     }
 
