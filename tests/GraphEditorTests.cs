@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
 using System.Windows.Forms;
 using Ixtario;
 using Ixtario.Controls;
+using VIBlend.WinForms.Controls;
 using Xunit;
 
 namespace Tests
@@ -36,6 +39,18 @@ namespace Tests
             Bitmap b = new Bitmap(8, 8);
             b.SetPixel(2, 3, c);
             return b;
+        }
+
+        /// <summary>The canvas as drawn now, as PNG bytes.</summary>
+        static string Picture(GraphPanel p)
+        {
+            using (Bitmap b = new Bitmap(64, 64))
+            using (MemoryStream m = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(b)) p.PrintPicture(g, 0f, 0f, 1f);
+                b.Save(m, System.Drawing.Imaging.ImageFormat.Png);
+                return Convert.ToBase64String(m.ToArray());
+            }
         }
 
         [Fact]
@@ -194,6 +209,71 @@ namespace Tests
                 Assert.Equal(0, p.CountGraphObjects);
             }
             editor.Dispose();
+        }
+
+        [Fact]
+        public void ThePrintedPageHoldsTheSchemaDrawnInTheEditor()
+        {
+            GraphEditor editor = new GraphEditor();
+            editor.EditMode = true;
+            GraphPanel p = Reflect.Get<GraphPanel>(editor, "graphPanel1");
+            // "Добавить прямоугольник", заливка синим, протяжка по холсту 600x450
+            Reflect.Call(editor, "MenuItem_Click", Reflect.Get<ToolStripItem>(editor, "RectangleMenuItem"), EventArgs.Empty);
+            Reflect.Get<vColorPicker>(editor, "vColorPicker2").SelectedColor = Color.Blue;
+            Drag(p, 150, 100, 450, 350);
+            Assert.Equal(1, p.CountGraphObjects);
+
+            PageSettings settings = new PageSettings();
+            settings.PaperSize = new PaperSize("A4", 827, 1169);
+            settings.Margins = new Margins(100, 100, 100, 100);
+            settings.Landscape = false;
+            using (Bitmap page = new Bitmap(827, 1169))
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                object[] args = { null, new PrintPageEventArgs(g, new Rectangle(100, 100, 627, 969), new Rectangle(0, 0, 827, 1169), settings) };
+                Reflect.Call(editor, "f1_PrintPage", args);
+                // холст во всю ширину поля (k = 627 / 600), по высоте посередине: верх на 100 + (969 - 450k) / 2
+                float k = 627f / 600f, top = 100 + (969 - 450 * k) / 2;
+                Func<int, int, Color> at = delegate (int x, int y) { return page.GetPixel((int)(100 + x * k), (int)(top + y * k)); };
+                Assert.Equal(Color.Blue.ToArgb(), at(300, 225).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), at(160, 110).ToArgb());
+                Assert.Equal(p.BackColor.ToArgb(), at(140, 225).ToArgb());
+                Assert.Equal(p.BackColor.ToArgb(), at(300, 360).ToArgb());
+            }
+            editor.Dispose();
+        }
+
+        [Fact]
+        public void InViewModeAnAlarmIconSwingsAndTheWheelZooms()
+        {
+            Form form = new Form();
+            form.Size = new Size(800, 600);
+            GraphEditor editor = new GraphEditor();
+            editor.Dock = DockStyle.Fill;
+            form.Controls.Add(editor);
+            form.Show();
+            GraphPanel p = Reflect.Get<GraphPanel>(editor, "graphPanel1");
+            IconEl sensor = new IconEl(1001, Pts(10, 10, 42, 42), Bmp(Color.Red), 2, 7, "Датчик 1001", "");
+            sensor.Status = enumStatusOfElement.Alarm;
+            p.AddGraphElement(sensor);
+            editor.EditMode = false;
+            // раскачивание: тик таймера наклоняет значок в другую сторону
+            Func<bool> swings = delegate
+            {
+                string before = Picture(p);
+                Reflect.Call(p, "timerBlink_Tick", null, EventArgs.Empty);
+                return Picture(p) != before;
+            };
+            editor.BlinkIcon(1001, true);
+            Assert.True(swings());
+            editor.BlinkIcon(1001, false);
+            Assert.False(swings());
+
+            // щелчок колеса (120) поднимает высоту холста на 12 точек
+            int height = p.Height;
+            Reflect.Call(p, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 100, 120));
+            Assert.Equal(height + 12, p.Height);
+            form.Dispose();
         }
     }
 }

@@ -130,5 +130,42 @@ namespace Tests
             Assert.Equal(new string[] { "0007", "0005", "0009", "0004", "0003", "0002" }, Numbers(lv));
             form.Dispose();
         }
+
+        [Fact]
+        public void InEditModeAUnitIsPlacedFromTheListAndTakenOffWithTheAnswer()
+        {
+            MapsUC map = new MapsUC();
+            ListView lv = new ListView();
+            // как у хозяина: неустановленный объект в списке серый (GrayText), установленный - ControlText
+            lv.ForeColor = SystemColors.ControlText;
+            map.ListViewGU = lv;
+            map.SetCentr(new PointF(37.618f, 55.753f), 15);
+            GuardUnit cafe = Unit(8, "Кафе", enumStatusAction.OnDuty, enumStatusExpression.None, enumStatusDevice.Normal, enumStatusProcessing.None);
+            cafe.GeographCoordinat = PointF.Empty;
+            map.ListGU.Add(cafe);
+            map.EditMode = true;
+            List<GuardUnit> drawn = Reflect.Get<List<GuardUnit>>(map, "drawGU");
+            Assert.DoesNotContain(cafe, drawn);
+
+            // перетаскивание строки списка и отпускание над картой
+            Reflect.Call(lv, "OnItemDrag", new ItemDragEventArgs(MouseButtons.Left, cafe.LVItem));
+            Reflect.Call(map, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0));
+            Point tl = Reflect.Get<Point>(map, "topLeftCorner");
+            Assert.Equal(map.GeographicCoordinats(new Point(tl.X + 200, tl.Y + 150), 15), cafe.GeographCoordinat);
+            Assert.Contains(cafe, drawn);
+
+            // Delete у выбранного объекта: хозяин отвечает через Deleting
+            bool cancel = true;
+            map.Deleting += delegate (object s, ref bool c, GuardUnit gu) { Assert.Equal(8, gu.IDObj); c = cancel; };
+            map.SelectedGU = cafe;
+            Reflect.Call(map, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+            Assert.Contains(cafe, drawn);
+            cancel = false;
+            Reflect.Call(map, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+            Assert.DoesNotContain(cafe, drawn);
+            Assert.True(cafe.GeographCoordinat.IsEmpty);
+            Assert.Null(map.SelectedGU);
+            map.Dispose();
+        }
     }
 }

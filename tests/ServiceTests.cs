@@ -108,5 +108,28 @@ namespace Tests
                 }
             }
         }
+
+        [Fact]
+        public void ExitAsksAndClosesOnlyOnOk()
+        {
+            File.Delete(Paths.ConfIni);
+            ProgramHost host = new ProgramHost();
+            try
+            {
+                host.Dialogs.Answer = DialogResult.Cancel;
+                host.Call("ExitToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("Вы действительно хотите закрыть программу?", host.Dialogs.Last);
+                Assert.True(host.Ui(delegate { return host.Form.Visible; }));
+
+                host.Dialogs.Answer = DialogResult.OK;
+                host.Call("ExitToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(2, host.Dialogs.Messages.Count);
+                Assert.True(host.Form.IsDisposed);
+            }
+            finally
+            {
+                if (!host.Form.IsDisposed) host.Dispose();
+            }
+        }
     }
 }

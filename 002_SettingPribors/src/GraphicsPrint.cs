@@ -17,6 +17,15 @@ namespace SolvaLioPrint
         public GraphicsPrint(PrintPageEventArgs e)
         {
             this.e = e;
+            // Под Mono на принтере в единицах Display текст ложится в пунктах, а линии - в сотых
+            // дюйма, и все страницы рисуются на одном Graphics: сотые доли дюйма задаются пунктами
+            // с масштабом 0.72. Картинка просмотра (96 точек на дюйм) остаётся в Display.
+            if (e.Graphics.DpiX != 96)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             y = e.MarginBounds.Top;
         }
 

@@ -49,7 +49,12 @@ namespace Ixtario.Controls
         {
             PrintDialog d = new PrintDialog();
             d.Document = printDocument1;
-            if (d.ShowDialog(this) == DialogResult.OK) printDocument1.Print();
+            if (d.ShowDialog(this) == DialogResult.OK)
+            {
+                // под Mono после просмотра контроллер по умолчанию не доводит задание до принтера
+                printDocument1.PrintController = new StandardPrintController();
+                printDocument1.Print();
+            }
             d.Dispose();
         }
         private void btnPageSetup_Click(object sender, EventArgs e)

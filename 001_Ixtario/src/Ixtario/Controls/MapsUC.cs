@@ -1128,7 +1128,7 @@ namespace Ixtario.Controls
             Invalidate();
             GuardUnit gu = (GuardUnit)source;
             if (gu == null) return;
-            if (!drawGU.Contains(gu)) drawGU.Add(gu);
+            if (!gu.GeographCoordinat.IsEmpty && !drawGU.Contains(gu)) drawGU.Add(gu);
             if ((gu.StProcessing > enumStatusProcessing.NONE) && (!blinkGU.Contains(gu))) blinkGU.Add(gu);
             /////////// Изменить отображение GU на ListView
             if (gu.LVItem != null) UpdateGUinListView(gu,listViewExt);
@@ -1476,7 +1476,7 @@ namespace Ixtario.Controls
                     // Control coordinates are turned into absolute map pixels by adding
                     // topLeftCorner before conversion to geographic coordinates.
                     selectedGU.GeographCoordinat = GeographicCoordinats(new Point(topLeftCorner.X + e.X, topLeftCorner.Y + e.Y), Zoom);
-                    drawGU.Add(selectedGU);
+                    if (!drawGU.Contains(selectedGU)) drawGU.Add(selectedGU);
                 }
                 editModeGU = enumEditModeGU.None;
                 this.Cursor = Cursors.Default;
