@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Ixtario;
 using Ixtario.Controls;
@@ -227,18 +229,35 @@ namespace Tests
             settings.PaperSize = new PaperSize("A4", 827, 1169);
             settings.Margins = new Margins(100, 100, 100, 100);
             settings.Landscape = false;
-            using (Bitmap page = new Bitmap(827, 1169))
-            using (Graphics g = Graphics.FromImage(page))
+            // Mono answers page settings only for a printer on its CUPS list: a queue name is put
+            // on that list for the test, so no printer is needed.
+            Type unix = typeof(PageSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
+            FieldInfo cups = unix.GetField("cups_installed", BindingFlags.Static | BindingFlags.NonPublic);
+            Hashtable printers = (Hashtable)unix.GetField("installed_printers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            object cupsWas = cups.GetValue(null);
+            Reflect.Set(settings.PrinterSettings, "printer_name", "test-queue");
+            cups.SetValue(null, true);
+            printers["test-queue"] = null;
+            try
             {
-                object[] args = { null, new PrintPageEventArgs(g, new Rectangle(100, 100, 627, 969), new Rectangle(0, 0, 827, 1169), settings) };
-                Reflect.Call(editor, "f1_PrintPage", args);
-                // холст во всю ширину поля (k = 627 / 600), по высоте посередине: верх на 100 + (969 - 450k) / 2
-                float k = 627f / 600f, top = 100 + (969 - 450 * k) / 2;
-                Func<int, int, Color> at = delegate (int x, int y) { return page.GetPixel((int)(100 + x * k), (int)(top + y * k)); };
-                Assert.Equal(Color.Blue.ToArgb(), at(300, 225).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), at(160, 110).ToArgb());
-                Assert.Equal(p.BackColor.ToArgb(), at(140, 225).ToArgb());
-                Assert.Equal(p.BackColor.ToArgb(), at(300, 360).ToArgb());
+                using (Bitmap page = new Bitmap(827, 1169))
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    object[] args = { null, new PrintPageEventArgs(g, new Rectangle(100, 100, 627, 969), new Rectangle(0, 0, 827, 1169), settings) };
+                    Reflect.Call(editor, "f1_PrintPage", args);
+                    // холст во всю ширину поля (k = 627 / 600), по высоте посередине: верх на 100 + (969 - 450k) / 2
+                    float k = 627f / 600f, top = 100 + (969 - 450 * k) / 2;
+                    Func<int, int, Color> at = delegate (int x, int y) { return page.GetPixel((int)(100 + x * k), (int)(top + y * k)); };
+                    Assert.Equal(Color.Blue.ToArgb(), at(300, 225).ToArgb());
+                    Assert.Equal(Color.Blue.ToArgb(), at(160, 110).ToArgb());
+                    Assert.Equal(p.BackColor.ToArgb(), at(140, 225).ToArgb());
+                    Assert.Equal(p.BackColor.ToArgb(), at(300, 360).ToArgb());
+                }
+            }
+            finally
+            {
+                printers.Remove("test-queue");
+                cups.SetValue(null, cupsWas);
             }
             editor.Dispose();
         }
