@@ -17,8 +17,8 @@ namespace AForge.Video.DirectShow.Internals
         public static extern int CreateBindCtx(int reserved, out IBindCtx ppbc);
         [DllImport("ole32.dll", CharSet=CharSet.Unicode, EntryPoint="MkParseDisplayName")]
         public static extern int MkParseDisplayName(IBindCtx pbc, string szUserName, ref int pchEaten, out IMoniker ppmk);
-        [DllImport("ntdll.dll", EntryPoint="memcpy")]
-        public static extern int memcpy(int dst, int src, int count);
+        [DllImport("ntdll.dll", EntryPoint="memcpy", CallingConvention=CallingConvention.Cdecl)]
+        public static extern IntPtr memcpy(IntPtr dst, IntPtr src, int count);
         /// <summary>
         /// ppUnk marshals a single interface, so cObjects describes just that one object.
         /// </summary>
