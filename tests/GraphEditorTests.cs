@@ -263,6 +263,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TextIsAlignedInTheEditor()
+        {
+            Form form = new Form();
+            form.Size = new Size(800, 600);
+            GraphEditor editor = new GraphEditor();
+            editor.Dock = DockStyle.Fill;
+            form.Controls.Add(editor);
+            form.Show();
+            editor.EditMode = true;
+            GraphPanel p = Reflect.Get<GraphPanel>(editor, "graphPanel1");
+            // "Добавить текст": выравнивание выбирается до того, как есть элемент
+            Reflect.Call(editor, "MenuItem_Click", Reflect.Get<ToolStripItem>(editor, "TextMenuItem"), EventArgs.Empty);
+            Assert.Null(p.GetCurrentEl());
+            Reflect.Call(editor, "CentrMidMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(Reflect.Get<ToolStripItem>(editor, "CentrMidMenuItem").Tag, Reflect.Get<ToolStripItem>(editor, "AllignTextButton").Tag);
+
+            form.Dispose();
+        }
+
+        [Fact]
         public void InViewModeAnAlarmIconSwingsAndTheWheelZooms()
         {
             Form form = new Form();

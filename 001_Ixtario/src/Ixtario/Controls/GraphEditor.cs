@@ -3223,7 +3223,7 @@ namespace Ixtario.Controls
             AllignTextButton.Tag = LeftTopMenuItem.Tag;
             // Only text elements take alignment. The button still remembers the choice for the
             // next text box.
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.LeftTop;
@@ -3233,7 +3233,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = CentrTopMenuItem.Image;
             AllignTextButton.Tag = CentrTopMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.CenterTop;
@@ -3243,7 +3243,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = RightTopMenuItem.Image;
             AllignTextButton.Tag = RightTopMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.RightTop;
@@ -3253,7 +3253,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = LeftMidMenuItem.Image;
             AllignTextButton.Tag = LeftMidMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.LeftCenter;
@@ -3263,7 +3263,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = CentrMidMenuItem.Image;
             AllignTextButton.Tag = CentrMidMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.Center;
@@ -3273,7 +3273,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = RightMidMenuItem.Image;
             AllignTextButton.Tag = RightMidMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.RightCenter;
@@ -3283,7 +3283,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = LeftBottomMenuItem.Image;
             AllignTextButton.Tag = LeftBottomMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.LeftBottom;
@@ -3293,7 +3293,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = CentrBottomMenuItem.Image;
             AllignTextButton.Tag = CentrBottomMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.CenterBottom;
@@ -3303,7 +3303,7 @@ namespace Ixtario.Controls
         {
             AllignTextButton.Image = RightBottomMenuItem.Image;
             AllignTextButton.Tag = RightBottomMenuItem.Tag;
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.AllignText = enumAllignText.RightBottom;
@@ -3314,7 +3314,7 @@ namespace Ixtario.Controls
         /// </summary>
         private void AllignTextButton_ButtonClick(object sender, EventArgs e)
         {
-            if (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD)
+            if (graphPanel1.GetCurrentEl() != null && (graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextHand || graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.TextBD))
             {
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 // The Tag values "1" to "9" are cast directly to enumAllignText, so the enum
