@@ -263,7 +263,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TextIsAlignedInTheEditor()
+        public void TextIsAlignedStyledAndGivenAFontInTheEditor()
         {
             Form form = new Form();
             form.Size = new Size(800, 600);
@@ -279,6 +279,22 @@ namespace Tests
             Reflect.Call(editor, "CentrMidMenuItem_Click", null, EventArgs.Empty);
             Assert.Equal(Reflect.Get<ToolStripItem>(editor, "CentrMidMenuItem").Tag, Reflect.Get<ToolStripItem>(editor, "AllignTextButton").Tag);
 
+            // текст размером 30 (вне списка 6-24) выбирается щелчком, затем "Ж" и другой шрифт
+            Reflect.Call(editor, "MarkButton_Click", null, EventArgs.Empty);
+            StringEl text = new StringEl(0, Pts(50, 50, 250, 120), 1, Color.Black, Color.White, new Font("DejaVu Sans", 30f), "Вход", Color.Black, enumAllignText.LeftTop);
+            p.AddGraphElement(text);
+            Drag(p, 100, 80, 100, 80);
+            Assert.Same(text, p.GetCurrentEl());
+            Reflect.Get<CheckBox>(editor, "checkBox6").Checked = true;
+            Assert.True(text.FontText.Bold);
+            Assert.Equal(30f, text.FontText.Size);
+            vFontComboBox fcb = Reflect.Get<vFontComboBox>(editor, "fcb");
+            ListItem serif = new ListItem();
+            serif.Text = "DejaVu Serif";
+            fcb.SelectedIndex = fcb.Items.IndexOf(serif);
+            Assert.Equal("DejaVu Serif", text.FontText.Name);
+            Assert.True(text.FontText.Bold);
+            Assert.Equal(30f, text.FontText.Size);
             form.Dispose();
         }
 

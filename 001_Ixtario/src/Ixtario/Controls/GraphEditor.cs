@@ -3343,9 +3343,10 @@ namespace Ixtario.Controls
                 if (checkBox7.Checked) fs = fs | FontStyle.Italic;
                 if (checkBox8.Checked) fs = fs | FontStyle.Underline;
                 if (checkBox9.Checked) fs = fs | FontStyle.Strikeout;
-                // Size comes from the selected list text, and the font name from the font combo.
+                // Size comes from the selected list text (with none selected the element keeps its
+                // size), and the font name from the font combo.
                 // Bold, italic, underline and strikeout are combined as flags.
-                Font fn = new Font(this.fcb.SelectedFont.Name, (float)Convert.ToDecimal(this.comboBox1.SelectedItem), fs);
+                Font fn = new Font(this.fcb.SelectedFont.Name, this.comboBox1.SelectedItem == null ? ((StringEl)graphPanel1.GetCurrentEl()).FontText.Size : (float)Convert.ToDecimal(this.comboBox1.SelectedItem), fs);
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
                 se.FontText = fn;
             }
