@@ -425,7 +425,7 @@ namespace Ixtario.Controls
                                            new PointF(X+W,Y+H*0.4f), 
                                            new PointF(X+W,Y+H*0.8f), 
                                            new PointF(X,Y+H*0.8f)});
-            G.DrawPolygon(new Pen(Color.Black, 1), new PointF[]{new PointF(X,Y), 
+            G.DrawPolygon(Pens.Black, new PointF[]{new PointF(X,Y), 
                                                                 new PointF(X+W*0.6f,Y),
                                                                 new PointF(X+W*0.8f,Y+H*0.4f),
                                                                 new PointF(X+W,Y+H*0.4f),
@@ -452,9 +452,9 @@ namespace Ixtario.Controls
             else if (StConnect == enumStatusConnect.Alarm)
                 br.Color = myColors.ColConnectAlarm;
             G.FillEllipse(br, new RectangleF(X, Y + H *0.6F, H * 0.4f, H * 0.4f));
-            G.DrawEllipse(new Pen(Color.Black,1), new RectangleF(X, Y + H * 0.6F, H * 0.4f, H * 0.4f));
+            G.DrawEllipse(Pens.Black, new RectangleF(X, Y + H * 0.6F, H * 0.4f, H * 0.4f));
             G.FillEllipse(br, new RectangleF(X+W*0.6f, Y + H * 0.6F, H * 0.4f, H * 0.4f));
-            G.DrawEllipse(new Pen(Color.Black, 1), new RectangleF(X + W * 0.6f, Y + H * 0.6F, H * 0.4f, H * 0.4f));
+            G.DrawEllipse(Pens.Black, new RectangleF(X + W * 0.6f, Y + H * 0.6F, H * 0.4f, H * 0.4f));
         }
         br.Dispose(); br = null;
     }
