@@ -522,6 +522,7 @@ namespace Ixtario.Controls
                  gp1.AddLine(X+W, Y + (int)(H * 0.82), X + W, Y);
                  gp1.AddLine(X + W, Y, X, Y);
                  G.FillPath(br, gp1);
+                 gp1.Dispose();
 
                  br.Color = myColors.ColBkGrdActiv;
                  gp1 = new System.Drawing.Drawing2D.GraphicsPath();
