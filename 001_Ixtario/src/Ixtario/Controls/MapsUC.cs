@@ -386,9 +386,14 @@ namespace Ixtario.Controls
 
                 if (listViewExt != null)
                 {
+                    listViewExt.LargeImageList = imageList1;
                     if (listViewExt.Tag != null)
                     {
                         ValueFiltr vf = (ValueFiltr)listViewExt.Tag;
+                        // A null Tag and image list make the fill below rebuild the list with the
+                        // new images instead of returning early.
+                        listViewExt.Tag = null;
+                        listViewExt.SmallImageList = null;
                         if (vf.idCentralMonitoring < 0)
                         {
                             ListGUToListView(vf.filtr);
