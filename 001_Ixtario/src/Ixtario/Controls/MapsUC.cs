@@ -990,6 +990,7 @@ namespace Ixtario.Controls
             GuardUnit gu;
             Bitmap myBitmap;
             Graphics myGraphics;
+            Graphics gr = this.CreateGraphics();
             for (int i = 0; i < 4; i++)
                 for (int j = 0; j < 3; j++)
                     for (int k = 0; k < 3; k++)
@@ -1000,7 +1001,7 @@ namespace Ixtario.Controls
                                 stAction = (enumStatusAction)i,
                                 stExpression = (enumStatusExpression)j
                             });
-                            myBitmap = new Bitmap(24, 24, this.CreateGraphics());
+                            myBitmap = new Bitmap(24, 24, gr);
                             myGraphics = Graphics.FromImage(myBitmap);
                             gu.PaintCirc(myGraphics, true, true, 0, 0, 24, 24, this.primaryColors);
 
@@ -1008,6 +1009,7 @@ namespace Ixtario.Controls
 
                             gu.PaintCirc(myGraphics, false, true, 0, 0, 24, 24, this.primaryColors);
                             imageList1.Images.Add(i + "" + j + "" + k + "" + l + false.ToString() + gu.Mooved, myBitmap);
+                            myGraphics.Dispose();
 
                             gu = new GuardUnit(0, 0, "");
                             gu.StExist = enumStatusExist.REAL;
@@ -1015,11 +1017,13 @@ namespace Ixtario.Controls
                             gu.StExpression = (enumStatusExpression)j;
                             gu.StDevice = (enumStatusDevice)k;
                             gu.StConnect = (enumStatusConnect)l;
-                            myBitmap = new Bitmap(24, 24, this.CreateGraphics());
+                            myBitmap = new Bitmap(24, 24, gr);
                             myGraphics = Graphics.FromImage(myBitmap);
                             gu.PaintCirc(myGraphics, false, true, 0, 0, 24, 16, this.primaryColors);
+                            myGraphics.Dispose();
                             imageList1.Images.Add(i + "" + j + "" + k + "" + l + false.ToString() + gu.Mooved, myBitmap);
                         }
+            gr.Dispose();
         }
 
         protected override void OnHandleDestroyed(EventArgs e)
