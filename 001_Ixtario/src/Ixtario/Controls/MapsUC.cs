@@ -671,7 +671,9 @@ namespace Ixtario.Controls
             Pen cr = new Pen(Color.Red, 1f);
             cr.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
             // This dotted frame is drawn outside OnPaint, so the next repaint removes it.
-            this.CreateGraphics().DrawRectangle(cr, rr.X, rr.Y, rr.Width, rr.Height);
+            Graphics gr = this.CreateGraphics();
+            gr.DrawRectangle(cr, rr.X, rr.Y, rr.Width, rr.Height);
+            gr.Dispose();
             cr.Dispose();
         }
         /// <summary>
