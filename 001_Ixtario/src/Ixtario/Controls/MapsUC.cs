@@ -1619,10 +1619,12 @@ namespace Ixtario.Controls
                         if (gu.Mooved) gu.PaintCarContour(gr, cBorder, r.X, r.Y, r.Width, r.Height);
                         else
                         {
+                            Pen pn = new Pen(cBorder, wBorder);
                             if (viewPict == enumViewPict.Rectangle)
-                                gr.DrawRectangle(new Pen(cBorder, wBorder), r);
+                                gr.DrawRectangle(pn, r);
                             else if (viewPict == enumViewPict.Ellips)
-                                gr.DrawEllipse(new Pen(cBorder, wBorder), r);
+                                gr.DrawEllipse(pn, r);
+                            pn.Dispose();
                         }
                     }
                 }
