@@ -271,7 +271,15 @@ namespace Ixtario.Controls
             set
             {
                 if (value == listViewExt) return;
-                if (listViewExt != null) listViewExt.Items.Clear();
+                if (listViewExt != null)
+                {
+                    listViewExt.Items.Clear();
+                    listViewExt.ItemDrag -= new ItemDragEventHandler(listViewExt_ItemDrag);
+                    listViewExt.MouseDoubleClick -= new MouseEventHandler(listViewExt_MouseDoubleClick);
+                    listViewExt.SelectedIndexChanged -= new EventHandler(listViewExt_SelectedIndexChanged);
+                    listViewExt.MouseLeave -= new EventHandler(listViewExt_MouseLeave);
+                    listViewExt.KeyDown -= new KeyEventHandler(listViewExt_KeyDown);
+                }
                 listViewExt = value;
                 if (listViewExt != null)
                 {
