@@ -3013,7 +3013,10 @@ namespace Ixtario.Controls
                 s.Dispose();
             }
 
+            g.Dispose();
+            Image old = this.pictureBox1.Image;
             this.pictureBox1.Image = b;
+            if (old != null) old.Dispose();
             this.pictureBox1.Refresh();
 
             GraphEllement ge = graphPanel1.GetCurrentEl();
@@ -3031,7 +3034,10 @@ namespace Ixtario.Controls
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
             g.Clear(this.vComboBox2.BackColor);
             g.DrawImage(vComboBox2.ListBox.ImageList.Images[vComboBox2.SelectedIndex], new Point((pictureBox2.Width - 60) / 2, (pictureBox2.Height - 10) / 2));
+            g.Dispose();
+            Image old = this.pictureBox2.Image;
             this.pictureBox2.Image = b;
+            if (old != null) old.Dispose();
             this.pictureBox2.Refresh();
 
             GraphEllement ge = graphPanel1.GetCurrentEl();
