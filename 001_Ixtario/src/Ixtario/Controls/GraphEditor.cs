@@ -4111,6 +4111,7 @@ namespace Ixtario.Controls
                         g1.Clear(graphPanel1.BackColor);
                         graphPanel1.PrintPicture(g1, 0f, 0f, 1f);
                         b1.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                        g1.Dispose(); b1.Dispose();
                         FileInfo fi= new FileInfo(saveFileDialog1.FileName);
                         len = (int)fi.Length;
                     }
@@ -4122,6 +4123,7 @@ namespace Ixtario.Controls
                         g1.Clear(graphPanel1.BackColor);
                         graphPanel1.PrintPicture(g1, 0f, 0f, 1f);
                         b1.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        g1.Dispose(); b1.Dispose();
                         FileInfo fi = new FileInfo(saveFileDialog1.FileName);
                         len = (int)fi.Length;
                     }
@@ -4134,6 +4136,7 @@ namespace Ixtario.Controls
                         // fresh bitmap's transparent background.
                         graphPanel1.PrintPicture(g1, 0f, 0f, 1f);
                         b1.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
+                        g1.Dispose(); b1.Dispose();
                         FileInfo fi = new FileInfo(saveFileDialog1.FileName);
                         len = (int)fi.Length;
                     }
