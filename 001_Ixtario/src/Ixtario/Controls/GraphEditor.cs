@@ -4158,7 +4158,9 @@ namespace Ixtario.Controls
             graphPanel1.PrintPicture(g, 0f, 0f, 1f);
             System.IO.MemoryStream arrgraph = new MemoryStream();
             b.Save(arrgraph, System.Drawing.Imaging.ImageFormat.Bmp);
-            return arrgraph.ToArray();
+            byte[] arr = arrgraph.ToArray();
+            g.Dispose(); b.Dispose(); arrgraph.Dispose();
+            return arr;
         }
 
         /// <summary>
