@@ -4280,7 +4280,8 @@ namespace Ixtario.Controls
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 string fileName = openFileDialog1.FileName;
-                Bitmap pt = new Bitmap(fileName);
+                // Read from a copy of the file's bytes, so the file is not held open.
+                Bitmap pt = new Bitmap(new MemoryStream(File.ReadAllBytes(fileName)));
                 if (pt != null)
                 {
                     // A picture over 4096 px on either side is scaled down so its larger side is
@@ -4303,7 +4304,9 @@ namespace Ixtario.Controls
                             width = (int)((float)4096 * relation);
                         }
                         bb = new Bitmap(pt, width, height); 
+                        pt.Dispose();
                         pt = new Bitmap(bb);                        
+                        bb.Dispose();
                     }
 
                     // The canvas size follows the picture, so the size controls are updated from
