@@ -4047,12 +4047,13 @@ namespace Ixtario.Controls
                 if (printDocumentName && documentName != "")
                 {
                     PointF po = new PointF(y, x - fontH * 2);
-                    e.Graphics.DrawString(documentName, Fnt, new System.Drawing.SolidBrush(System.Drawing.Color.Black), po);
+                    e.Graphics.DrawString(documentName, Fnt, System.Drawing.Brushes.Black, po);
                 }
                 // Output is clipped to the scaled canvas, so elements beyond the canvas edge are
                 // not printed.
-                e.Graphics.Clip = new Region(new RectangleF(y, x, cwp * k, chp * k));
+                e.Graphics.SetClip(new RectangleF(y, x, cwp * k, chp * k));
                 graphPanel1.PrintPicture(e.Graphics, y, x, k);
+                Fnt.Dispose();
             }
         }
         /// <summary>
