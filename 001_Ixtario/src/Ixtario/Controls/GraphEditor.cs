@@ -2707,11 +2707,14 @@ namespace Ixtario.Controls
                 // both equal the width.
                 if (i > 0)
                 {
-                    g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, i), new Point(0, 5), new Point(60, 5));
+                    Pen p = new System.Drawing.Pen(System.Drawing.Color.Black, i);
+                    g.DrawLine(p, new Point(0, 5), new Point(60, 5));
+                    p.Dispose();
                 }
                 else
                 {
                     // Entry 0 is a "no line" label on a wider 70-px bitmap instead of a stroke.
+                    g.Dispose(); b.Dispose();
                     b = new Bitmap(70, 10);
                     g = System.Drawing.Graphics.FromImage(b);
                     StringFormat f = new StringFormat();
@@ -2721,6 +2724,7 @@ namespace Ixtario.Controls
                     g.DrawString("нет линии", new Font("Arial", 10f, System.Drawing.FontStyle.Regular), s, new Rectangle(0, 0, 60, 10), f);
                     s.Dispose();
                 }
+                g.Dispose();
                 this.imageList1.Images.Add(b);
 
                 VIBlend.WinForms.Controls.ListItem l = new VIBlend.WinForms.Controls.ListItem();
@@ -2744,6 +2748,7 @@ namespace Ixtario.Controls
                 // on the same mapping.
                 p.DashStyle = (DashStyle)i;
                 g.DrawLine(p, new Point(0, 5), new Point(60, 5));
+                g.Dispose(); p.Dispose();
 
                 this.imageList3.Images.Add(b);
                 VIBlend.WinForms.Controls.ListItem l = new VIBlend.WinForms.Controls.ListItem();
