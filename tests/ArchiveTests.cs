@@ -82,7 +82,8 @@ namespace Tests
             string dir = Paths.CopyDb();
             UseDb(dir);
             string imageB = Path.Combine(Paths.NewTemp(), "image.bin");
-            PanelStandIn panel = new PanelStandIn();
+            // радиоустройство типа 2 по адресу 1 в зоне 3
+            PanelStandIn panel = new PanelStandIn(CommunicatorTests.SeedImage(delegate (byte[] image) { image[3477] = 2; image[3478] = 3; }));
             using (panel)
             using (ProgramHost host = new ProgramHost())
             {
@@ -90,9 +91,13 @@ namespace Tests
                 Assert.Equal("В архиве отсутствует подключенный прибор!", Label(host));
                 Save(host, "Первая");
                 Assert.Equal("В архиве имеется подключенный прибор!", Label(host));
-                // тот же прибор сохраняется в ту же запись
-                Save(host, "Первая снова");
+                // тот же прибор сохраняется в ту же запись; пропавшая запись коммуникатора
+                // создается заново, как при первом сохранении
                 OleDbConnection conn = Open(dir + @"\Integrity.sar");
+                Func.getInsertDb(conn, "delete from МОДЕМ");
+                Save(host, "Первая снова");
+                Assert.Equal(323, ((byte[])Func.getSelectDb(conn, "select ДАННЫЕ from МОДЕМ")[0][0]).Length);
+                Assert.Equal(1025, ((byte[])Func.getSelectDb(conn, "select ДАННЫЕ2 from МОДЕМ")[0][0]).Length);
                 Assert.Equal(1, Func.getSelectDb(conn, "select * from ПРИБОР").Count);
                 Assert.Equal("Первая снова", Func.getSelectDb(conn, "select ХАРАКТЕРИСТИКА from ПРИБОР")[0][0]);
                 Assert.Equal(8, Func.getSelectDb(conn, "select * from ЗОНА").Count);
@@ -116,10 +121,18 @@ namespace Tests
                     Read(host);
                     Save(host, "Вторая");
                     Assert.Equal(2, Func.getSelectDb(conn, "select * from ПРИБОР").Count);
+                    // у каждого прибора свое устройство по адресу 1
+                    Save(host, "Вторая снова");
+                    Assert.Equal(2, Func.getSelectDb(conn, "select * from ДАТЧИК").Count);
 
-                    // раздел первой зоны и радиоустройство (адрес, тип, зона) выбранной конфигурации
+                    // раздел первой зоны, мастер-ключ и радиоустройство (адрес, тип, зона)
+                    // выбранной конфигурации; без полного блока коммуникатора конфигурация
+                    // тоже загружается
+                    Func.getUpdatеDb(conn, "update МОДЕМ set ДАННЫЕ2 = NULL where КОД_ПРИБОРА = (select КОД_ПРИБОРА from ПРИБОР where ХАРАКТЕРИСТИКА = 'Первая снова')");
                     Load(host, 0);
                     Assert.Equal("Раздел 1", Cell(host, "DGVSHParamm", 1));
+                    Assert.Equal("Мастер ключ", ReadWriteTests.Cell(host, "DGVKey", 1, 2));
+                    Assert.Equal("Тип 2", Cell(host, "DGVDeviceZone", 2));
                     Load(host, 1);
                     Assert.Equal("Раздел 3", Cell(host, "DGVSHParamm", 1));
                     Assert.Equal("1", Cell(host, "DGVDeviceZone", 1));

@@ -159,6 +159,29 @@ namespace Tests
                 Assert.Equal("Вы действительно хотите удалить ключ? (2шт.)", host.Dialogs.Last);
                 Assert.Equal(0, KeyRows(host));
                 Assert.Equal(-1, host.Ui(delegate { return Reflect.Get<Granit>(host.Form, "pribor")._arrKey[1]._tma; }));
+
+                // после удаления первого ключа строка 0 - ключ 2: правка и удаление выделенной
+                // строки доходят до ключа по его номеру
+                ReadWriteTests.Read(host);
+                host.Ui(delegate
+                {
+                    vDataGridView keys = Grid(host, "DGVKey");
+                    ReadWriteTests.Click(keys, keys.RowsHierarchy.Items[0], keys.ColumnsHierarchy.Items[0]);
+                });
+                host.Call("btDelKey_Click", null, EventArgs.Empty);
+                Assert.Equal("Вы действительно хотите удалить ключ '0000127C3A5E01'?", host.Dialogs.Last);
+                host.Ui(delegate
+                {
+                    vDataGridView keys = Grid(host, "DGVKey");
+                    ReadWriteTests.Click(keys, keys.RowsHierarchy.Items[0], keys.ColumnsHierarchy.Items[4]);
+                    Reflect.Get<TextBox>(host.Form, "tb").Text = "Директор";
+                });
+                Assert.Equal("Директор", host.Ui(delegate { return Reflect.Get<Granit>(host.Form, "pribor")._arrKey[1]._def; }));
+                host.Ui(delegate { Grid(host, "DGVKey").RowsHierarchy.Items[0].Selected = true; });
+                host.Call("btDelKey_Click", null, EventArgs.Empty);
+                Assert.Equal("Вы действительно хотите удалить ключ '1234'?", host.Dialogs.Last);
+                Assert.Equal(0, KeyRows(host));
+                Assert.Equal(-1, host.Ui(delegate { return Reflect.Get<Granit>(host.Form, "pribor")._arrKey[1]._tma; }));
             }
         }
 

@@ -145,7 +145,12 @@ namespace Tests
         public void TheStateRefreshShowsAZoneAlarmAndTheDevices()
         {
             File.Delete(Paths.ConfIni);
-            using (PanelStandIn panel = new PanelStandIn(WithDevices(6)))
+            // версия БН-Р2 - байт 3465 (7); следующий байт пуст
+            string image = WithDevices(6);
+            byte[] bytes = File.ReadAllBytes(image);
+            bytes[3466] = 0;
+            File.WriteAllBytes(image, bytes);
+            using (PanelStandIn panel = new PanelStandIn(image))
             using (ProgramHost host = new ProgramHost())
             {
                 host.WaitIdle(30);
@@ -169,6 +174,8 @@ namespace Tests
                 Assert.Equal("Нет", Cell(host, "DGVStateDeviceRR", 0, 3));
                 Assert.Equal("Батарея - Разряжена", Cell(host, "DGVStateDeviceRR", 0, 4));
                 Assert.Equal("Тревога", Cell(host, "DGVStateDeviceRR", 0, 7));
+                int versions = host.Ui(delegate { return ReadWriteTests.Grid(host, "dgvVersSoftDevice").RowsHierarchy.Items.Count; });
+                Assert.Equal("7", Cell(host, "dgvVersSoftDevice", versions - 1, 0));
             }
         }
     }

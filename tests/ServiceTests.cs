@@ -71,8 +71,12 @@ namespace Tests
                 box.Close();
                 server.Kill();
 
-                // сервер недоступен: ошибка глотается, ничего не показывается
-                Assert.Null(CheckForUpdates(form, port));
+                // сервер недоступен: программа сообщает, что проверить не удалось
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    Assert.Null(CheckForUpdates(form, port));
+                    Assert.Equal("Не удалось проверить наличие обновлений.", dialogs.Last);
+                }
             }
             finally
             {

@@ -58,6 +58,12 @@ namespace Tests
                 Assert.Equal("Необходимо подключиться к базе АРМ Инженера не ниже версии 6.3.0", dialogs.Last);
                 Assert.False(Reflect.Get<ToolStripMenuItem>(form, "конфигурацияToolStripMenuItem").Enabled);
                 Assert.False(Reflect.Get<ToolStripMenuItem>(form, "записатьВПриборToolStripMenuItem1").Enabled);
+                // без годной базы архив и прибор недоступны и после подключения прибора
+                Assert.False(Reflect.Get<ToolStrip>(form, "toolStrip2").Enabled);
+                Reflect.Call(form, "isConnE", true);
+                Reflect.Call(form, "percentE");
+                Assert.False(Reflect.Get<ToolStripButton>(form, "toolStripButton1").Enabled);
+                Assert.False(Reflect.Get<ToolStripMenuItem>(form, "загрузитьИзАрхиваToolStripMenuItem").Enabled);
                 form.Dispose();
             }
             File.Delete(Paths.ConfIni);
@@ -73,6 +79,10 @@ namespace Tests
             Assert.Equal("второе значение", Ini.ReadValue("connectionStrings", "connIntegr", file));
             Assert.Equal("1", Ini.ReadValue("другая", "ключ", file));
             Assert.Equal("", Ini.ReadValue("connectionStrings", "нет", file));
+            // длинный путь: в файле больше 500 знаков Base64
+            string longValue = Func.GetConnectionString(@"C:\Базы конфигураций приборов охранно-пожарной сигнализации\Объект 12, корпус 3\Integrity.sar");
+            Ini.WriteValue("connectionStrings", "connIntegr", longValue, file);
+            Assert.Equal(longValue, Ini.ReadValue("connectionStrings", "connIntegr", file));
         }
     }
 }

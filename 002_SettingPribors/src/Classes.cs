@@ -55,10 +55,8 @@ namespace SettingPribors
         {
              StringBuilder stringValue = new StringBuilder(5000);
              // An absent key falls back to the empty default, so iOut is 0 and the method returns
-             // an empty string. The size argument of 500 caps how many characters the API copies.
-             // A stored Base64 string longer than that comes back cut short, and decoding it may
-             // then fail.
-             int iOut = GetPrivateProfileString(sSection, sKey, "",stringValue, 500, sFile);
+             // an empty string. The size argument is the buffer's capacity.
+             int iOut = GetPrivateProfileString(sSection, sKey, "",stringValue, stringValue.Capacity, sFile);
 
              // The return value of GetPrivateProfileString is the number of characters copied,
              // without the terminator, so only that many characters are decoded. Text in the file

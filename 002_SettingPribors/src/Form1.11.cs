@@ -31,7 +31,7 @@ namespace SettingPribors
                         // Closing resets the key mode even if no key was read. The null check
                         // covers the case where the dialog was never opened.
                         msBoxAddKey.Close();
-                        action = "";
+                        this.action = "";
                         actionKey = ""; 
                     }                   
                     break;
@@ -42,7 +42,7 @@ namespace SettingPribors
                     if (msBoxAddKey != null && msBoxAddKey._isHide)
                     {
                         msBoxAddKey.Close();
-                        action = "";
+                        this.action = "";
                         actionKey = "";
                     }
                     break;
@@ -53,7 +53,7 @@ namespace SettingPribors
                     if (msBoxAddKey != null && msBoxAddKey._isHide)
                     {
                         msBoxAddKey.Close();
-                        action = "";
+                        this.action = "";
                         actionKey = "";
                     }
                     break;
@@ -699,7 +699,7 @@ namespace SettingPribors
             // The comm and radio status is polled again after more than five seconds without a
             // reply. dt2 is refreshed by every decoded packet.
             TimeSpan ts = DateTime.Now.Subtract(dt2);
-            if (ts.Seconds > 5)
+            if (ts.TotalSeconds > 5)
             {
                 fillQueueReadEntity("changeKommRR");
                 dt2 = DateTime.Now;
@@ -846,7 +846,7 @@ namespace SettingPribors
                     {
                         if (pribor._arrModem[0] == null)
                         {
-                            pribor._arrModem[0] = new ModemGSM(1);
+                            pribor._arrModem[0] = new ModemIP(2);
                         }
                         else if (pribor._arrModem[0]._typeModem != 2)
                         {

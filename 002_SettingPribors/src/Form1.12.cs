@@ -11,7 +11,7 @@ namespace SettingPribors {
         /// archive connection every archive and device command is disabled whatever isConn says.
         /// </summary>
         private void isConnE(bool isConn) {
-            if (connIntegr != null) {
+            if (connIntegr != null && verDB != 0) {
                 if (this.vTabControl2.Enabled != isConn) {
                     this.vTabControl2.Enabled = isConn;
                 }
@@ -123,10 +123,10 @@ namespace SettingPribors {
                 сервисToolStripMenuItem.Enabled = true;
                 конфигурацияToolStripMenuItem.Enabled = true;
                 tsmSelectDB.Enabled = true;
-                // Archive and device commands come back only with an archive connection.
+                // Archive and device commands come back only with a validated archive database.
                 // toolStripButton2 is disabled without a connection but is not re-enabled here
                 // when one exists.
-                if (connIntegr != null) {
+                if (connIntegr != null && verDB != 0) {
                     записатьВПриборToolStripMenuItem.Enabled = true;
                     toolStripButton1.Enabled = true;
                     загрузитьИзАрхиваToolStripMenuItem.Enabled = true;

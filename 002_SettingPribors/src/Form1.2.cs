@@ -175,9 +175,6 @@ namespace SettingPribors
                     bool flag = false;
                     bool flag2 = false;
                     bool flag3 = false;
-                    this.connIntegr = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Integrity.sar"));
-                    this.connGraph = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Graphical.sar"));
-                    this.connArchiv = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Archive.sar"));
                     if (this.connIntegr.State != ConnectionState.Closed)
                     {
                         this.connIntegr.Close();
@@ -190,6 +187,9 @@ namespace SettingPribors
                     {
                         this.connArchiv.Close();
                     }
+                    this.connIntegr = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Integrity.sar"));
+                    this.connGraph = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Graphical.sar"));
+                    this.connArchiv = new OleDbConnection(Func.GetConnectionString(this.dirDB + "\\Archive.sar"));
                     this.connIntegr.Open();
                     this.connGraph.Open();
                     this.connArchiv.Open();
@@ -220,6 +220,7 @@ namespace SettingPribors
                     else
                     {
                         System.Windows.Forms.MessageBox.Show("Необходимо подключиться к базе АРМ Инженера не ниже версии 6.3.0", this.nameProgramms);
+                        this.verDB = 0;
                         this.isDbL();
                         this.Text = this.nameProgramms + "    База отсутствует.";
                         if (this.vTabControl2.Visible)
@@ -242,7 +243,7 @@ namespace SettingPribors
                     System.Windows.Forms.MessageBox.Show("Не удалось подключиться к базе данных. Проверьте наличие баз по указанному пути.", this.nameProgramms, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     this.connectDBDefault();
                     this.isDbL();
-                    if (this.connIntegr == null)
+                    if (this.connIntegr == null || this.verDB == 0)
                     {
                         this.Text = this.nameProgramms + "    База отсутствует.";
                         if (this.vTabControl2.Visible)
@@ -265,7 +266,7 @@ namespace SettingPribors
                     }
                 }
             }
-            else
+            else if (this.connIntegr != null)
             {
                 this.Text = this.nameProgramms + "    " + Func.getDirDB(this.connIntegr.DataSource);
             }
@@ -377,14 +378,11 @@ namespace SettingPribors
                 httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 using (Stream responseStream = httpWebResponse.GetResponseStream())
                 {
-                    int num = int.Parse(httpWebResponse.ContentLength.ToString());
-                    byte[] array = new byte[num];
-                    responseStream.Read(array, 0, num);
                     Encoding aSCII = Encoding.ASCII;
-                    string @string = aSCII.GetString(array);
+                    string @string = new StreamReader(responseStream, aSCII).ReadToEnd();
                     int num2 = @string.IndexOf("\r\n");
                     string text = @string.Substring(0, num2);
-                    string text2 = @string.Substring(num2 + 2, @string.Length - 5);
+                    string text2 = @string.Substring(num2 + 2, @string.Length - num2 - 2);
                     MsBox msBox = new MsBox();
                     if (this.versProgr < int.Parse(text))
                     {
@@ -405,6 +403,7 @@ namespace SettingPribors
             }
             catch
             {
+                System.Windows.Forms.MessageBox.Show("Не удалось проверить наличие обновлений.", this.nameProgramms);
             }
             if (httpWebResponse != null)
             {

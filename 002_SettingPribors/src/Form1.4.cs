@@ -329,19 +329,19 @@ namespace SettingPribors
                                 {
                                     ((ModemGSM)pribor._arrModem[0])._CountSIM = dat;
                                     // One SIM hides balance rows 2 and 3, and two SIMs show them.
-                                    // General row 11 is shown in both cases. Row 12 is shown only
-                                    // for 2 SIMs with DB version 632 or later. Any other count
-                                    // changes no row visibility here.
+                                    // With a Lavina database general row 11 is shown in both cases,
+                                    // and row 12 only for 2 SIMs with DB version 632 or later. Any
+                                    // other count changes no row visibility here.
                                     if (dat == 1)
                                     {
                                         DGVBalans.RowsHierarchy.Items[2].Hidden = true;
                                         DGVBalans.RowsHierarchy.Items[3].Hidden = true;
-                                        if (verDB >= 632 && dat == 1)
+                                        if (pribor._isDBLavina == 1 && verDB >= 632 && dat == 1)
                                         {
                                             DGVGenParamm.RowsHierarchy.Items[11].Hidden = false;
                                             DGVGenParamm.RowsHierarchy.Items[12].Hidden = true;
                                         }
-                                        else if (verDB < 632 && dat == 1)
+                                        else if (pribor._isDBLavina == 1 && verDB < 632 && dat == 1)
                                         {
                                             DGVGenParamm.RowsHierarchy.Items[11].Hidden = false;
                                             DGVGenParamm.RowsHierarchy.Items[12].Hidden = true;
@@ -351,12 +351,12 @@ namespace SettingPribors
                                     {
                                         DGVBalans.RowsHierarchy.Items[2].Hidden = false;
                                         DGVBalans.RowsHierarchy.Items[3].Hidden = false;
-                                        if (verDB >= 632 && dat == 2)
+                                        if (pribor._isDBLavina == 1 && verDB >= 632 && dat == 2)
                                         {
                                             DGVGenParamm.RowsHierarchy.Items[11].Hidden = false;
                                             DGVGenParamm.RowsHierarchy.Items[12].Hidden = false;
                                         }
-                                        else if (verDB < 632 && dat == 2)
+                                        else if (pribor._isDBLavina == 1 && verDB < 632 && dat == 2)
                                         {
                                             DGVGenParamm.RowsHierarchy.Items[11].Hidden = false;
                                             DGVGenParamm.RowsHierarchy.Items[12].Hidden = true;
@@ -709,12 +709,14 @@ namespace SettingPribors
             }
 
             // If the first item is disabled and nothing or that item is selected, the selection
-            // moves to index 1. This needs at least two items in cbZ.
+            // moves to the first enabled item (the last item if none is enabled).
             if (cbZ != null && cbZ.Items.Count > 0 && cbZ.Items[0].Enabled == false)
             {
                 if (cbZ.SelectedIndex == -1 || cbZ.SelectedIndex == 0)
                 {
-                    cbZ.SelectedIndex = 1;
+                    int first = 1;
+                    while (first < cbZ.Items.Count - 1 && cbZ.Items[first].Enabled == false) first++;
+                    cbZ.SelectedIndex = first;
                 }
             }
         }

@@ -285,8 +285,8 @@ namespace SettingPribors
        
         /// <summary>
         /// Re-reads the values into rows that already exist. createGridGenParamm must have run
-        /// first so that rows 0..12 exist. It does not re-apply the SIM numbers to rows 11 and 12
-        /// the way createGridGenParamm does.
+        /// first so that rows 0..12 exist. Rows 11 and 12 get the SIM numbers, as in
+        /// createGridGenParamm.
         /// </summary>
         private void fillGridGenParamm()
         {
@@ -296,6 +296,10 @@ namespace SettingPribors
             {
                 pribor.controlField(z, 0, "DGVGenParamm", connIntegr);
                 DGVGenParamm.CellsArea.SetCellValue(DGVGenParamm.RowsHierarchy.Items[z], DGVGenParamm.ColumnsHierarchy.Items[0], pribor.getTextParamm());
+                if (z == 11)
+                    DGVGenParamm.CellsArea.SetCellValue(DGVGenParamm.RowsHierarchy.Items[z], DGVGenParamm.ColumnsHierarchy.Items[0], pribor._nummSim1);
+                if (z == 12)
+                    DGVGenParamm.CellsArea.SetCellValue(DGVGenParamm.RowsHierarchy.Items[z], DGVGenParamm.ColumnsHierarchy.Items[0], pribor._nummSim2);
                 z++;
             }
             //Дополнительные поля для ЛАВИНЫ
@@ -489,12 +493,9 @@ namespace SettingPribors
                                 }
                             }
                             break;
-                        // This single-row version shows the DelSet icon for every non-zero zone
-                        // type, whereas fillGridHSIcons also requires _delSet != -1 and _mode ==
-                        // 3. The two tables can therefore disagree for the same zone until the
-                        // full refresh runs again.
+                        // As in fillGridHSIcons, the DelSet icon needs _delSet != -1 and _mode == 3.
                         case 3:
-                            if (pribor._arrLineIN[yyy]._typeLine != 0)
+                            if (pribor._arrLineIN[yyy]._delSet != -1 && pribor._arrLineIN[yyy]._typeLine != 0 && pribor._arrLineIN[yyy]._mode == 3)
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("DelSet" + pribor._arrLineIN[yyy]._delSet);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
@@ -505,10 +506,10 @@ namespace SettingPribors
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
                             break;
-                        // Unlike fillGridHSIcons, this single-row version shows the siren-delay
-                        // icon whatever _silent is set to.
+                        // As in fillGridHSIcons, the siren-delay icon is shown only for non-silent
+                        // zones.
                         case 5:
-                            if (pribor._arrLineIN[yyy]._typeLine != 0)
+                            if (pribor._arrLineIN[yyy]._typeLine != 0 && pribor._arrLineIN[yyy]._silent == 0)
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("delSir" + pribor._arrLineIN[yyy]._delSir);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");

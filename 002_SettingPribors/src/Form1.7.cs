@@ -86,9 +86,9 @@ namespace SettingPribors
                 HierarchyItem rowBNR2t = dgvVersSoftDevice.RowsHierarchy.Items.Add("БН-Р2");
                 rowBNR2t.Resizable = false;
                 rowBNR2t.Width = 220;
-                // The version for the БН-Р2 row is shown from byte 3465. A value of 255 there
-                // means it is not available.
-                if (dataSettings[3466] != 0 && dataSettings[3465] != 255)
+                // The version for the БН-Р2 row is shown from byte 3465. A value of 0 or 255
+                // there means it is not available.
+                if (dataSettings[3465] != 0 && dataSettings[3465] != 255)
                 {
                     dgvVersSoftDevice.CellsArea.SetCellValue(dgvVersSoftDevice.RowsHierarchy.Items[i], dgvVersSoftDevice.ColumnsHierarchy.Items[0], dataSettings[3465].ToString());
                 }

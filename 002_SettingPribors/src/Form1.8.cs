@@ -373,9 +373,9 @@ namespace SettingPribors
                     {
                         // In the single-row case _partition is not reset, unlike in the checkbox
                         // path.
-                        pribor._arrKey[Convert.ToInt32(DGVKey.RowsHierarchy.Items[selectRow].Caption) - 1]._tma = -1;
-                        pribor._arrKey[Convert.ToInt32(DGVKey.RowsHierarchy.Items[selectRow].Caption) - 1]._def = "";
-                        pribor._arrKey[Convert.ToInt32(DGVKey.RowsHierarchy.Items[selectRow].Caption) - 1]._tmk = "";
+                        pribor._arrKey[selectRow]._tma = -1;
+                        pribor._arrKey[selectRow]._def = "";
+                        pribor._arrKey[selectRow]._tmk = "";
                         checkOverflow();
                         fillGridKey();
                     }

@@ -44,7 +44,7 @@ namespace SettingPribors
                 {
                     vTabPage1.Enabled = false;
                     радиоустройстваToolStripMenuItem.Enabled = false;
-                    btAddKeyRR.Enabled = true;
+                    btAddKeyRR.Enabled = false;
                     DGVStateDeviceRR.Visible = false;
                     // A width of 0 hides the column without removing it, so column indexes stay
                     // the same in both modes.
@@ -247,7 +247,7 @@ namespace SettingPribors
             cb.Parent = dgv.Parent;
             tb.Parent = dgv.Parent;
             // Set the bounds of the cell based on scroll
-            dgvCellBounds.Offset(dgv.HorizontalScroll + dgv.RowsHierarchy.Width + dgv.Location.X, dgv.ColumnsHierarchy.Height + dgv.VerticalScroll + dgv.Location.Y);
+            dgvCellBounds.Offset(dgv.RowsHierarchy.Width + dgv.Location.X - dgv.HorizontalScroll, dgv.ColumnsHierarchy.Height - dgv.VerticalScroll + dgv.Location.Y);
             string text = SetEditControl(dgvCellBounds);
 
             // The cell text is replaced with the value the editor shows at the moment it opens.
@@ -573,7 +573,7 @@ namespace SettingPribors
                     }
                 case "DGVKey":
                     {
-                        pribor._arrKey[rowGrid]._def = tb.Text;
+                        pribor._arrKey[Convert.ToInt32(DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1]._def = tb.Text;
                         DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[columnGrid], tb.Text);
                         break;
                     }

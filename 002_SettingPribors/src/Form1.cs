@@ -540,7 +540,7 @@ namespace SettingPribors
             this.Controls.Add(tb);
 
             //инициализация
-            if (connIntegr == null)
+            if (connIntegr == null || verDB == 0)
             {
                 if (vTabControl2.Visible == true)
                 {
@@ -578,6 +578,11 @@ namespace SettingPribors
             try
             {
                 dirDB = Application.StartupPath + @"\DB";
+                // Connections left by a failed choice are closed before the bundled set replaces
+                // them.
+                if (connIntegr != null) connIntegr.Close();
+                if (connGraph != null) connGraph.Close();
+                if (connArchiv != null) connArchiv.Close();
 
                 bool isDBIntegr = false;
                 bool isDBGraph = false;
@@ -625,6 +630,7 @@ namespace SettingPribors
                     MessageBox.Show("Не удалось подключиться к базе данных. Проверьте наличие баз по указанному пути.",
                                 nameProgramms, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     dirDB = "";
+                    verDB = 0;
                     isDbL();
                 }
             }
@@ -633,6 +639,7 @@ namespace SettingPribors
                 MessageBox.Show("Не удалось подключиться к базе данных. Проверьте наличие баз по указанному пути.",
                             nameProgramms, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 dirDB = "";
+                verDB = 0;
                 isDbL();
             }
         }

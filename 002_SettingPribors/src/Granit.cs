@@ -2043,7 +2043,7 @@ namespace SettingPribors
             }
             else
             {
-                bConvertKomm[0] = 0xFF;
+                bConvertKomm[60] = 0xFF;
             }
 
             // для sim2 запрос баланса
@@ -2055,7 +2055,7 @@ namespace SettingPribors
             }
             else
             {
-                bConvertKomm[0] = 0xFF;
+                bConvertKomm[91] = 0xFF;
             }
 
             // нижний порог баланса sim1
@@ -2439,7 +2439,7 @@ namespace SettingPribors
 
                         #region преобразование атрибута
                         int attribute = 0;
-                        // Key attribute to database key type: 1 maps to 2, 2 maps to 4, 126 maps
+                        // Key attribute to database key type: 1 maps to 2, 2 maps to 4, 3 maps
                         // to 1. Other attributes give 0. fillFieldInDB applies the reverse
                         // mapping.
                         switch (key._tma)
@@ -2450,7 +2450,7 @@ namespace SettingPribors
                             case 2:
                                 attribute = 4;  // Ключ отдела
                                 break;
-                            case 126:
+                            case 3:
                                 attribute = 1;  // Мастер ключ
                                 break;
                         }
@@ -2577,7 +2577,7 @@ namespace SettingPribors
                     }
                     nummKan++;
                     dvSearchKan = Func.getSelectDb(connIntegr, "select Count(*) from КАНАЛ WHERE ТЕЛЕФОН = '" + sqlText(nummSim2) + "'");
-                    if (Convert.ToInt32(dvSearchKan[0][0]) == 1)
+                    if (Convert.ToInt32(dvSearchKan[0][0]) > 0)
                     {
                         Func.getInsertDb(connIntegr, "insert into КАНАЛ(КОД_МОДЕМА, КОД_ТИПА_КАНАЛА, ТЕЛЕФОН, НОМЕР) values (" + dvMod[0][0] + ", 2, '', " + nummKan + ")");
                     }
@@ -2666,21 +2666,21 @@ namespace SettingPribors
                     });
                     foreach (RR rr in lrr)
                     {
-                        // Sensors are matched by address only. Type -1 deletes the sensor and its
-                        // map element. A changed type replaces the row, and a missing row is
-                        // inserted.
-                        DataView dvDevice = Func.getSelectDb(connIntegr, "select КОД_ДАТЧИКА, КОД_ТИПА_ДАТЧИКА from ДАТЧИК where НОМЕР_ДАТЧИКА = " + rr._addressDevice);
+                        // Sensors are matched by address on this device. Type -1 deletes the
+                        // sensor and its map element. A changed type replaces the row, and a
+                        // missing row is inserted.
+                        DataView dvDevice = Func.getSelectDb(connIntegr, "select КОД_ДАТЧИКА, КОД_ТИПА_ДАТЧИКА from ДАТЧИК where НОМЕР_ДАТЧИКА = " + rr._addressDevice + " and КОД_ПРИБОРА = " + idPribor);
                         if (dvDevice != null && dvDevice.Count != 0 && rr._typeDevice == -1)
                         {
-                            Func.getInsertDb(connIntegr, "delete ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
-                            Func.getInsertDb(connIntegr, "delete ЭЛЕМЕНТЫ_КАРТЫ where ССЫЛКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
+                            Func.getInsertDb(connIntegr, "delete from ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
+                            Func.getInsertDb(connIntegr, "delete from ЭЛЕМЕНТЫ_КАРТЫ where ССЫЛКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
                         }
                         else if (dvDevice != null && dvDevice.Count != 0 && rr._typeDevice != -1)
                         {
                             if (rr._typeDevice != Convert.ToInt32(dvDevice[0]["КОД_ТИПА_ДАТЧИКА"]) && rr._typeDevice != 34)
                             {
-                                Func.getInsertDb(connIntegr, "delete ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
-                                Func.getInsertDb(connIntegr, "insert into ДАТЧИК(КОД_ТИПА_ДАТЧИКА, КОД_ЗОНЫ, НОМЕР_ДАТЧИКА, КОД_ПРИБОРА) values (" + rr._typeDevice + ", " + dvZone[0][0] + ", " + (rr._nummDevice + 1) + ", " + idPribor + ")");
+                                Func.getInsertDb(connIntegr, "delete from ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvDevice[0]["КОД_ДАТЧИКА"]));
+                                Func.getInsertDb(connIntegr, "insert into ДАТЧИК(КОД_ТИПА_ДАТЧИКА, КОД_ЗОНЫ, НОМЕР_ДАТЧИКА, КОД_ПРИБОРА) values (" + rr._typeDevice + ", " + dvZone[0][0] + ", " + rr._addressDevice + ", " + idPribor + ")");
                             }
                         }
                         else if (dvDevice == null || dvDevice.Count == 0)
@@ -2758,7 +2758,7 @@ namespace SettingPribors
                             case 2:
                                 attribute = 4;  // Ключ отдела
                                 break;
-                            case 126:
+                            case 3:
                                 attribute = 1;  // Мастер ключ
                                 break;
                         }
@@ -2912,12 +2912,21 @@ namespace SettingPribors
                 else
                 {
                     command = connIntegr.CreateCommand();
-                    // With no communicator row yet, one is inserted with the full block in ДАННЫЕ,
-                    // and its key is read back for the channel rows.
-                    command.CommandText = "insert into МОДЕМ(КОД_ПРИБОРА, КОД_ТИПА_МОДЕМА, НОМЕР_МОДЕМА, КОД_ГОРОДА, ДАННЫЕ) values (" + idPribor + ", 8, " + nummModem + ", " + dvCity[0][0].ToString() + ", @Data)";
+                    // With no communicator row yet, one is inserted as in createPriborDB: the SIM
+                    // count in ДАННЫЕ and, above version 631, the full block in ДАННЫЕ2. Its key is
+                    // read back for the channel rows.
+                    byte[] dataModem = new byte[323];
+                    dataModem[2] = (byte)((ModemGSM)arrModem[0])._CountSIM;
+                    command.CommandText = "insert into МОДЕМ(КОД_ПРИБОРА, КОД_ТИПА_МОДЕМА, НОМЕР_МОДЕМА, КОД_ГОРОДА, ДАННЫЕ" + (verDB > 631 ? ", ДАННЫЕ2" : "") + ") values (" + idPribor + ", 8, " + nummModem + ", " + dvCity[0][0].ToString() + ", @Data" + (verDB > 631 ? ", @Data2" : "") + ")";
                     parData = new OleDbParameter("@Data", OleDbType.VarBinary);
-                    parData.Value = dataMod;
+                    parData.Value = dataModem;
                     command.Parameters.Add(parData);
+                    if (verDB > 631)
+                    {
+                        parData = new OleDbParameter("@Data2", OleDbType.VarBinary);
+                        parData.Value = dataMod;
+                        command.Parameters.Add(parData);
+                    }
                     command.ExecuteNonQuery();
 
                     DataView dvMod = Func.getSelectDb(connIntegr, "Select Max(НОМЕР_МОДЕМА) from МОДЕМ where КОД_ПРИБОРА = " + idPribor);
@@ -3104,7 +3113,7 @@ namespace SettingPribors
                             key._tma = 2;       // ключ отдела
                             break;
                         case 1:
-                            key._tma = 126;     // мастер ключ
+                            key._tma = 3;       // мастер ключ
                             break;
                     }
                     key._nummKey = i;
@@ -3143,7 +3152,7 @@ namespace SettingPribors
                 ((ModemGSM)arrModem[0])._CountSIM = ((byte[])dvModem[0]["ДАННЫЕ"])[2];
                 // If ДАННЫЕ2 is null, a zeroed block is decoded instead. Every field then reads as
                 // 0, and the balance strings as empty.
-                byte[] dataModem = dvModem[0]["ДАННЫЕ2"] != System.DBNull.Value ? (byte[])dvModem[0]["ДАННЫЕ2"] : new byte[323];
+                byte[] dataModem = dvModem[0]["ДАННЫЕ2"] != System.DBNull.Value ? (byte[])dvModem[0]["ДАННЫЕ2"] : new byte[1024 + 1];
                 arrPriborInByteKomm(dataModem);
 
                 // Users are read from the same offsets as in the device image, 120 + 32*i.
