@@ -3357,8 +3357,8 @@ namespace Ixtario.Controls
                 // Size comes from the selected list text (with none selected the element keeps its
                 // size), and the font name from the font combo.
                 // Bold, italic, underline and strikeout are combined as flags.
-                Font fn = new Font(this.fcb.SelectedFont.Name, this.comboBox1.SelectedItem == null ? ((StringEl)graphPanel1.GetCurrentEl()).FontText.Size : (float)Convert.ToDecimal(this.comboBox1.SelectedItem), fs);
                 StringEl se = graphPanel1.GetCurrentEl() as StringEl;
+                Font fn = new Font(this.fcb.SelectedFont.Name, this.comboBox1.SelectedItem == null ? se.FontText.Size : (float)Convert.ToDecimal(this.comboBox1.SelectedItem), fs);
                 se.FontText = fn;
             }
         }
