@@ -161,8 +161,9 @@ namespace Tests
                 panel.Send("dev 0 flags C2");
                 Assert.True(host.Wait(delegate { return panel.Count("device 0 flags C2") == 1; }, 10));
                 host.Ui(delegate { Reflect.Get<vButton>(host.Form, "btUpdate").PerformClick(); });
-                // блок 227 читается последним, по нему заполняется таблица устройств
-                Assert.True(host.Wait(delegate { return ReadWriteTests.Grid(host, "DGVStateDeviceRR").RowsHierarchy.Items.Count == 1; }, 30), "no devices");
+                // блок 227 читается последним, по нему заполняется таблица устройств (после полного
+                // чтения в ней уже есть устройство 0, но без тревоги)
+                Assert.True(host.Wait(delegate { return ReadWriteTests.Grid(host, "DGVStateDeviceRR").RowsHierarchy.Items.Count == 1 && Cell(host, "DGVStateDeviceRR", 0, 7) == "Тревога"; }, 30), "no devices");
                 Assert.Equal("Тревога", Cell(host, "DGVStateLine", 1, 1));
                 Assert.Equal("3.5 В.", Cell(host, "DGVStateLine", 1, 2));
                 Assert.Equal("Норма", Cell(host, "DGVStateLine", 0, 1));

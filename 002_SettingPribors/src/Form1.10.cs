@@ -864,9 +864,6 @@ namespace SettingPribors
                         fillGrids();
 
                         ((Control)vTabControl2).Visible = true;
-                        // actionRead is cleared only on success, so later blocks of this read are
-                        // handled by neither branch.
-                        actionRead = "";
                         vTabControl2.SelectedIndex = 0;
                         statusStrip1.BeginInvoke(new isConnectD(isConnE), isConnect);
                         
@@ -887,6 +884,9 @@ namespace SettingPribors
                 {
                     fillStateDeviceRR();
                     fillGridDeviceZone();
+                    // The device states are the last state blocks of a full read, so the read
+                    // ends here.
+                    actionRead = "";
                 }
                 isDbL();
 

@@ -137,8 +137,9 @@ namespace SettingPribors {
                     загрузитьИзАрхиваToolStripMenuItem.Enabled = false;
                     toolStripButton2.Enabled = false;
                 }
-                // Settings-dependent commands return only while the settings tabs are shown.
-                if (this.vTabControl2.Visible == true) {
+                // Settings-dependent commands return only while the settings tabs are shown and,
+                // as in isConnE, a validated archive database is open.
+                if (this.vTabControl2.Visible == true && connIntegr != null && verDB != 0) {
                     печатьКарточкиToolStripMenuItem.Enabled = true;
                     toolStripButton6.Enabled = true;
                     сохранитьВАрхивToolStripMenuItem.Enabled = true;
