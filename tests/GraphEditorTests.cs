@@ -43,6 +43,17 @@ namespace Tests
             return b;
         }
 
+        /// <summary>The editor filling a shown 800x600 form, as the program hosts it.</summary>
+        static Form Shown(GraphEditor editor)
+        {
+            Form form = new Form();
+            form.Size = new Size(800, 600);
+            editor.Dock = DockStyle.Fill;
+            form.Controls.Add(editor);
+            form.Show();
+            return form;
+        }
+
         /// <summary>The canvas as drawn now, as PNG bytes.</summary>
         static string Picture(GraphPanel p)
         {
@@ -265,12 +276,8 @@ namespace Tests
         [Fact]
         public void TextIsAlignedStyledAndGivenAFontInTheEditor()
         {
-            Form form = new Form();
-            form.Size = new Size(800, 600);
             GraphEditor editor = new GraphEditor();
-            editor.Dock = DockStyle.Fill;
-            form.Controls.Add(editor);
-            form.Show();
+            Form form = Shown(editor);
             editor.EditMode = true;
             GraphPanel p = Reflect.Get<GraphPanel>(editor, "graphPanel1");
             // "Добавить текст": выравнивание выбирается до того, как есть элемент
@@ -301,12 +308,8 @@ namespace Tests
         [Fact]
         public void InViewModeAnAlarmIconSwingsAndTheWheelZooms()
         {
-            Form form = new Form();
-            form.Size = new Size(800, 600);
             GraphEditor editor = new GraphEditor();
-            editor.Dock = DockStyle.Fill;
-            form.Controls.Add(editor);
-            form.Show();
+            Form form = Shown(editor);
             GraphPanel p = Reflect.Get<GraphPanel>(editor, "graphPanel1");
             IconEl sensor = new IconEl(1001, Pts(10, 10, 42, 42), Bmp(Color.Red), 2, 7, "Датчик 1001", "");
             sensor.Status = enumStatusOfElement.Alarm;
