@@ -7,7 +7,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build SettingPribors.slnx -nologo -v q -clp:ErrorsOnly
-BIN=002_SettingPribors/bin/Debug
+BIN=SettingPribors/bin/Debug
 WORK=${TMPDIR:-/tmp}/settingpribors
 mkdir -p "$WORK"
 cp stubs/fupdate/bin/Debug/fupdate.exe "$BIN/"

@@ -1,6 +1,6 @@
 /*
  * Stands in for the Windows profile API of Kernel32.dll (GetPrivateProfileString,
- * WritePrivateProfileString) that Ini in 002_SettingPribors/src/Classes.cs imports.
+ * WritePrivateProfileString) that Ini in SettingPribors/src/Classes.cs imports.
  * Mono maps "Kernel32.dll" to this library through the <dllmap> in the program's App.config.
  *
  * Ini declares the imports with CharSet.Auto; Mono on Linux passes such strings (and the

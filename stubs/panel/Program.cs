@@ -32,7 +32,7 @@
 //     dotnet build stubs/panel/panel.csproj
 //     gcc -shared -fPIC -O2 -o stubs/tty/libtty.so stubs/tty/tty.c -ldl
 //     mono stubs/panel/bin/Debug/panel.exe /tmp/panel/image.bin /tmp/panel/panel.fifo &
-//     LD_PRELOAD=$PWD/stubs/tty/libtty.so MONO_IOMAP=all mono 002_SettingPribors/bin/Debug/SettingPribors.exe
+//     LD_PRELOAD=$PWD/stubs/tty/libtty.so MONO_IOMAP=all mono SettingPribors/bin/Debug/SettingPribors.exe
 //
 // TEST COMMANDS
 //   key <14 hex> [tt]     a key at the reader: 8C FF 68 k0..k6 00 CS

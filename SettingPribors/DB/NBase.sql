@@ -1,6 +1,6 @@
--- NBase.sar (conn): только таблица [Image] - значки грида шлейфов. LoadImageList (Form1.7.cs)
+-- NBase.sar (conn): только таблица [Image] - значки грида шлейфов. LoadImageList (Form1.DeviceAndGsmStates.cs)
 -- кладёт каждую картинку в imgListIconHS под ключом NameImage + [Value]; fillGridHSIcons и
--- fillGridHSIconsOne (Form1.5.cs) ищут ключи "Note", "numPcn", "Mode", "DelSet", "silent",
+-- fillGridHSIconsOne (Form1.SettingsGrids.cs) ищут ключи "Note", "numPcn", "Mode", "DelSet", "silent",
 -- "delSir", "delSirZv" + значение поля шлейфа, "Mode0r" и "empty".
 -- Значки - пустые заполнители (прозрачный PNG 16x16). Сборка делает DB/NBase.sar (sqlite3).
 CREATE TABLE [Image] (Id INTEGER PRIMARY KEY AUTOINCREMENT, NameImage TEXT NOT NULL, [Value] TEXT NOT NULL DEFAULT '', img BLOB NOT NULL);
