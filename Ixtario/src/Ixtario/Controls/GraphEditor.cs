@@ -148,395 +148,65 @@ namespace Ixtario.Controls
         public delegate void DelegatOfMouseClickEllement(object source, MouseEventArgs e, GraphEllement ge, int index);    // щелчок мышкой на графическом элементе
         public delegate void DelegatOfMouseDoubleClickEllement(object source, MouseEventArgs e, GraphEllement ge, int index); // двойной щелчок мышкой на графическом элементе
 
-        private DelegatOfAddingActIcon addingActIcon;
-        private DelegatOfDeleting deleting;
-        private DelegatOfAddedCoverageArea addedCoverageArea;
-        private DelegatOfChangeEditStatus changeEditStatus;	// событие - изменился признак необходимости сохранения в БД
-        private DelegatOfPrintPage printPage;
-        private DelegatOfClickHelp clickHelp;    // помощь
-        private DelegatOfClickNavigate clickNavigate;
-        private DelegatOfClickSaveInDB clickSaveInDB;    // сохранить в БД
-
-        private DelegatOfMouseDownEllement mouseDownEllement;
-        private DelegatOfMouseUpEllement mouseUpEllement;
-        private DelegatOfMouseClickEllement mouseClickEllement;
-        private DelegatOfMouseDoubleClickEllement mouseDoubleClickEllement;
         #endregion
 
         #region Событиия
         /// <summary>
         /// Добавляется интерактивная иконка
         /// </summary>
-        public event DelegatOfAddingActIcon AddingActIcon
-        {
-            add
-            {
-                // Adds the handler without a lock: the combined delegate is swapped in only if the
-                // field still holds the snapshot, and the loop retries if another thread changed
-                // it in between. Every add and remove accessor below follows this pattern.
-                DelegatOfAddingActIcon handlerTmp = addingActIcon;
-                DelegatOfAddingActIcon handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfAddingActIcon handlerNew = (DelegatOfAddingActIcon)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref addingActIcon, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                // Removal uses the same compare-and-swap retry, so a handler is never lost to a
-                // concurrent add.
-                DelegatOfAddingActIcon handlerTmp = addingActIcon;
-                DelegatOfAddingActIcon handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfAddingActIcon handlerNew = (DelegatOfAddingActIcon)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref addingActIcon, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfAddingActIcon AddingActIcon;
 
 
         /// <summary>
         /// Удаляется графический элемент
         /// </summary>
-        public event DelegatOfDeleting Deleting
-        {
-            add
-            {
-                DelegatOfDeleting handlerTmp = deleting;
-                DelegatOfDeleting handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfDeleting handlerNew = (DelegatOfDeleting)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref deleting, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfDeleting handlerTmp = deleting;
-                DelegatOfDeleting handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfDeleting handlerNew = (DelegatOfDeleting)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref deleting, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfDeleting Deleting;
         /// <summary>
         /// Добавляется зона покрытия
         /// </summary>
-        public event DelegatOfAddedCoverageArea AddedCoverageArea
-        {
-            add
-            {
-                DelegatOfAddedCoverageArea handlerTmp = addedCoverageArea;
-                DelegatOfAddedCoverageArea handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfAddedCoverageArea handlerNew = (DelegatOfAddedCoverageArea)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref addedCoverageArea, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfAddedCoverageArea handlerTmp = addedCoverageArea;
-                DelegatOfAddedCoverageArea handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfAddedCoverageArea handlerNew = (DelegatOfAddedCoverageArea)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref addedCoverageArea, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfAddedCoverageArea AddedCoverageArea;
         /// <summary>
         /// Изменился признак необходимости сохранения в БД
         /// </summary>
-        public event DelegatOfChangeEditStatus ChangeEditStatus
-        {
-            add
-            {
-                DelegatOfChangeEditStatus handlerTmp = changeEditStatus;
-                DelegatOfChangeEditStatus handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfChangeEditStatus handlerNew = (DelegatOfChangeEditStatus)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref changeEditStatus, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfChangeEditStatus handlerTmp = changeEditStatus;
-                DelegatOfChangeEditStatus handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfChangeEditStatus handlerNew = (DelegatOfChangeEditStatus)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref changeEditStatus, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfChangeEditStatus ChangeEditStatus;
         /// <summary>
         /// Печать страницы
         /// </summary>
-        public event DelegatOfPrintPage PrintPage
-        {
-            add
-            {
-                DelegatOfPrintPage handlerTmp = printPage;
-                DelegatOfPrintPage handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfPrintPage handlerNew = (DelegatOfPrintPage)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref printPage, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfPrintPage handlerTmp = printPage;
-                DelegatOfPrintPage handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfPrintPage handlerNew = (DelegatOfPrintPage)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref printPage, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfPrintPage PrintPage;
 
         /// <summary>
         /// Нажатие на помощь
         /// </summary>
-        public event DelegatOfClickHelp ClickHelp
-        {
-            add
-            {
-                DelegatOfClickHelp handlerTmp = clickHelp;
-                DelegatOfClickHelp handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickHelp handlerNew = (DelegatOfClickHelp)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickHelp, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfClickHelp handlerTmp = clickHelp;
-                DelegatOfClickHelp handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickHelp handlerNew = (DelegatOfClickHelp)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickHelp, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfClickHelp ClickHelp;
 
 
         /// <summary>
         /// Нажатие на назад, вперед
         /// </summary>
-        public event DelegatOfClickNavigate ClickNavigate
-        {
-            add
-            {
-                DelegatOfClickNavigate handlerTmp = clickNavigate;
-                DelegatOfClickNavigate handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickNavigate handlerNew = (DelegatOfClickNavigate)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickNavigate, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfClickNavigate handlerTmp = clickNavigate;
-                DelegatOfClickNavigate handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickNavigate handlerNew = (DelegatOfClickNavigate)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickNavigate, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfClickNavigate ClickNavigate;
 
         /// <summary>
         /// Нажатие на сохранение в БД
         /// </summary>
-        public event DelegatOfClickSaveInDB ClickSaveInDB
-        {
-            add
-            {
-                DelegatOfClickSaveInDB handlerTmp = clickSaveInDB;
-                DelegatOfClickSaveInDB handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickSaveInDB handlerNew = (DelegatOfClickSaveInDB)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickSaveInDB, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfClickSaveInDB handlerTmp = clickSaveInDB;
-                DelegatOfClickSaveInDB handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfClickSaveInDB handlerNew = (DelegatOfClickSaveInDB)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref clickSaveInDB, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfClickSaveInDB ClickSaveInDB;
 
         // графические элементы
         /// <summary>
         /// Готов к захвату мышкой графического элемента
         /// </summary>
-        public event DelegatOfMouseDownEllement MouseDownEllement
-        {
-            add
-            {
-                DelegatOfMouseDownEllement handlerTmp = mouseDownEllement;
-                DelegatOfMouseDownEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseDownEllement handlerNew = (DelegatOfMouseDownEllement)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseDownEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfMouseDownEllement handlerTmp = mouseDownEllement;
-                DelegatOfMouseDownEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseDownEllement handlerNew = (DelegatOfMouseDownEllement)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseDownEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfMouseDownEllement MouseDownEllement;
         /// <summary>
         /// У мыши освободился графический элемент
         /// </summary>
-        public event DelegatOfMouseUpEllement MouseUpEllement
-        {
-            add
-            {
-                DelegatOfMouseUpEllement handlerTmp = mouseUpEllement;
-                DelegatOfMouseUpEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseUpEllement handlerNew = (DelegatOfMouseUpEllement)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseUpEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfMouseUpEllement handlerTmp = mouseUpEllement;
-                DelegatOfMouseUpEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseUpEllement handlerNew = (DelegatOfMouseUpEllement)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseUpEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfMouseUpEllement MouseUpEllement;
         /// <summary>
         /// Щелчок мышкой на графическом элементе
         /// </summary>
-        public event DelegatOfMouseClickEllement MouseClickEllement
-        {
-            add
-            {
-                DelegatOfMouseClickEllement handlerTmp = mouseClickEllement;
-                DelegatOfMouseClickEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseClickEllement handlerNew = (DelegatOfMouseClickEllement)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseClickEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfMouseClickEllement handlerTmp = mouseClickEllement;
-                DelegatOfMouseClickEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseClickEllement handlerNew = (DelegatOfMouseClickEllement)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseClickEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfMouseClickEllement MouseClickEllement;
         /// <summary>
         /// Двойной щелчок мышкой на графическом элементе
         /// </summary>
-        public event DelegatOfMouseDoubleClickEllement MouseDoubleClickEllement
-        {
-            add
-            {
-                DelegatOfMouseDoubleClickEllement handlerTmp = mouseDoubleClickEllement;
-                DelegatOfMouseDoubleClickEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseDoubleClickEllement handlerNew = (DelegatOfMouseDoubleClickEllement)System.Delegate.Combine(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseDoubleClickEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-            remove
-            {
-                DelegatOfMouseDoubleClickEllement handlerTmp = mouseDoubleClickEllement;
-                DelegatOfMouseDoubleClickEllement handler;
-                do
-                {
-                    handler = handlerTmp;
-                    DelegatOfMouseDoubleClickEllement handlerNew = (DelegatOfMouseDoubleClickEllement)System.Delegate.Remove(handler, value);
-                    handlerTmp = System.Threading.Interlocked.CompareExchange(ref mouseDoubleClickEllement, handlerNew, handler);
-                }
-                while (handlerTmp != handler);
-            }
-        }
+        public event DelegatOfMouseDoubleClickEllement MouseDoubleClickEllement;
         #endregion
 
 
@@ -3431,12 +3101,12 @@ namespace Ixtario.Controls
         {
             // With mouseIconOnly set, only interactive icons reach the host's mouse events.
             if (this.mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (mouseClickEllement != null) mouseClickEllement(this, e, ge, index);
+            if (MouseClickEllement != null) MouseClickEllement(this, e, ge, index);
         }
         private void graphPanel1_MouseDoubleClickEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
             if (this.mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (mouseDoubleClickEllement != null) mouseDoubleClickEllement(this, e, ge, index);
+            if (MouseDoubleClickEllement != null) MouseDoubleClickEllement(this, e, ge, index);
         }
         private void graphPanel1_MouseDownEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
@@ -3481,19 +3151,19 @@ namespace Ixtario.Controls
             }
 
             if (this.mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (mouseDownEllement != null) mouseDownEllement(this, e, ge ,index);
+            if (MouseDownEllement != null) MouseDownEllement(this, e, ge ,index);
         }
 
         private void graphPanel1_MouseUpEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
             if (this.mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (mouseUpEllement != null) mouseUpEllement(this, e, ge, index);
+            if (MouseUpEllement != null) MouseUpEllement(this, e, ge, index);
         }
 
         private void graphPanel1_AddedCoverageArea(object source, IconEl ic)
         {
             ConfigurationEditor();
-            if (addedCoverageArea != null) addedCoverageArea(this, ic);
+            if (AddedCoverageArea != null) AddedCoverageArea(this, ic);
         }
 
         private void graphPanel1_LocationChanged(object sender, EventArgs e)
@@ -3608,9 +3278,9 @@ namespace Ixtario.Controls
                             // When the host handles Deleting, it alone decides about interactive
                             // icons, and no message box is shown. Otherwise the generic question
                             // is asked.
-                            if (deleting != null)
+                            if (Deleting != null)
                             {
-                                deleting(this, ref Cansel, ic);
+                                Deleting(this, ref Cansel, ic);
                                 return;
                             }
                         }
@@ -3873,8 +3543,8 @@ namespace Ixtario.Controls
                         bool Cansel = false;
                         // The host may fill in ids, tooltip, RTF description and status, or set
                         // Cansel to prevent the icon from being added.
-                        if (addingActIcon != null)
-                            addingActIcon(this, idAddIcon, ref idEl, ref idexmpl, ref idClassexmpl, ref tooltipText, ref descrtextRTF, ref status, ref Cansel);
+                        if (AddingActIcon != null)
+                            AddingActIcon(this, idAddIcon, ref idEl, ref idexmpl, ref idClassexmpl, ref tooltipText, ref descrtextRTF, ref status, ref Cansel);
                         if (Cansel == false)
                         {
                             IconEl iAct = new IconEl(idEl, tpoint, vxx1.Bmp, vxx1.IdClass, idexmpl, tooltipText, descrtextRTF);
@@ -3916,7 +3586,7 @@ namespace Ixtario.Controls
                 bool Cansel = false;
                 // The host gets toolTipe itself by ref, so any tooltip it sets replaces the one
                 // the caller passed; the template-name tooltipText is not used here.
-                if (addingActIcon != null) addingActIcon(this, idAddIcon, ref idEl, ref idexmpl, ref idClassexmpl, ref toolTipe, ref descrtextRTF, ref status, ref Cansel);
+                if (AddingActIcon != null) AddingActIcon(this, idAddIcon, ref idEl, ref idexmpl, ref idClassexmpl, ref toolTipe, ref descrtextRTF, ref status, ref Cansel);
 
                 if (Cansel == false)
                 {
@@ -4002,7 +3672,7 @@ namespace Ixtario.Controls
         /// </summary>
         private void graphPanel1_Edited(object source, EventArgs e)
         {
-            if (changeEditStatus != null) changeEditStatus(source, e);
+            if (ChangeEditStatus != null) ChangeEditStatus(source, e);
         }
 
         /// <summary>
@@ -4011,7 +3681,7 @@ namespace Ixtario.Controls
         private void f1_PrintPage(object sender, ref PrintPageEventArgs e)
         {
             // A host PrintPage handler replaces the built-in layout completely.
-            if (printPage != null) printPage(this, ref e, graphPanel1);
+            if (PrintPage != null) PrintPage(this, ref e, graphPanel1);
             else
             {
                 float fontH, wws, hws, k, x, y;
@@ -4187,7 +3857,7 @@ namespace Ixtario.Controls
         /// </summary>
         private void HelpButton_Click(object sender, EventArgs e)
         {
-            if (clickHelp != null) clickHelp(this, e);
+            if (ClickHelp != null) ClickHelp(this, e);
         }
 
         /// <summary>
@@ -4337,13 +4007,13 @@ namespace Ixtario.Controls
         {
             ToolStripButton b = sender as ToolStripButton;
             // Tag "1" marks Back and "0" marks Forward; each is cast to enumNavigate.
-            if (b != null && clickNavigate != null) clickNavigate(sender, (enumNavigate)Convert.ToInt32(b.Tag));
+            if (b != null && ClickNavigate != null) ClickNavigate(sender, (enumNavigate)Convert.ToInt32(b.Tag));
         }
 
         private void SaveMenuDB_Click(object sender, EventArgs e)
         {
             // The Schema getter is used, so the host receives the current map and element centres.
-            if (clickSaveInDB != null) clickSaveInDB(sender, this.Schema);
+            if (ClickSaveInDB != null) ClickSaveInDB(sender, this.Schema);
         }
 
         /// <summary>
