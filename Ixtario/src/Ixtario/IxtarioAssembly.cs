@@ -21,8 +21,8 @@ namespace Ixtario
         newIcon,
         newActIcon,
         Mark = 50,
-        Select = 0x33,
-        addCoverageArea = 0x3f
+        Select = 51,
+        addCoverageArea = 63
     }
 
     public enum enumActionLevel
