@@ -1749,15 +1749,15 @@ namespace Ixtario.Controls
                 schema.ArrMap = graphPanel1.MapToArray();
                 schema.TableRelayElements = graphPanel1.TableRelayElements;
                 // центры графических элементов
-                List<listIdEllXY> l_i = new List<listIdEllXY>();
+                List<listIdEllXY> centres = new List<listIdEllXY>();
                 foreach (GraphEllement g in graphPanel1._GraphObjects)
                 {
                     // The centre is the integer midpoint of the first two coordinates; for
                     // example, X values 10 and 31 give (10+31)/2 = 20. Each element needs at least
                     // two coordinates here.
-                    l_i.Add(new listIdEllXY(g.IdEl, (g.koordEl[0].X + g.koordEl[1].X)/2, (g.koordEl[0].Y + g.koordEl[1].Y)/2));
+                    centres.Add(new listIdEllXY(g.IdEl, (g.koordEl[0].X + g.koordEl[1].X)/2, (g.koordEl[0].Y + g.koordEl[1].Y)/2));
                 }
-                schema._listEll = l_i;
+                schema._listEll = centres;
                 return schema;
             }
         }
@@ -1890,8 +1890,8 @@ namespace Ixtario.Controls
             // Template icons are accepted only while the canvas has no elements; later calls
             // return without any change.
             if (graphPanel1.CountGraphObjects > 0) return;
-            TemplateIcon i = new TemplateIcon(idCl, flInter, b, nam, toolT);
-            graphPanel1.AddTemplateIcon(i);
+            TemplateIcon template = new TemplateIcon(idCl, flInter, b, nam, toolT);
+            graphPanel1.AddTemplateIcon(template);
         }
         /// <summary>
         /// Очищает шаблоны иконок
@@ -3500,8 +3500,7 @@ namespace Ixtario.Controls
                     sourc.LoadTextBox((StringEl)graphPanel1.GetCurrentEl());
                     break;
                 case enumActionEl.newPicture:
-                    Bitmap pt = null;
-                    PictureEl p = new PictureEl(0, tpoint, this.vComboBox1.SelectedIndex, this.vColorPicker1.SelectedColor, pt);
+                    PictureEl p = new PictureEl(0, tpoint, this.vComboBox1.SelectedIndex, this.vColorPicker1.SelectedColor, null);
                     p.LineStyle = (DashStyle)this.vComboBox2.SelectedIndex;
                     sourc.AddGraphElement(p);
                     sourc.LoadFotoEditor((PictureEl)graphPanel1.GetCurrentEl());
@@ -3528,16 +3527,16 @@ namespace Ixtario.Controls
                     }
                     break;
                 case enumActionEl.newActIcon:
-                    TemplateIcon vxx1 = graphPanel1.FindTemplateIcon(idAddIcon);
-                    if (vxx1 != null)
+                    TemplateIcon actTemplate = graphPanel1.FindTemplateIcon(idAddIcon);
+                    if (actTemplate != null)
                     {
                         // A template of the wrong kind ends the whole handler rather than only
                         // this case.
-                        if (vxx1.FlInteract == false) return;
+                        if (actTemplate.FlInteract == false) return;
                         int idEl = 0;
                         int idexmpl = 0;
                         int idClassexmpl = 0;
-                        string tooltipText = vxx1.Name;
+                        string tooltipText = actTemplate.Name;
                         string descrtextRTF = "";
                         enumStatusOfElement status = enumStatusOfElement.None;
                         bool Cansel = false;
@@ -3547,7 +3546,7 @@ namespace Ixtario.Controls
                             AddingActIcon(this, idAddIcon, ref idEl, ref idexmpl, ref idClassexmpl, ref tooltipText, ref descrtextRTF, ref status, ref Cansel);
                         if (Cansel == false)
                         {
-                            IconEl iAct = new IconEl(idEl, tpoint, vxx1.Bmp, vxx1.IdClass, idexmpl, tooltipText, descrtextRTF);
+                            IconEl iAct = new IconEl(idEl, tpoint, actTemplate.Bmp, actTemplate.IdClass, idexmpl, tooltipText, descrtextRTF);
                             iAct.Status = status;
                             iAct.IdClassExmpl = idClassexmpl;
                             graphPanel1.AddGraphElement(iAct);
@@ -3555,13 +3554,13 @@ namespace Ixtario.Controls
                     }
                     break;
                 case enumActionEl.newIcon:
-                    TemplateIcon vxx = graphPanel1.FindTemplateIcon(idAddIcon);
-                    if (vxx != null)
+                    TemplateIcon iconTemplate = graphPanel1.FindTemplateIcon(idAddIcon);
+                    if (iconTemplate != null)
                     {
-                        if (vxx.FlInteract == true) return;
-                        IconEl i = new IconEl(0, tpoint, vxx.Bmp, vxx.IdClass, vxx.Name);
-                        i.Status = enumStatusOfElement.None;
-                        graphPanel1.AddGraphElement(i);
+                        if (iconTemplate.FlInteract == true) return;
+                        IconEl icon = new IconEl(0, tpoint, iconTemplate.Bmp, iconTemplate.IdClass, iconTemplate.Name);
+                        icon.Status = enumStatusOfElement.None;
+                        graphPanel1.AddGraphElement(icon);
                     }
                     break;
             }
@@ -3572,15 +3571,15 @@ namespace Ixtario.Controls
         /// </summary>
         public void AddGraphElementInter(int idAddIcon, string name, string toolTipe, ref int idEl)
         {
-            TemplateIcon vxx = graphPanel1.FindTemplateIcon(idAddIcon);
-            if (vxx != null)
+            TemplateIcon template = graphPanel1.FindTemplateIcon(idAddIcon);
+            if (template != null)
             {
                 // For a non-interactive template, idEl is left unchanged and nothing is added.
-                if (vxx.FlInteract == false) return;
+                if (template.FlInteract == false) return;
                 idEl = 0;
                 int idexmpl = 0;
                 int idClassexmpl = 0;
-                string tooltipText = vxx.Name;
+                string tooltipText = template.Name;
                 string descrtextRTF = "";
                 enumStatusOfElement status = enumStatusOfElement.None;
                 bool Cansel = false;
@@ -3593,7 +3592,7 @@ namespace Ixtario.Controls
                     Point[] tpoint = new Point[2];
                     tpoint[0] = new Point(0, graphPanel1.CountGraphObjects * 20);
                     tpoint[1] = new Point(20, graphPanel1.CountGraphObjects * 20 + 20);
-                    IconEl iAct = new IconEl(idEl, tpoint, vxx.Bmp, vxx.IdClass, idexmpl, toolTipe, descrtextRTF);
+                    IconEl iAct = new IconEl(idEl, tpoint, template.Bmp, template.IdClass, idexmpl, toolTipe, descrtextRTF);
                     iAct.Status = status;
                     iAct.IdClassExmpl = idClassexmpl;
                     graphPanel1.AddGraphElement(iAct);
