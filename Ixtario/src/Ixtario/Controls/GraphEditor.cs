@@ -3884,7 +3884,7 @@ namespace Ixtario.Controls
             if (fm == null)
             {
                 fm = new frmMenu(this);
-                ((Form)this.ParentForm).FormClosing += new FormClosingEventHandler(FormClosing);
+                this.ParentForm.FormClosing += new FormClosingEventHandler(FormClosing);
                 // Items[1] is the Add drop-down, so this depends on the order of items in
                 // toolStrip1.
                 ToolStripDropDownButton tsm = toolStrip1.Items[1] as ToolStripDropDownButton;
@@ -3971,12 +3971,12 @@ namespace Ixtario.Controls
                         if (pt.Width > pt.Height)
                         {
                             width = 4096;
-                            height = (int)((float)4096 / relation); 
+                            height = (int)(4096f / relation); 
                         }
                         else
                         {
                             height = 4096;
-                            width = (int)((float)4096 * relation);
+                            width = (int)(4096f * relation);
                         }
                         bb = new Bitmap(pt, width, height); 
                         pt.Dispose();
