@@ -2132,14 +2132,14 @@ namespace Ixtario.Controls
                             // get their pen settings loaded into the controls. Fill colour is
                             // loaded only for values below 11, and never for lines, arcs or
                             // curves, which have no fill.
-                            if ((int)ge.TypeEl < 13 && ge.TypeEl != enumTypeGrahpElement.Groupe)
+                            if (ge.TypeEl < enumTypeGrahpElement.Icon && ge.TypeEl != enumTypeGrahpElement.Groupe)
                             {
                                 // The pen width goes straight into the combo index, since item i
                                 // of vComboBox1 stands for width i.
                                 this.vComboBox1.SelectedIndex = (int)ge.SizePen;
                                 this.vComboBox2.SelectedIndex = (int)ge.LineStyle;
                                 this.vColorPicker1.SelectedColor = ge.ColorBorder;
-                                if ((int)ge.TypeEl < 11 && ge.TypeEl != enumTypeGrahpElement.Line && ge.TypeEl != enumTypeGrahpElement.Arc && ge.TypeEl != enumTypeGrahpElement.MultyLine) this.vColorPicker2.SelectedColor = ge.ColorBack;
+                                if (ge.TypeEl < enumTypeGrahpElement.PictureHand && ge.TypeEl != enumTypeGrahpElement.Line && ge.TypeEl != enumTypeGrahpElement.Arc && ge.TypeEl != enumTypeGrahpElement.MultyLine) this.vColorPicker2.SelectedColor = ge.ColorBack;
                             }
 
                             switch (ge.TypeEl)
@@ -3323,8 +3323,8 @@ namespace Ixtario.Controls
             // The numpad + and − keys zoom by 5 px of height; Page Up and Page Down zoom by 30 px.
             if (e.KeyCode == Keys.Add) Zoom(5);
             else if (e.KeyCode == Keys.Subtract) Zoom(-5);
-            else if (e.KeyCode == Keys.Next) Zoom(-30);
-            else if (e.KeyCode == Keys.Prior) Zoom(30);
+            else if (e.KeyCode == Keys.PageDown) Zoom(-30);
+            else if (e.KeyCode == Keys.PageUp) Zoom(30);
         }
 
         private void graphPanel1_ChangeSelected(object source, int CountSelectedEl)
