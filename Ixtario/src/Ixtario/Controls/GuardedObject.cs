@@ -144,7 +144,7 @@ namespace Ixtario.Controls
         // A status setter is ignored while the site does not exist; it stores None instead.
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
-          // The Panic flag is raised only on a switch into a new non-None expression status.
+          // The InAlarm flag is raised only on a switch into a new non-None expression status.
           // Setting the same value again or returning to None raises StatusChange with None.
           if(value!=enumStatusExpression.None && value!=GrdObj.stExpression)
             flag=true;  
@@ -153,7 +153,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stExpression=enumStatusExpression.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.Panic:enumMoveOnAlarm.None);
+        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InAlarm:enumMoveOnAlarm.None);
         
       }
     }
@@ -166,7 +166,7 @@ namespace Ixtario.Controls
         bool flag=false;
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
-          // Only a new transition into Alarm raises Fire; a repeated Alarm raises None.
+          // Only a new transition into Alarm raises InBadOrder; a repeated Alarm raises None.
           if(value==enumStatusDevice.Alarm && value!=GrdObj.stDevice)
             flag=true;  
                     
@@ -175,7 +175,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stDevice=enumStatusDevice.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.Fire:enumMoveOnAlarm.None);
+        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InBadOrder:enumMoveOnAlarm.None);
 
       }
     }
@@ -196,7 +196,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stConnect=enumStatusConnect.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.Connect:enumMoveOnAlarm.None);
+        if(ct!=null)ct(this,flag?enumMoveOnAlarm.WhenConnectionIsBroken:enumMoveOnAlarm.None);
 
       }
     }
@@ -209,7 +209,7 @@ namespace Ixtario.Controls
         bool flag=false;
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
-          // Any change to a non-None processing status raises SensorAlarm.
+          // Any change to a non-None processing status raises InProcessing.
           if(value!=enumStatusProcessing.None && value!=GrdObj.stProcessing)
             flag=true;  
 
@@ -218,7 +218,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stProcessing=enumStatusProcessing.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.SensorAlarm:enumMoveOnAlarm.None);
+        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InProcessing:enumMoveOnAlarm.None);
         
       }
     }

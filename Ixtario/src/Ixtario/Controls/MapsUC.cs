@@ -383,7 +383,7 @@ namespace Ixtario.Controls
                                 myGraphics.Dispose();
 
                                 gu = new GuardUnit(0, 0, "");
-                                gu.StExist = enumStatusExist.REAL;
+                                gu.StExist = enumStatusExist.Exist;
                                 gu.StAction = (enumStatusAction)i;
                                 gu.StExpression = (enumStatusExpression)j;
                                 gu.StDevice = (enumStatusDevice)k;
@@ -443,19 +443,19 @@ namespace Ixtario.Controls
                     else res = this.secondaryColors;
                     break;
                 case enumFiltrGU.InProcessing:
-                    if ((idCM) && (gu.StProcessing > enumStatusProcessing.NONE)) res = this.primaryColors;
+                    if ((idCM) && (gu.StProcessing > enumStatusProcessing.None)) res = this.primaryColors;
                     else res = this.secondaryColors;
                     break;
                 case enumFiltrGU.InAlarm:
-                    if ((idCM) && (gu.StExpression > enumStatusExpression.NONE)) res = this.primaryColors;
+                    if ((idCM) && (gu.StExpression > enumStatusExpression.None)) res = this.primaryColors;
                     else res = this.secondaryColors;
                     break;
                 case enumFiltrGU.InBadOrder:
-                    if ((idCM) && (gu.StDevice == enumStatusDevice.BAD)) res = this.primaryColors;
+                    if ((idCM) && (gu.StDevice == enumStatusDevice.Alarm)) res = this.primaryColors;
                     else res = this.secondaryColors;
                     break;
                 case enumFiltrGU.WhenConnectionIsBroken:
-                    if ((idCM) && (gu.StConnect == enumStatusConnect.INJURE)) res = this.primaryColors;
+                    if ((idCM) && (gu.StConnect == enumStatusConnect.Alarm)) res = this.primaryColors;
                     else res = this.secondaryColors;
                     break;
                 case enumFiltrGU.Static:
@@ -510,7 +510,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.NONE))
+                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.None))
                             ll.Add(gu);
                     }
                     break;
@@ -518,7 +518,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice > enumStatusDevice.NORM))
+                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice > enumStatusDevice.Normal))
                             ll.Add(gu);
                     }
                     break;
@@ -526,7 +526,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect > enumStatusConnect.NORM))
+                        if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect > enumStatusConnect.Normal))
                             ll.Add(gu);
                     }
                     break;
@@ -576,7 +576,7 @@ namespace Ixtario.Controls
                     }
                     break;
                 case enumFiltrGU.InProcessing:
-                    // blinkGU holds exactly the units with processing above NONE, so it needs no
+                    // blinkGU holds exactly the units with processing above None, so it needs no
                     // further filtering here.
                     ll = blinkGU;
                     break;
@@ -584,7 +584,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if (gu.StExpression > enumStatusExpression.NONE)
+                        if (gu.StExpression > enumStatusExpression.None)
                             ll.Add(gu);
                     }
                     break;
@@ -592,7 +592,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if (gu.StDevice > enumStatusDevice.NORM)
+                        if (gu.StDevice > enumStatusDevice.Normal)
                             ll.Add(gu);
                     }
                     break;
@@ -600,7 +600,7 @@ namespace Ixtario.Controls
                     foreach (GuardUnit item in drawGU)
                     {
                         gu = item;
-                        if (gu.StConnect > enumStatusConnect.NORM)
+                        if (gu.StConnect > enumStatusConnect.Normal)
                             ll.Add(gu);
                     }
                     break;
@@ -758,7 +758,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.NONE))
+                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.None))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -767,7 +767,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.NONE))
+                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.None))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -776,7 +776,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice == enumStatusDevice.BAD))
+                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice == enumStatusDevice.Alarm))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -785,7 +785,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect == enumStatusConnect.INJURE))
+                            if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect == enumStatusConnect.Alarm))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -881,7 +881,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if (gu.StProcessing > enumStatusProcessing.NONE)
+                            if (gu.StProcessing > enumStatusProcessing.None)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -890,7 +890,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if (gu.StExpression > enumStatusExpression.NONE)
+                            if (gu.StExpression > enumStatusExpression.None)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -899,7 +899,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if (gu.StDevice == enumStatusDevice.BAD)
+                            if (gu.StDevice == enumStatusDevice.Alarm)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -908,7 +908,7 @@ namespace Ixtario.Controls
                         {
                             gu = item;
                             gu.LVItem = null;
-                            if (gu.StConnect == enumStatusConnect.INJURE)
+                            if (gu.StConnect == enumStatusConnect.Alarm)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
@@ -1022,7 +1022,7 @@ namespace Ixtario.Controls
                             myGraphics.Dispose();
 
                             gu = new GuardUnit(0, 0, "");
-                            gu.StExist = enumStatusExist.REAL;
+                            gu.StExist = enumStatusExist.Exist;
                             gu.StAction = (enumStatusAction)i;
                             gu.StExpression = (enumStatusExpression)j;
                             gu.StDevice = (enumStatusDevice)k;
@@ -1101,7 +1101,7 @@ namespace Ixtario.Controls
 
             ///////////// Проверка блинка
             GuardUnit gu;
-            if (mGU.StProcessing == enumStatusProcessing.NONE)
+            if (mGU.StProcessing == enumStatusProcessing.None)
             {
                 // Blinking units are matched by IDObj, so a second alarm for the same unit does
                 // not add a duplicate entry.
@@ -1152,7 +1152,7 @@ namespace Ixtario.Controls
             GuardUnit gu = (GuardUnit)source;
             if (gu == null) return;
             if (!gu.GeographCoordinat.IsEmpty && !drawGU.Contains(gu)) drawGU.Add(gu);
-            if ((gu.StProcessing > enumStatusProcessing.NONE) && (!blinkGU.Contains(gu))) blinkGU.Add(gu);
+            if ((gu.StProcessing > enumStatusProcessing.None) && (!blinkGU.Contains(gu))) blinkGU.Add(gu);
             /////////// Изменить отображение GU на ListView
             if (gu.LVItem != null) UpdateGUinListView(gu,listViewExt);
         }
@@ -1182,7 +1182,7 @@ namespace Ixtario.Controls
                     drawGU.Add(GU);
                     b = true;
                 }
-                if (GU.StProcessing > enumStatusProcessing.NONE)
+                if (GU.StProcessing > enumStatusProcessing.None)
                 {
                     if (!blinkGU.Contains(GU)) blinkGU.Add(GU);
                     SetTimerBlink();
@@ -1208,10 +1208,10 @@ namespace Ixtario.Controls
                 {
                     // Only one of expression, connect or device is flagged, in that priority
                     // order. The processing flag is added independently.
-                    if ((GU.StExpression > enumStatusExpression.NONE) && (GU.StExpression != tmpgu.StExpression)) ali |= enumMoveOnAlarm.InAlarm;
-                    else if ((GU.StConnect == enumStatusConnect.INJURE) && (GU.StConnect != tmpgu.StConnect)) ali |= enumMoveOnAlarm.WhenConnectionIsBroken;
-                    else if ((GU.StDevice == enumStatusDevice.BAD) && (GU.StDevice != tmpgu.StDevice)) ali |= enumMoveOnAlarm.InBadOrder;
-                    if ((GU.StProcessing != enumStatusProcessing.NONE) && (GU.StProcessing != tmpgu.StProcessing)) ali |= enumMoveOnAlarm.InProcessing;
+                    if ((GU.StExpression > enumStatusExpression.None) && (GU.StExpression != tmpgu.StExpression)) ali |= enumMoveOnAlarm.InAlarm;
+                    else if ((GU.StConnect == enumStatusConnect.Alarm) && (GU.StConnect != tmpgu.StConnect)) ali |= enumMoveOnAlarm.WhenConnectionIsBroken;
+                    else if ((GU.StDevice == enumStatusDevice.Alarm) && (GU.StDevice != tmpgu.StDevice)) ali |= enumMoveOnAlarm.InBadOrder;
+                    if ((GU.StProcessing != enumStatusProcessing.None) && (GU.StProcessing != tmpgu.StProcessing)) ali |= enumMoveOnAlarm.InProcessing;
 
                     // Any flag ordered above InAlarm selects the unit. The selection uses the
                     // stored instance, which stays in lGU, rather than the incoming copy.
@@ -1273,7 +1273,7 @@ namespace Ixtario.Controls
                     else
                         gu.OutRectangle = new Rectangle(pp.X - topLeftCorner.X - (int)(zoom * 2f) / 2, pp.Y - topLeftCorner.Y - (int)(zoom * 2f * kWH) / 2, (int)(zoom * 2f), (int)(zoom * 2f * kWH));
                     Rectangle r = gu.OutRectangle;
-                    if (gu.StProcessing != enumStatusProcessing.NONE)
+                    if (gu.StProcessing != enumStatusProcessing.None)
                     {
                         wBorder = 2;
 
@@ -1653,7 +1653,7 @@ namespace Ixtario.Controls
                 }
                 else
                 {
-                    if (gu.StProcessing == enumStatusProcessing.NONE)
+                    if (gu.StProcessing == enumStatusProcessing.None)
                     {
                         if (gu == selectedGU) gu.CurrentBorderColor = Color.Azure;
                         else gu.CurrentBorderColor = Color.DarkGreen;
@@ -1815,30 +1815,30 @@ namespace Ixtario.Controls
                     case enumFiltrGU.InProcessing:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StProcessing > enumStatusProcessing.NONE) b = true;
+                            if (gu.StProcessing > enumStatusProcessing.None) b = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.NONE)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.None)) b = true;
                         break;
                     case enumFiltrGU.InAlarm:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StExpression > enumStatusExpression.NONE) b = true;
+                            if (gu.StExpression > enumStatusExpression.None) b = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StExpression > enumStatusExpression.NONE)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StExpression > enumStatusExpression.None)) b = true;
                         break;
                     case enumFiltrGU.InBadOrder:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StDevice == enumStatusDevice.BAD) b = true;
+                            if (gu.StDevice == enumStatusDevice.Alarm) b = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StDevice == enumStatusDevice.BAD)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StDevice == enumStatusDevice.Alarm)) b = true;
                         break;
                     case enumFiltrGU.WhenConnectionIsBroken:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StConnect == enumStatusConnect.INJURE) b = true;
+                            if (gu.StConnect == enumStatusConnect.Alarm) b = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StConnect == enumStatusConnect.INJURE)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StConnect == enumStatusConnect.Alarm)) b = true;
                         break;
                     case enumFiltrGU.Static:
                         if (vf.idCentralMonitoring == -1)
