@@ -78,7 +78,7 @@ namespace Ixtario.Controls
 
         // TextChange fires only when the stored text really changed, and it passes the old text,
         // not the new one.
-        if(buff!=GrdObj.text)if(cs!=null)cs(this,buff);}
+        if(buff!=GrdObj.text)if(TextChange!=null)TextChange(this,buff);}
     }
 
     public int Level
@@ -131,7 +131,7 @@ namespace Ixtario.Controls
 
         // StatusChange is raised on every assignment, even when nothing changed, so subscribers
         // must tolerate repeats.
-        if(ct!=null)ct(this,enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,enumMoveOnAlarm.None);
       }
     }
     public enumStatusExpression StExpression
@@ -153,7 +153,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stExpression=enumStatusExpression.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InAlarm:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InAlarm:enumMoveOnAlarm.None);
         
       }
     }
@@ -175,7 +175,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stDevice=enumStatusDevice.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InBadOrder:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InBadOrder:enumMoveOnAlarm.None);
 
       }
     }
@@ -196,7 +196,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stConnect=enumStatusConnect.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.WhenConnectionIsBroken:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.WhenConnectionIsBroken:enumMoveOnAlarm.None);
 
       }
     }
@@ -218,7 +218,7 @@ namespace Ixtario.Controls
         else
           GrdObj.stProcessing=enumStatusProcessing.None;
 
-        if(ct!=null)ct(this,flag?enumMoveOnAlarm.InProcessing:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InProcessing:enumMoveOnAlarm.None);
         
       }
     }
@@ -269,7 +269,7 @@ namespace Ixtario.Controls
           {
               PointF buff = new PointF(GrdObj.gc.X, GrdObj.gc.Y);
               GrdObj.gc = value;
-              if (cu != null) cu(this, buff);
+              if (GeographCoordinatChange != null) GeographCoordinatChange(this, buff);
           }
       }
     }
@@ -703,97 +703,15 @@ namespace Ixtario.Controls
     }
 
     #region Events
-    private DelegatOfTextChange cs;
-    private DelegatOfStatusChange ct;
-    private DelegatOfLongLatChange cu;
-
-
     public delegate void DelegatOfTextChange(object source,string e);
     public delegate void DelegatOfStatusChange(object source,enumMoveOnAlarm alarm);
     public delegate void DelegatOfLongLatChange(GuardUnit source, PointF e);
 
     public List<GeographPoint> HistoryGC;
 
-    public event DelegatOfTextChange TextChange
-    {
-      add
-      {
-        DelegatOfTextChange d;
-        DelegatOfTextChange a=this.cs;
-
-        do
-        {
-          d=a;
-          // Lock-free subscription: the combined delegate is stored only if the field is still the
-          // one that was read, and the loop retries if another thread changed it in between.
-          a=System.Threading.Interlocked.CompareExchange<DelegatOfTextChange>(ref this.cs,(DelegatOfTextChange)System.Delegate.Combine(d,value),d);
-        }
-        while((object)a!=(object)d);
-      }
-      remove
-      {
-        DelegatOfTextChange d;
-        DelegatOfTextChange a=this.cs;
-        do
-        {
-          d=a;
-          a=System.Threading.Interlocked.CompareExchange<DelegatOfTextChange>(ref this.cs,(DelegatOfTextChange)System.Delegate.Remove(d,value),d);
-        }
-        while((object)a!=(object)d);
-      }
-    }
-    public event DelegatOfStatusChange StatusChange
-    {
-      add
-      {
-        DelegatOfStatusChange d;
-        DelegatOfStatusChange a=this.ct;
-
-        do
-        {
-          d=a;
-          a=System.Threading.Interlocked.CompareExchange<DelegatOfStatusChange>(ref this.ct,(DelegatOfStatusChange)System.Delegate.Combine(d,value),d);
-        }
-        while((object)a!=(object)d);
-      }
-      remove
-      {
-        DelegatOfStatusChange d;
-        DelegatOfStatusChange a=this.ct;
-        do
-        {
-          d=a;
-          a=System.Threading.Interlocked.CompareExchange<DelegatOfStatusChange>(ref this.ct,(DelegatOfStatusChange)System.Delegate.Remove(d,value),d);
-        }
-        while((object)a!=(object)d);
-      }
-    }
-    public event DelegatOfLongLatChange GeographCoordinatChange
-    {
-        add
-        {
-            DelegatOfLongLatChange d;
-            DelegatOfLongLatChange a = this.cu;
-
-            do
-            {
-                d = a;
-                a = System.Threading.Interlocked.CompareExchange<DelegatOfLongLatChange>(ref this.cu, (DelegatOfLongLatChange)System.Delegate.Combine(d, value), d);
-            }
-            while ((object)a != (object)d);
-        }
-        remove
-        {
-            DelegatOfLongLatChange d;
-            DelegatOfLongLatChange a = this.cu;
-            do
-            {
-                d = a;
-                a = System.Threading.Interlocked.CompareExchange<DelegatOfLongLatChange>(ref this.cu, (DelegatOfLongLatChange)System.Delegate.Remove(d, value), d);
-            }
-            while ((object)a != (object)d);
-        }
-    }
+    public event DelegatOfTextChange TextChange;
+    public event DelegatOfStatusChange StatusChange;
+    public event DelegatOfLongLatChange GeographCoordinatChange;
     #endregion
   }
 
