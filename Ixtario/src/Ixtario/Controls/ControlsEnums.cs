@@ -25,9 +25,9 @@ namespace Ixtario.Controls
         GoogleMap = 12,
         GoogleSat = 14,
         GoogleHibrid = 15,
-        OpenStreetMap = 0x10,
-        OpenStreetMapnik = 0x12,
-        DGis = 0x16,
+        OpenStreetMap = 16,
+        OpenStreetMapnik = 18,
+        DGis = 22,
         Traffic = 100
     }
 

@@ -42,6 +42,6 @@ namespace Ixtario.Controls
         InProcessing = 2,
         InAlarm = 4,
         InBadOrder = 8,
-        WhenConnectionIsBroken = 0x10
+        WhenConnectionIsBroken = 16
     }
 }
