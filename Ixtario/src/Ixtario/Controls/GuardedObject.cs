@@ -62,7 +62,7 @@ namespace Ixtario.Controls
       {return GrdObj.text;}
       set 
       {
-        string buff=GrdObj.text;
+        string oldText=GrdObj.text;
         // Text is kept only for existing sites and is cut to at most five characters; for any
         // other state it is forced to empty. value must not be null when the site exists, since
         // Length is read.
@@ -78,7 +78,7 @@ namespace Ixtario.Controls
 
         // TextChange fires only when the stored text really changed, and it passes the old text,
         // not the new one.
-        if(buff!=GrdObj.text)if(TextChange!=null)TextChange(this,buff);}
+        if(oldText!=GrdObj.text)if(TextChange!=null)TextChange(this,oldText);}
     }
 
     public int Level
@@ -140,20 +140,20 @@ namespace Ixtario.Controls
       {return GrdObj.stExpression;}
       set 
       {
-        bool flag=false;
+        bool newAlarm=false;
         // A status setter is ignored while the site does not exist; it stores None instead.
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
           // The InAlarm flag is raised only on a switch into a new non-None expression status.
           // Setting the same value again or returning to None raises StatusChange with None.
           if(value!=enumStatusExpression.None && value!=GrdObj.stExpression)
-            flag=true;  
+            newAlarm=true;  
 
           GrdObj.stExpression=value;}
         else
           GrdObj.stExpression=enumStatusExpression.None;
 
-        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InAlarm:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,newAlarm?enumMoveOnAlarm.InAlarm:enumMoveOnAlarm.None);
         
       }
     }
@@ -163,19 +163,19 @@ namespace Ixtario.Controls
       {return GrdObj.stDevice;}
       set 
       {
-        bool flag=false;
+        bool newAlarm=false;
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
           // Only a new transition into Alarm raises InBadOrder; a repeated Alarm raises None.
           if(value==enumStatusDevice.Alarm && value!=GrdObj.stDevice)
-            flag=true;  
+            newAlarm=true;  
                     
           GrdObj.stDevice=value;
         }
         else
           GrdObj.stDevice=enumStatusDevice.None;
 
-        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InBadOrder:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,newAlarm?enumMoveOnAlarm.InBadOrder:enumMoveOnAlarm.None);
 
       }
     }
@@ -185,18 +185,18 @@ namespace Ixtario.Controls
       {return GrdObj.stConnect;}
       set 
       {
-        bool flag=false;
+        bool newAlarm=false;
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
           if(value==enumStatusConnect.Alarm && value!=GrdObj.stConnect)
-            flag=true;  
+            newAlarm=true;  
 
           GrdObj.stConnect=value;
         }
         else
           GrdObj.stConnect=enumStatusConnect.None;
 
-        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.WhenConnectionIsBroken:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,newAlarm?enumMoveOnAlarm.WhenConnectionIsBroken:enumMoveOnAlarm.None);
 
       }
     }
@@ -206,19 +206,19 @@ namespace Ixtario.Controls
       {return GrdObj.stProcessing;}
       set 
       {
-        bool flag=false;
+        bool newAlarm=false;
         if(GrdObj.stExist==enumStatusExist.Exist)
         {
           // Any change to a non-None processing status raises InProcessing.
           if(value!=enumStatusProcessing.None && value!=GrdObj.stProcessing)
-            flag=true;  
+            newAlarm=true;  
 
           GrdObj.stProcessing=value;
         }
         else
           GrdObj.stProcessing=enumStatusProcessing.None;
 
-        if(StatusChange!=null)StatusChange(this,flag?enumMoveOnAlarm.InProcessing:enumMoveOnAlarm.None);
+        if(StatusChange!=null)StatusChange(this,newAlarm?enumMoveOnAlarm.InProcessing:enumMoveOnAlarm.None);
         
       }
     }
@@ -267,9 +267,9 @@ namespace Ixtario.Controls
           // Position events fire only when X or Y differs, and carry the previous coordinate.
           if (GrdObj.gc.X != value.X || GrdObj.gc.Y != value.Y)
           {
-              PointF buff = new PointF(GrdObj.gc.X, GrdObj.gc.Y);
+              PointF oldCoordinat = new PointF(GrdObj.gc.X, GrdObj.gc.Y);
               GrdObj.gc = value;
-              if (GeographCoordinatChange != null) GeographCoordinatChange(this, buff);
+              if (GeographCoordinatChange != null) GeographCoordinatChange(this, oldCoordinat);
           }
       }
     }
