@@ -1149,7 +1149,7 @@ namespace Ixtario.Controls
         void GU_GeographCoordinatChange(GuardUnit source, PointF e)
         {
             Invalidate();
-            GuardUnit gu = (GuardUnit)source;
+            GuardUnit gu = source;
             if (gu == null) return;
             if (!gu.GeographCoordinat.IsEmpty && !drawGU.Contains(gu)) drawGU.Add(gu);
             if ((gu.StProcessing > enumStatusProcessing.None) && (!blinkGU.Contains(gu))) blinkGU.Add(gu);
