@@ -479,69 +479,60 @@ namespace Ixtario.Controls
         public void ShowObjects(int idCentralMonitoring, enumFiltrGU filtr)
         {
             List<GuardUnit> ll = new List<GuardUnit>();
-            GuardUnit gu;
             switch (filtr)
             {
                 case enumFiltrGU.All:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (gu.IDCentralMonitoring == idCentralMonitoring)
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.InStartProcessing:
-                    foreach (GuardUnit item in blinkGU)
+                    foreach (GuardUnit gu in blinkGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StProcessing == enumStatusProcessing.START_PROCESSING))
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.InProcessing:
-                    foreach (GuardUnit item in blinkGU)
+                    foreach (GuardUnit gu in blinkGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) )
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.InAlarm:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.None))
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.InBadOrder:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice > enumStatusDevice.Normal))
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.WhenConnectionIsBroken:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect > enumStatusConnect.Normal))
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.Static:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (!gu.Mooved))
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.Moove:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.Mooved))
                             ll.Add(gu);
                     }
@@ -560,7 +551,6 @@ namespace Ixtario.Controls
         public void ShowObjects(enumFiltrGU filtr)
         {
             List<GuardUnit> ll = new List<GuardUnit>();
-            GuardUnit gu;
             switch (filtr)
             {
                 case enumFiltrGU.All:
@@ -568,9 +558,8 @@ namespace Ixtario.Controls
                     ll = drawGU;
                     break;
                 case enumFiltrGU.InStartProcessing:
-                    foreach (GuardUnit item in blinkGU)
+                    foreach (GuardUnit gu in blinkGU)
                     {
-                        gu = item;
                         if (gu.StProcessing == enumStatusProcessing.START_PROCESSING)
                             ll.Add(gu);
                     }
@@ -581,41 +570,36 @@ namespace Ixtario.Controls
                     ll = blinkGU;
                     break;
                 case enumFiltrGU.InAlarm:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (gu.StExpression > enumStatusExpression.None)
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.InBadOrder:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (gu.StDevice > enumStatusDevice.Normal)
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.WhenConnectionIsBroken:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (gu.StConnect > enumStatusConnect.Normal)
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.Static:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (!gu.Mooved)
                             ll.Add(gu);
                     }
                     break;
                 case enumFiltrGU.Moove:
-                    foreach (GuardUnit item in drawGU)
+                    foreach (GuardUnit gu in drawGU)
                     {
-                        gu = item;
                         if (gu.Mooved)
                             ll.Add(gu);
                     }
@@ -692,7 +676,6 @@ namespace Ixtario.Controls
         public void ListGUToListView(int idCentralMonitoring, enumFiltrGU filtr)
         {
             if (listViewExt == null) return;
-            GuardUnit gu;
             if (editMode)
             {
                 //первоначальная сортировка списка по ToolTip
@@ -706,9 +689,8 @@ namespace Ixtario.Controls
                     listViewExt.Alignment = System.Windows.Forms.ListViewAlignment.Top;
                     listViewExt.Alignment = System.Windows.Forms.ListViewAlignment.Default;
                 }
-                foreach (GuardUnit item in lGU)
+                foreach (GuardUnit gu in lGU)
                 {
-                    gu = item;
                     ValidateGUinListView(gu, listViewExt);
                 }
             }
@@ -736,72 +718,64 @@ namespace Ixtario.Controls
                 switch (filtr)
                 {
                     case enumFiltrGU.All:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.IDCentralMonitoring == idCentralMonitoring)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InStartProcessing:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StProcessing == enumStatusProcessing.START_PROCESSING))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InProcessing:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.None))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InAlarm:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StExpression > enumStatusExpression.None))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InBadOrder:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StDevice == enumStatusDevice.Alarm))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.WhenConnectionIsBroken:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.StConnect == enumStatusConnect.Alarm))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.Static:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (!gu.Mooved))
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.Moove:
-                        foreach (GuardUnit item in lGU)
+                        foreach (GuardUnit gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if ((gu.IDCentralMonitoring == idCentralMonitoring) && (gu.Mooved))
                                 GUtoListView(gu, listViewExt);
@@ -819,7 +793,6 @@ namespace Ixtario.Controls
         public void ListGUToListView(enumFiltrGU filtr)
         {
             if (listViewExt == null) return;
-            GuardUnit gu;
             if (editMode)
             {
                 if (listViewExt.Tag != null) listViewExt.Tag = null;
@@ -831,9 +804,8 @@ namespace Ixtario.Controls
                     listViewExt.Alignment = System.Windows.Forms.ListViewAlignment.Default;
 
                 }
-                foreach (GuardUnit item in lGU)
+                foreach (GuardUnit gu in lGU)
                 {
-                    gu = item;
                     ValidateGUinListView(gu, listViewExt);
                 }
             }
@@ -860,71 +832,63 @@ namespace Ixtario.Controls
                 switch (filtr)
                 {
                     case enumFiltrGU.All:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InStartProcessing:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.StProcessing == enumStatusProcessing.START_PROCESSING)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InProcessing:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.StProcessing > enumStatusProcessing.None)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InAlarm:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.StExpression > enumStatusExpression.None)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.InBadOrder:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.StDevice == enumStatusDevice.Alarm)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.WhenConnectionIsBroken:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.StConnect == enumStatusConnect.Alarm)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.Static:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (!gu.Mooved)
                                 GUtoListView(gu, listViewExt);
                         }
                         break;
                     case enumFiltrGU.Moove:
-                        foreach (var item in lGU)
+                        foreach (var gu in lGU)
                         {
-                            gu = item;
                             gu.LVItem = null;
                             if (gu.Mooved)
                                 GUtoListView(gu, listViewExt);
@@ -1401,7 +1365,6 @@ namespace Ixtario.Controls
             {
                 oldMousePosition = e.Location;
                 oldTopLeftCorner = new Point(topLeftCorner.X, topLeftCorner.Y);
-                GuardUnit tgu;
                 if (editMode)
                 {
                     if (selectedGU != null)
@@ -1419,9 +1382,8 @@ namespace Ixtario.Controls
                     }
                     if (selectedGU == null)
                     {
-                        foreach (var item in drawGU)
+                        foreach (var tgu in drawGU)
                         {
-                            tgu = item;
                             if (tgu.OutRectangle.Contains(e.X, e.Y))
                             {
                                 SelectedGU = tgu;
@@ -1436,9 +1398,8 @@ namespace Ixtario.Controls
                         }
                     }
                 }
-                foreach (var item in drawGU)
+                foreach (var tgu in drawGU)
                 {
-                    tgu = item;
                     if (tgu.OutRectangle.Contains(e.X, e.Y))
                     {
                         // A press on a unit returns without calling the base, so map panning does
