@@ -1166,20 +1166,20 @@ namespace Ixtario.Controls
             GuardUnit tmpgu = lGU.Find((gu) => gu.IDObj == GU.IDObj);
             if (tmpgu != null)
             {
-                enumMoveOnAlarm ali = enumMoveOnAlarm.None;
+                enumMoveOnAlarm alarm = enumMoveOnAlarm.None;
                 // Moving units are always copied, even if CompareGU finds them equal.
                 if (!GuardUnit.CompareGU(GU, tmpgu) || tmpgu.Mooved)
                 {
                     // Only one of expression, connect or device is flagged, in that priority
                     // order. The processing flag is added independently.
-                    if ((GU.StExpression > enumStatusExpression.None) && (GU.StExpression != tmpgu.StExpression)) ali |= enumMoveOnAlarm.InAlarm;
-                    else if ((GU.StConnect == enumStatusConnect.Alarm) && (GU.StConnect != tmpgu.StConnect)) ali |= enumMoveOnAlarm.WhenConnectionIsBroken;
-                    else if ((GU.StDevice == enumStatusDevice.Alarm) && (GU.StDevice != tmpgu.StDevice)) ali |= enumMoveOnAlarm.InBadOrder;
-                    if ((GU.StProcessing != enumStatusProcessing.None) && (GU.StProcessing != tmpgu.StProcessing)) ali |= enumMoveOnAlarm.InProcessing;
+                    if ((GU.StExpression > enumStatusExpression.None) && (GU.StExpression != tmpgu.StExpression)) alarm |= enumMoveOnAlarm.InAlarm;
+                    else if ((GU.StConnect == enumStatusConnect.Alarm) && (GU.StConnect != tmpgu.StConnect)) alarm |= enumMoveOnAlarm.WhenConnectionIsBroken;
+                    else if ((GU.StDevice == enumStatusDevice.Alarm) && (GU.StDevice != tmpgu.StDevice)) alarm |= enumMoveOnAlarm.InBadOrder;
+                    if ((GU.StProcessing != enumStatusProcessing.None) && (GU.StProcessing != tmpgu.StProcessing)) alarm |= enumMoveOnAlarm.InProcessing;
 
                     // Any flag ordered above InAlarm selects the unit. The selection uses the
                     // stored instance, which stays in lGU, rather than the incoming copy.
-                    if (ali > enumMoveOnAlarm.InAlarm) SelectedGU = tmpgu;
+                    if (alarm > enumMoveOnAlarm.InAlarm) SelectedGU = tmpgu;
                     GuardUnit.CopyGuardUnit(GU, tmpgu);
                     GuardUnit tgu = drawGU.Find((GUU) => GUU.IDObj == GU.IDObj);
                     // The stale entry is removed by IDObj and the stored instance re-added, so
@@ -1678,19 +1678,19 @@ namespace Ixtario.Controls
             // states give smaller digits. For example, processing 2, expression 1, connect 0,
             // device 0 and action 3 give "34552". Each state must stay within 0..5 to keep exactly
             // one digit.
-            String str0 = (5 - (int)gu.StProcessing).ToString() + (5 - (int)gu.StExpression).ToString() + (5 - (int)gu.StConnect).ToString() + (5 - (int)gu.StDevice).ToString() + (5 - (int)gu.StAction).ToString();
-            String str1 = gu.NumObj.ToString("0000");
-            String str2 = gu.ToolTipText;
-            int i1;
+            String sortKey = (5 - (int)gu.StProcessing).ToString() + (5 - (int)gu.StExpression).ToString() + (5 - (int)gu.StConnect).ToString() + (5 - (int)gu.StDevice).ToString() + (5 - (int)gu.StAction).ToString();
+            String numText = gu.NumObj.ToString("0000");
+            String toolTip = gu.ToolTipText;
+            int imageIndex;
             // In edit mode items carry no image, since the list is sorted by tooltip there.
-            if (editMode) i1 = -1;
+            if (editMode) imageIndex = -1;
             else
             {
                 // This key must match the keys built in the image loop: action, expression,
                 // device, connect, then the interface flag and Mooved, e.g. "2100TrueFalse". A
                 // combination not built there gives index -1, which shows no image.
                 String stname = ((int)gu.StAction).ToString() + ((int)gu.StExpression).ToString() + ((int)gu.StDevice).ToString() + ((int)gu.StConnect).ToString() + newInterfase.ToString() + gu.Mooved.ToString();
-                i1 = imageList1.Images.IndexOfKey(stname);
+                imageIndex = imageList1.Images.IndexOfKey(stname);
             }
             Color col1 = LV.BackColor;
             Color col2; Font fnt;
@@ -1708,7 +1708,7 @@ namespace Ixtario.Controls
             // Text longer than 25 characters is cut to 21 plus " ...", which keeps it at 25. The
             // number is padded to four digits, e.g. 7 becomes "0007".
             gu.LVItem = new System.Windows.Forms.ListViewItem(new string[] { ((str.Length > 25) ? str.Substring(0, 21) + " ...": str), 
-                str0, str1, str2 }, i1, col2, col1, fnt);
+                sortKey, numText, toolTip }, imageIndex, col2, col1, fnt);
 
             gu.LVItem.ToolTipText = str;//обновление информации в ToolTipText
             gu.LVItem.Tag = gu;
