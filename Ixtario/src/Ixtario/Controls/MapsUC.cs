@@ -1123,7 +1123,7 @@ namespace Ixtario.Controls
        
         private void AddGU(GuardUnit GU)
         {
-            Boolean b = false;
+            Boolean addedToDraw = false;
             GU.FontGU = fontGU;
             // Units are identified by IDObj. A second unit with a known IDObj is never stored; its
             // state is copied into the existing instance instead, so the handlers and the list
@@ -1144,7 +1144,7 @@ namespace Ixtario.Controls
                 if (!GU.GeographCoordinat.IsEmpty)
                 {
                     drawGU.Add(GU);
-                    b = true;
+                    addedToDraw = true;
                 }
                 if (GU.StProcessing > enumStatusProcessing.None)
                 {
@@ -1156,7 +1156,7 @@ namespace Ixtario.Controls
             {
                 UpdatePict(GU);
             }
-            if (b)
+            if (addedToDraw)
             {
                 this.Invalidate();
             }
@@ -1487,14 +1487,14 @@ namespace Ixtario.Controls
             base.OnMouseClick(e);
             if (editModeGU == enumEditModeGU.EditKoordinate)
                 return;
-            Boolean b = false;
+            Boolean selectionChanged = false;
             foreach (var item in drawGU)
             {
                 if (item.OutRectangle.Contains(e.X, e.Y))
                 {
                     if (selectedGU != item)
                     {
-                        b = true;
+                        selectionChanged = true;
                     }
                     // A button other than left clears the selection, even when a unit was hit.
                     if (e.Button != MouseButtons.Left) SelectedGU = null;
@@ -1504,7 +1504,7 @@ namespace Ixtario.Controls
                 SetColorForFrameGU(item);
             }
             if (e.Button != MouseButtons.Left) SelectedGU = null;
-            if (b) this.Invalidate();
+            if (selectionChanged) this.Invalidate();
         }
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
@@ -1750,97 +1750,97 @@ namespace Ixtario.Controls
             // This returns whether the unit belongs in the list under its current filter, adding
             // or removing its item to match. In edit mode every unit belongs. With no Tag outside
             // edit mode nothing is done.
-            Boolean b = false;
+            Boolean inList = false;
             ValueFiltr vf;
             if (editMode)
             {
-                b = true;
+                inList = true;
             }
             else
             {
-                if (LV.Tag == null) return b;
+                if (LV.Tag == null) return inList;
                 vf = (ValueFiltr)LV.Tag;
                 switch (vf.filtr)
                 {
                     case enumFiltrGU.All:
-                        if (vf.idCentralMonitoring == -1) b = true;
-                        else if (vf.idCentralMonitoring == gu.IDCentralMonitoring) b = true;
+                        if (vf.idCentralMonitoring == -1) inList = true;
+                        else if (vf.idCentralMonitoring == gu.IDCentralMonitoring) inList = true;
                         break;
                     case enumFiltrGU.InStartProcessing:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StProcessing == enumStatusProcessing.START_PROCESSING) b = true;
+                            if (gu.StProcessing == enumStatusProcessing.START_PROCESSING) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing == enumStatusProcessing.START_PROCESSING)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing == enumStatusProcessing.START_PROCESSING)) inList = true;
                         break;
                     case enumFiltrGU.InProcessing:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StProcessing > enumStatusProcessing.None) b = true;
+                            if (gu.StProcessing > enumStatusProcessing.None) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.None)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StProcessing > enumStatusProcessing.None)) inList = true;
                         break;
                     case enumFiltrGU.InAlarm:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StExpression > enumStatusExpression.None) b = true;
+                            if (gu.StExpression > enumStatusExpression.None) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StExpression > enumStatusExpression.None)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StExpression > enumStatusExpression.None)) inList = true;
                         break;
                     case enumFiltrGU.InBadOrder:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StDevice == enumStatusDevice.Alarm) b = true;
+                            if (gu.StDevice == enumStatusDevice.Alarm) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StDevice == enumStatusDevice.Alarm)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StDevice == enumStatusDevice.Alarm)) inList = true;
                         break;
                     case enumFiltrGU.WhenConnectionIsBroken:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.StConnect == enumStatusConnect.Alarm) b = true;
+                            if (gu.StConnect == enumStatusConnect.Alarm) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StConnect == enumStatusConnect.Alarm)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.StConnect == enumStatusConnect.Alarm)) inList = true;
                         break;
                     case enumFiltrGU.Static:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (!gu.Mooved) b = true;
+                            if (!gu.Mooved) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (!gu.Mooved)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (!gu.Mooved)) inList = true;
                         break;
                     case enumFiltrGU.Moove:
                         if (vf.idCentralMonitoring == -1)
                         {
-                            if (gu.Mooved) b = true;
+                            if (gu.Mooved) inList = true;
                         }
-                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.Mooved)) b = true;
+                        else if ((vf.idCentralMonitoring == gu.IDCentralMonitoring) && (gu.Mooved)) inList = true;
                         break;
                     default:
                         break;
                 }
             }
 
-            if (b)
+            if (inList)
             {
-                Boolean f;
-                f = false;
+                Boolean addItem;
+                addItem = false;
                 if (gu.LVItem == null)
                 {
-                    f = true; //потому что не знаем про было ли ранее добавлено
+                    addItem = true; //потому что не знаем про было ли ранее добавлено
                     foreach (var item in LV.Items)
                     {
                         ListViewItem lvi = (ListViewItem)item;
                         // Items without a unit in Tag are dropped, and a matching item is
                         // re-linked to the unit instead of being added twice.
                         if (lvi.Tag == null) LV.Items.Remove(lvi);
-                        else if ((GuardUnit)lvi.Tag == gu) { gu.LVItem = lvi; f = false; }
+                        else if ((GuardUnit)lvi.Tag == gu) { gu.LVItem = lvi; addItem = false; }
                     }
                 }
                 else
                 {
-                    if (!LV.Items.Contains(gu.LVItem)) f = true;
+                    if (!LV.Items.Contains(gu.LVItem)) addItem = true;
                 }
-                if (f)
+                if (addItem)
                     GUtoListView(gu, LV);
             }
             else
@@ -1864,7 +1864,7 @@ namespace Ixtario.Controls
                 }
 
             }
-            return b;
+            return inList;
         }
 
         private void listViewExt_KeyDown(object sender, KeyEventArgs e)
