@@ -278,7 +278,7 @@ namespace SettingPribors
         {
             for (int i = 0; i < b.Length; i++)
             {
-                b[i] = (int)value;
+                b[i] = value;
             }
             return b;
         }
@@ -403,7 +403,7 @@ namespace SettingPribors
             for (int i = 0; i < countZone; i++)
             {
                 byte[] k = BitConverter.GetBytes(mask);
-                int maskNew = (int)i/8;
+                int maskNew = i / 8;
                 byte b = k[maskNew];
                 int data = getIntFromByte(b, i - maskNew * 8, 0x01);
                 if (data == 1)

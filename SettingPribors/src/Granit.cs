@@ -1637,11 +1637,11 @@ namespace SettingPribors
                 {
                     // Character code 1103 ends the string. A string that starts with it gives an
                     // empty value.
-                    if (tmp[0] != unchecked(((char)1103)))
+                    if (tmp[0] != 'я')
                     {
                         foreach (char c in tmp)
                         {
-                            if (c == unchecked(((char)1103))) break;
+                            if (c == 'я') break;
                             tmp2 += c.ToString();
                         }
                     }
@@ -1657,11 +1657,11 @@ namespace SettingPribors
                 string tmp2 = "";
                 if (tmp.Length != 0)
                 {
-                    if (tmp[0] != unchecked(((char)1103)))
+                    if (tmp[0] != 'я')
                     {
                         foreach (char c in tmp)
                         {
-                            if (c == unchecked(((char)1103))) break;
+                            if (c == 'я') break;
                             tmp2 += c.ToString();
                         }
                     }
@@ -1769,16 +1769,16 @@ namespace SettingPribors
                 bConvert = new byte[6];
                 Array.Copy(b, 24, bConvert, 0, bConvert.Length);
                 tmpNumberPhone = Func.AsciiArrayToString(bConvert);
-                if (tmpNumberPhone[0] != unchecked(((char)1103)))
+                if (tmpNumberPhone[0] != 'я')
                 {
                     foreach (char c in tmpNumberPhone)
                     {
-                        if (c == unchecked(((char)1103))) break;
+                        if (c == 'я') break;
                         user._Password += c.ToString();
                     }
                 }
                 user._NotSendTM = b[30];
-                user._SettingSMS = (int)b[31];
+                user._SettingSMS = b[31];
             }
         }
 
@@ -1907,7 +1907,7 @@ namespace SettingPribors
                 }
                 else
                 {
-                    bConvertKey[15] = (byte)0;
+                    bConvertKey[15] = 0;
                 }
             }
 
@@ -2132,7 +2132,7 @@ namespace SettingPribors
             Array.Copy(bConvert, 0, bConvertUser, 0, 15);
             if (user._NumberPhone.Length != 0)
             {
-                if (user._NumberPhone[0] != unchecked(((char)1103)))
+                if (user._NumberPhone[0] != 'я')
                 {
                     for (int i = 0; i < user._NumberPhone.Length; i++)
                     {
@@ -2143,7 +2143,7 @@ namespace SettingPribors
                             bConvertUser[i] = 0xFB;
                             continue;
                         }
-                        if (user._NumberPhone[i] == unchecked(((char)1103)))
+                        if (user._NumberPhone[i] == 'я')
                             bConvertUser[i] = 0xFF;
                         else
                             bConvertUser[i] = (byte.Parse(user._NumberPhone[i].ToString()));
