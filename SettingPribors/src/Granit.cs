@@ -1624,49 +1624,49 @@ namespace SettingPribors
             ((ModemGSM)arrModem[0])._ZoneRemoutControl = BitConverter.ToInt32(tmpArr, 0);
 
             // номер для запроса баланса 1 сим
-            string tmp = "";
+            string balansText = "";
             byte[] bConvert = new byte[10];
             Array.Copy(b, 60, bConvert, 0, bConvert.Length);
             // A first byte of 0xFF means no balance string is stored, and the field keeps its
             // previous value.
             if (bConvert[0] != 0xFF)
             {
-                tmp = Func.AsciiArrayToString(bConvert).Replace("\0", "").Trim();
-                string tmp2 = "";
-                if (tmp.Length != 0)
+                balansText = Func.AsciiArrayToString(bConvert).Replace("\0", "").Trim();
+                string nummBalans = "";
+                if (balansText.Length != 0)
                 {
                     // Character code 1103 ends the string. A string that starts with it gives an
                     // empty value.
-                    if (tmp[0] != 'я')
+                    if (balansText[0] != 'я')
                     {
-                        foreach (char c in tmp)
+                        foreach (char c in balansText)
                         {
                             if (c == 'я') break;
-                            tmp2 += c.ToString();
+                            nummBalans += c.ToString();
                         }
                     }
                 }
-                ((ModemGSM)arrModem[0])._NummBalans1 = tmp2;
+                ((ModemGSM)arrModem[0])._NummBalans1 = nummBalans;
             }
 
             // номер для запроса баланса 2 сим
             Array.Copy(b, 91, bConvert, 0, bConvert.Length);
             if (bConvert[0] != 0xFF)
             {
-                tmp = Func.AsciiArrayToString(bConvert).Replace("\0", "").Trim();
-                string tmp2 = "";
-                if (tmp.Length != 0)
+                balansText = Func.AsciiArrayToString(bConvert).Replace("\0", "").Trim();
+                string nummBalans = "";
+                if (balansText.Length != 0)
                 {
-                    if (tmp[0] != 'я')
+                    if (balansText[0] != 'я')
                     {
-                        foreach (char c in tmp)
+                        foreach (char c in balansText)
                         {
                             if (c == 'я') break;
-                            tmp2 += c.ToString();
+                            nummBalans += c.ToString();
                         }
                     }
                 }
-                ((ModemGSM)arrModem[0])._NummBalans2 = tmp2;
+                ((ModemGSM)arrModem[0])._NummBalans2 = nummBalans;
             }
 
             // минимальный баланс 1
@@ -1786,13 +1786,13 @@ namespace SettingPribors
         private int AddPartition(byte[] b, int nummPart)
         {
             int[] arrZone = new int[12];
-            int iii = 0;
+            int byteIndex = 0;
             // 12 zone bits: zones 0..7 come from byte 0 and zones 8..11 from the low bits of byte
             // 1.
             for (int i = 0; i < 12; i++)
             {
-                if (i % 8 == 0 && i != 0) iii++;
-                arrZone[i] = Func.getIntFromByte(b[iii], i - (iii * 8), 1);
+                if (i % 8 == 0 && i != 0) byteIndex++;
+                arrZone[i] = Func.getIntFromByte(b[byteIndex], i - (byteIndex * 8), 1);
             }
             // Partition 0 or -1 means the key has no partition, as for a master key, and no
             // partition is changed.
@@ -2024,22 +2024,22 @@ namespace SettingPribors
             bConvertKomm[57] = (byte)((ModemGSM)modem)._ZaprosGTS;
 
             // зоны для которых запрещены ответы по ГТС линии
-            byte[] bbb = BitConverter.GetBytes(((ModemGSM)modem)._ZoneDisableGTS);
-            bConvertKomm[58] = bbb[0];
-            bConvertKomm[59] = bbb[1];
+            byte[] zoneBytes = BitConverter.GetBytes(((ModemGSM)modem)._ZoneDisableGTS);
+            bConvertKomm[58] = zoneBytes[0];
+            bConvertKomm[59] = zoneBytes[1];
 
             // зоны для удаленного снятия/постановки
-            bbb = BitConverter.GetBytes(((ModemGSM)modem)._ZoneRemoutControl);
-            bConvertKomm[118] = bbb[0];
-            bConvertKomm[119] = bbb[1];
+            zoneBytes = BitConverter.GetBytes(((ModemGSM)modem)._ZoneRemoutControl);
+            bConvertKomm[118] = zoneBytes[0];
+            bConvertKomm[119] = zoneBytes[1];
 
             // для sim1 запрос баланса
-            byte[] arrTest = Func.ToAsciiArray(((ModemGSM)modem)._NummBalans1);
-            Array.Resize(ref arrTest, 10);
+            byte[] balansBytes = Func.ToAsciiArray(((ModemGSM)modem)._NummBalans1);
+            Array.Resize(ref balansBytes, 10);
 
             if (((ModemGSM)modem)._NummBalans1 != "")
             {
-                arrTest.CopyTo(bConvertKomm, 60);
+                balansBytes.CopyTo(bConvertKomm, 60);
             }
             else
             {
@@ -2047,11 +2047,11 @@ namespace SettingPribors
             }
 
             // для sim2 запрос баланса
-            arrTest = Func.ToAsciiArray(((ModemGSM)modem)._NummBalans2);
-            Array.Resize(ref arrTest, 10);
+            balansBytes = Func.ToAsciiArray(((ModemGSM)modem)._NummBalans2);
+            Array.Resize(ref balansBytes, 10);
             if (((ModemGSM)modem)._NummBalans2 != "")
             {
-                arrTest.CopyTo(bConvertKomm, 91);
+                balansBytes.CopyTo(bConvertKomm, 91);
             }
             else
             {
@@ -2357,7 +2357,7 @@ namespace SettingPribors
 
                     // Reads the partition's key by device and partition number. The row is
                     // guaranteed to exist by the step just above.
-                    int partNammm = Convert.ToInt32(Func.getSelectDb(connIntegr, "select КОД_РАЗДЕЛА from РАЗДЕЛ where КОД_ПРИБОРА = " + this.idPribor + " and НОМЕР_РАЗДЕЛА = " + line._partition)[0][0]);
+                    int idPart = Convert.ToInt32(Func.getSelectDb(connIntegr, "select КОД_РАЗДЕЛА from РАЗДЕЛ where КОД_ПРИБОРА = " + this.idPribor + " and НОМЕР_РАЗДЕЛА = " + line._partition)[0][0]);
                     int codeTZZone = 0;
                     if (line._typeLine == 0)
                     {
@@ -2373,7 +2373,7 @@ namespace SettingPribors
                     }
 
                     command = connIntegr.CreateCommand();
-                    command.CommandText = "insert into ЗОНА(КОД_ПРИБОРА, КОД_БЛОКА, КОД_РАЗДЕЛА, КОД_ТЗ, НОМЕР_ЗОНЫ, ХАРАКТЕРИСТИКА, ДАННЫЕ, КРУГЛОСУТОЧНАЯ, КОД_ОБЪЕКТА, КОД_ПРЕДПРИЯТИЯ) values (" + this.idPribor + ", " + idBlock + ", " + partNammm + "," + codeTZZone + ", " + ind + ", '" + sqlText(isDBLavina == 0 ? (line._nameZone.Trim().Replace("\0", "") == "" ? ind.ToString() : line._nameZone.Trim().Replace("\0", "")) : ind.ToString()) + "', @Data, " + line._notm + ", " + nummObj + ", " + prpName + ")";
+                    command.CommandText = "insert into ЗОНА(КОД_ПРИБОРА, КОД_БЛОКА, КОД_РАЗДЕЛА, КОД_ТЗ, НОМЕР_ЗОНЫ, ХАРАКТЕРИСТИКА, ДАННЫЕ, КРУГЛОСУТОЧНАЯ, КОД_ОБЪЕКТА, КОД_ПРЕДПРИЯТИЯ) values (" + this.idPribor + ", " + idBlock + ", " + idPart + "," + codeTZZone + ", " + ind + ", '" + sqlText(isDBLavina == 0 ? (line._nameZone.Trim().Replace("\0", "") == "" ? ind.ToString() : line._nameZone.Trim().Replace("\0", "")) : ind.ToString()) + "', @Data, " + line._notm + ", " + nummObj + ", " + prpName + ")";
                     OleDbParameter zoneData = new OleDbParameter("@Data", byteDataZone);
                     command.Parameters.Add(zoneData);
                     command.ExecuteNonQuery();
