@@ -15,10 +15,10 @@ namespace SettingPribors
         public static string getDirDB(string connStr)
         {
             string dirDB = "";
-            string[] gg = connStr.Split('\\');
-            for (int i = 0; i < gg.Length - 1; i++)
+            string[] parts = connStr.Split('\\');
+            for (int i = 0; i < parts.Length - 1; i++)
             {
-                dirDB += gg[i].ToString() + "\\";
+                dirDB += parts[i].ToString() + "\\";
             }
             return dirDB;
         }
@@ -253,17 +253,14 @@ namespace SettingPribors
         /// </summary>
         public static byte convertTemperatureInByte(int t)
         {
-            byte tb = new byte();
-            tb = unchecked((byte)(sbyte)t);
-            return tb;
+            return unchecked((byte)(sbyte)t);
         }
         /// <summary>
         /// Reverses convertTemperatureInByte: 251 becomes -5.
         /// </summary>
         public static int convertByteInTemperature(byte b)
         {
-            int ci = unchecked((sbyte)b);
-            return ci;
+            return unchecked((sbyte)b);
         }
 
         public static byte[] fillArrayByte(byte[] b, int value)
@@ -402,10 +399,10 @@ namespace SettingPribors
             string zones = "";
             for (int i = 0; i < countZone; i++)
             {
-                byte[] k = BitConverter.GetBytes(mask);
-                int maskNew = i / 8;
-                byte b = k[maskNew];
-                int data = getIntFromByte(b, i - maskNew * 8, 0x01);
+                byte[] maskBytes = BitConverter.GetBytes(mask);
+                int byteIndex = i / 8;
+                byte b = maskBytes[byteIndex];
+                int data = getIntFromByte(b, i - byteIndex * 8, 0x01);
                 if (data == 1)
                 {
                     if (zones != "")
