@@ -4,7 +4,7 @@ namespace SettingPribors.Objects
 {
     class ObjPockets
     {
-        internal byte[] b;
+        internal byte[] queryPocket;
         internal byte[] pocket;
         private int nummPocket;
         public string action;
@@ -14,14 +14,14 @@ namespace SettingPribors.Objects
         /// </summary>
         public ObjPockets(int nummPocket)
         {
-            b = new byte[7];
-            b[0] = 0x07;
-            b[1] = 0xFF;
-            b[2] = 0x3D;
-            b[3] = 0x00;
-            b[4] = 0x00;
-            b[5] = (byte)nummPocket;
-            b[6] = (byte)actionPocket.calcCheckSumm(b);
+            queryPocket = new byte[7];
+            queryPocket[0] = 0x07;
+            queryPocket[1] = 0xFF;
+            queryPocket[2] = 0x3D;
+            queryPocket[3] = 0x00;
+            queryPocket[4] = 0x00;
+            queryPocket[5] = (byte)nummPocket;
+            queryPocket[6] = (byte)actionPocket.calcCheckSumm(queryPocket);
             action = "read";
         }
         /// <summary>
@@ -53,7 +53,7 @@ namespace SettingPribors.Objects
             bool result = false;
             try
             {
-                sPort.Write(ref this.b);
+                sPort.Write(ref this.queryPocket);
                 result = true;
             }
             catch
