@@ -2092,9 +2092,8 @@ namespace SettingPribors
                 failtGSM += _user._FailtGSM << i;
                 i++;
             }
-            byte[] tmpFailtGSM = new byte[2];
-            tmpFailtGSM = BitConverter.GetBytes(failtGSM);
-            Array.Copy(tmpFailtGSM, 0, bConvertKomm, 114, 2);
+            byte[] failtGSMBytes = BitConverter.GetBytes(failtGSM);
+            Array.Copy(failtGSMBytes, 0, bConvertKomm, 114, 2);
 
             // Заполнение имен шлейфов
 
