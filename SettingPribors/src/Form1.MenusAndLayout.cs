@@ -26,21 +26,21 @@ namespace SettingPribors
                 {
                     this.DGVSHParamm.ColumnsHierarchy.Items[4].Width = 0;
                 }
-                int num = (this.DGVPartition.Width - 100) / this.countZone;
+                int widthZone = (this.DGVPartition.Width - 100) / this.countZone;
                 for (int i = 0; i < this.countZone; i++)
                 {
-                    this.DGVPartition.ColumnsHierarchy.Items[i].Width = num;
+                    this.DGVPartition.ColumnsHierarchy.Items[i].Width = widthZone;
                 }
-                int num2 = (this.DGVKomm.Parent.Width - 15) / 3;
+                int widthGrid = (this.DGVKomm.Parent.Width - 15) / 3;
                 this.DGVKomm.Location = new System.Drawing.Point(0, 0);
-                this.DGVBalans.Location = new System.Drawing.Point(num2 + 5, 0);
-                this.DGVTemperature.Location = new System.Drawing.Point(num2 * 2 + 5, 0);
+                this.DGVBalans.Location = new System.Drawing.Point(widthGrid + 5, 0);
+                this.DGVTemperature.Location = new System.Drawing.Point(widthGrid * 2 + 5, 0);
                 this.DGVKomm.Height = this.panel1.Height;
                 this.DGVBalans.Height = this.panel1.Height;
                 this.DGVTemperature.Height = this.panel1.Height;
-                this.DGVKomm.Width = num2 - 5;
-                this.DGVBalans.Width = num2 - 5;
-                this.DGVTemperature.Width = num2 - 5;
+                this.DGVKomm.Width = widthGrid - 5;
+                this.DGVBalans.Width = widthGrid - 5;
+                this.DGVTemperature.Width = widthGrid - 5;
                 this.DGVKomm.ColumnsHierarchy.Items[0].Width = this.DGVKomm.Width - 200;
                 this.DGVBalans.ColumnsHierarchy.Items[0].Width = this.DGVBalans.Width - 200;
                 this.DGVTemperature.ColumnsHierarchy.Items[0].Width = this.DGVTemperature.Width - 220;
@@ -172,9 +172,9 @@ namespace SettingPribors
                 this.dirDB = formSelectDB._dir;
                 try
                 {
-                    bool flag = false;
-                    bool flag2 = false;
-                    bool flag3 = false;
+                    bool isDBIntegr = false;
+                    bool isDBGraph = false;
+                    bool isDBArchive = false;
                     if (this.connIntegr.State != ConnectionState.Closed)
                     {
                         this.connIntegr.Close();
@@ -193,24 +193,24 @@ namespace SettingPribors
                     this.connIntegr.Open();
                     this.connGraph.Open();
                     this.connArchiv.Open();
-                    DataView selectDb = Func.getSelectDb(this.connIntegr, "select dbVer, Main from PCNdb");
-                    if (Convert.ToInt32(selectDb[0]["dbVer"]) >= 630 && Convert.ToInt32(selectDb[0]["Main"]) == 0)
+                    DataView dvVerIntegr = Func.getSelectDb(this.connIntegr, "select dbVer, Main from PCNdb");
+                    if (Convert.ToInt32(dvVerIntegr[0]["dbVer"]) >= 630 && Convert.ToInt32(dvVerIntegr[0]["Main"]) == 0)
                     {
-                        flag = true;
+                        isDBIntegr = true;
                     }
-                    DataView selectDb2 = Func.getSelectDb(this.connGraph, "select dbVer, Main from PCNdb");
-                    if (Convert.ToInt32(selectDb2[0]["dbVer"]) >= 630 && Convert.ToInt32(selectDb2[0]["Main"]) == 0)
+                    DataView dvVerGraph = Func.getSelectDb(this.connGraph, "select dbVer, Main from PCNdb");
+                    if (Convert.ToInt32(dvVerGraph[0]["dbVer"]) >= 630 && Convert.ToInt32(dvVerGraph[0]["Main"]) == 0)
                     {
-                        flag2 = true;
+                        isDBGraph = true;
                     }
-                    DataView selectDb3 = Func.getSelectDb(this.connArchiv, "select dbVer, Main from PCNdb");
-                    if (Convert.ToInt32(selectDb3[0]["dbVer"]) >= 630 && Convert.ToInt32(selectDb3[0]["Main"]) == 0)
+                    DataView dvVerArchive = Func.getSelectDb(this.connArchiv, "select dbVer, Main from PCNdb");
+                    if (Convert.ToInt32(dvVerArchive[0]["dbVer"]) >= 630 && Convert.ToInt32(dvVerArchive[0]["Main"]) == 0)
                     {
-                        flag3 = true;
+                        isDBArchive = true;
                     }
-                    if (flag && flag2 && flag3)
+                    if (isDBIntegr && isDBGraph && isDBArchive)
                     {
-                        this.verDB = Convert.ToInt32(selectDb[0]["dbVer"]);
+                        this.verDB = Convert.ToInt32(dvVerIntegr[0]["dbVer"]);
                         this.isDbL();
                         Ini.WriteValue("connectionStrings", "connIntegr", this.connIntegr.ConnectionString, System.Windows.Forms.Application.StartupPath + "\\conf.ini");
                         Ini.WriteValue("connectionStrings", "connGraph", this.connGraph.ConnectionString, System.Windows.Forms.Application.StartupPath + "\\conf.ini");
@@ -378,21 +378,20 @@ namespace SettingPribors
                 httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 using (Stream responseStream = httpWebResponse.GetResponseStream())
                 {
-                    Encoding aSCII = Encoding.ASCII;
-                    string @string = new StreamReader(responseStream, aSCII).ReadToEnd();
-                    int num2 = @string.IndexOf("\r\n");
-                    string text = @string.Substring(0, num2);
-                    string text2 = @string.Substring(num2 + 2, @string.Length - num2 - 2);
+                    string answer = new StreamReader(responseStream, Encoding.ASCII).ReadToEnd();
+                    int lineEnd = answer.IndexOf("\r\n");
+                    string lastVersion = answer.Substring(0, lineEnd);
+                    string fileName = answer.Substring(lineEnd + 2, answer.Length - lineEnd - 2);
                     MsBox msBox = new MsBox();
-                    if (this.versProgr < int.Parse(text))
+                    if (this.versProgr < int.Parse(lastVersion))
                     {
                         msBox._text = "Доступна новая версия программы. \r\nНовую версию программы можно скачать по ссылке.";
-                        msBox._reff = "http://downloads.vendor.example/support/software/download/" + text2;
+                        msBox._reff = "http://downloads.vendor.example/support/software/download/" + fileName;
                         msBox.Show();
                     }
                     else
                     {
-                        if (this.versProgr >= int.Parse(text))
+                        if (this.versProgr >= int.Parse(lastVersion))
                         {
                             msBox._text = "На вашем компьютере установлена последняя версия программы.";
                             msBox._reff = "";
