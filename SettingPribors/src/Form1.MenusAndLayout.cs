@@ -240,7 +240,7 @@ namespace SettingPribors
                 }
                 catch
                 {
-                    System.Windows.Forms.MessageBox.Show("Не удалось подключиться к базе данных. Проверьте наличие баз по указанному пути.", this.nameProgramms, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                    System.Windows.Forms.MessageBox.Show("Не удалось подключиться к базе данных. Проверьте наличие баз по указанному пути.", this.nameProgramms, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     this.connectDBDefault();
                     this.isDbL();
                     if (this.connIntegr == null || this.verDB == 0)
