@@ -547,9 +547,9 @@ namespace SettingPribors
                     vTabControl2.Visible = false;
                 }
 
-                if (((ToolStrip)toolStrip2).Enabled == true)
+                if (toolStrip2.Enabled == true)
                 {
-                    ((ToolStrip)toolStrip2).Enabled = false;
+                    toolStrip2.Enabled = false;
 
                     this.записатьВПриборToolStripMenuItem.Enabled = false;
                     this.записатьВПриборToolStripMenuItem1.Enabled = false;
