@@ -115,7 +115,7 @@ namespace SettingPribors
 
         //licens key
         string licenseKey = "YOUR_VIBLEND_LICENSE_KEY";
-        ASCIIEncoding aaa = new ASCIIEncoding(); //конвертации string в byte - кодировка ASCII
+        ASCIIEncoding asciiEncoding = new ASCIIEncoding(); //конвертации string в byte - кодировка ASCII
         TextBox tb = new TextBox();
         ComboBox cb = new ComboBox();
 
@@ -524,7 +524,7 @@ namespace SettingPribors
             // that fills or indexes it relies on this length.
             dataSettings = new byte[3632];
 
-            arrSign = aaa.GetBytes("GP35812");
+            arrSign = asciiEncoding.GetBytes("GP35812");
 
             // A single ComboBox and a single TextBox are shared as floating cell editors. They are
             // created once, wired to their handlers and added to the form here, so re-adding them
