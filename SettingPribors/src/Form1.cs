@@ -353,20 +353,20 @@ namespace SettingPribors
                             // equal to 0. The 630 threshold matches the "6.3.0" in the warning
                             // text. For example, dbVer 629 or Main 1 rejects that file. An empty
                             // PCNdb table makes [0] throw, which also lands in the catch.
-                            DataView dvCountWaningsZones = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
-                            if ((Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones[0]["Main"]) == 0))
+                            DataView dvVerIntegr = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
+                            if ((Convert.ToInt32(dvVerIntegr[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerIntegr[0]["Main"]) == 0))
                             {
                                 isDBIntegr = true;
                             }
 
-                            DataView dvCountWaningsZones2 = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
-                            if ((Convert.ToInt32(dvCountWaningsZones2[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones2[0]["Main"]) == 0))
+                            DataView dvVerGraph = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
+                            if ((Convert.ToInt32(dvVerGraph[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerGraph[0]["Main"]) == 0))
                             {
                                 isDBGraph = true;
                             }
 
-                            DataView dvCountWaningsZones3 = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
-                            if ((Convert.ToInt32(dvCountWaningsZones3[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones3[0]["Main"]) == 0))
+                            DataView dvVerArchive = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
+                            if ((Convert.ToInt32(dvVerArchive[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerArchive[0]["Main"]) == 0))
                             {
                                 isDBArchive = true;
                             }
@@ -377,7 +377,7 @@ namespace SettingPribors
                             {
                                 // verDB is taken from Integrity alone, because all three versions
                                 // have already been checked against the same minimum.
-                                verDB = Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]);
+                                verDB = Convert.ToInt32(dvVerIntegr[0]["dbVer"]);
                                 isDbL();
 
                                 // Connection strings are saved only after every check has passed.
@@ -444,27 +444,27 @@ namespace SettingPribors
                         connGraph.Open();
                         connArchiv.Open();
 
-                        DataView dvCountWaningsZones = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
-                        if ((Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones[0]["Main"]) == 0))
+                        DataView dvVerIntegr = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
+                        if ((Convert.ToInt32(dvVerIntegr[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerIntegr[0]["Main"]) == 0))
                         {
                             isDBIntegr = true;
                         }
 
-                        DataView dvCountWaningsZones2 = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
-                        if ((Convert.ToInt32(dvCountWaningsZones2[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones2[0]["Main"]) == 0))
+                        DataView dvVerGraph = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
+                        if ((Convert.ToInt32(dvVerGraph[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerGraph[0]["Main"]) == 0))
                         {
                             isDBGraph = true;
                         }
 
-                        DataView dvCountWaningsZones3 = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
-                        if ((Convert.ToInt32(dvCountWaningsZones3[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones3[0]["Main"]) == 0))
+                        DataView dvVerArchive = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
+                        if ((Convert.ToInt32(dvVerArchive[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerArchive[0]["Main"]) == 0))
                         {
                             isDBArchive = true;
                         }
 
                         if (isDBIntegr == true && isDBGraph != false && isDBArchive != false)
                         {
-                            verDB = Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]);
+                            verDB = Convert.ToInt32(dvVerIntegr[0]["dbVer"]);
                             isDbL();
                             
                             Ini.WriteValue("connectionStrings", "connIntegr", connIntegr.ConnectionString, Application.StartupPath + @"\conf.ini");
@@ -596,27 +596,27 @@ namespace SettingPribors
                 connGraph.Open();
                 connArchiv.Open();
 
-                DataView dvCountWaningsZones = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
-                if ((Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones[0]["Main"]) == 0))
+                DataView dvVerIntegr = Func.getSelectDb(connIntegr, @"select dbVer, Main from PCNdb");
+                if ((Convert.ToInt32(dvVerIntegr[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerIntegr[0]["Main"]) == 0))
                 {
                     isDBIntegr = true;
                 }
 
-                DataView dvCountWaningsZones2 = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
-                if ((Convert.ToInt32(dvCountWaningsZones2[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones2[0]["Main"]) == 0))
+                DataView dvVerGraph = Func.getSelectDb(connGraph, @"select dbVer, Main from PCNdb");
+                if ((Convert.ToInt32(dvVerGraph[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerGraph[0]["Main"]) == 0))
                 {
                     isDBGraph = true;
                 }
 
-                DataView dvCountWaningsZones3 = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
-                if ((Convert.ToInt32(dvCountWaningsZones3[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvCountWaningsZones3[0]["Main"]) == 0))
+                DataView dvVerArchive = Func.getSelectDb(connArchiv, @"select dbVer, Main from PCNdb");
+                if ((Convert.ToInt32(dvVerArchive[0]["dbVer"]) >= 630) && (Convert.ToInt32(dvVerArchive[0]["Main"]) == 0))
                 {
                     isDBArchive = true;
                 }
 
                 if (isDBIntegr == true && isDBGraph != false && isDBArchive != false)
                 {
-                    verDB = Convert.ToInt32(dvCountWaningsZones[0]["dbVer"]);
+                    verDB = Convert.ToInt32(dvVerIntegr[0]["dbVer"]);
                     isDbL();
 
                     // A successful check of the bundled set also overwrites the saved connection
