@@ -459,13 +459,13 @@ namespace SettingPribors
         }
 
         /// <summary>
-        /// Redraws the seven parameter icons for one zone row only. yyy is the zero-based zone
+        /// Redraws the seven parameter icons for one zone row only. row is the zero-based zone
         /// index and must be below countZone, or the row and line array indexing throws.
         /// </summary>
-        private void fillGridHSIconsOne(int yyy)
+        private void fillGridHSIconsOne(int row)
         {
             int iconLineGrid;
-            if (pribor._arrLineIN[yyy]._typeLine != 4)
+            if (pribor._arrLineIN[row]._typeLine != 4)
             {
                 for (int j = 0; j < 7; j++)
                 {
@@ -473,61 +473,61 @@ namespace SettingPribors
                     switch (j)
                     {
                         case 0:
-                            iconLineGrid = imgListIconHS.Images.IndexOfKey("Note" + pribor._arrLineIN[yyy]._notm);
+                            iconLineGrid = imgListIconHS.Images.IndexOfKey("Note" + pribor._arrLineIN[row]._notm);
                             break;
                         case 1:
-                            iconLineGrid = imgListIconHS.Images.IndexOfKey("numPcn" + pribor._arrLineIN[yyy]._numPcnFault);
+                            iconLineGrid = imgListIconHS.Images.IndexOfKey("numPcn" + pribor._arrLineIN[row]._numPcnFault);
                             break;
                         case 2:
-                            if (pribor._arrLineIN[yyy]._mode > 1)
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[yyy]._mode);
+                            if (pribor._arrLineIN[row]._mode > 1)
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[row]._mode);
                             else
                             {
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[yyy]._delSet);
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[row]._delSet);
                                 if (typeRRPribor)
                                 {
                                     // This also forces _delSet to 0 in the panel data for an
                                     // RR-type panel, as in the full-table fill.
-                                    pribor._arrLineIN[yyy]._delSet = 0;
-                                    iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[yyy]._delSet + "r");
+                                    pribor._arrLineIN[row]._delSet = 0;
+                                    iconLineGrid = imgListIconHS.Images.IndexOfKey("Mode" + pribor._arrLineIN[row]._delSet + "r");
                                 }
                             }
                             break;
                         // As in fillGridHSIcons, the DelSet icon needs _delSet != -1 and _mode == 3.
                         case 3:
-                            if (pribor._arrLineIN[yyy]._delSet != -1 && pribor._arrLineIN[yyy]._typeLine != 0 && pribor._arrLineIN[yyy]._mode == 3)
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("DelSet" + pribor._arrLineIN[yyy]._delSet);
+                            if (pribor._arrLineIN[row]._delSet != -1 && pribor._arrLineIN[row]._typeLine != 0 && pribor._arrLineIN[row]._mode == 3)
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("DelSet" + pribor._arrLineIN[row]._delSet);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
                             break;
                         case 4:
-                            if (pribor._arrLineIN[yyy]._typeLine != 0)
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("silent" + pribor._arrLineIN[yyy]._silent);
+                            if (pribor._arrLineIN[row]._typeLine != 0)
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("silent" + pribor._arrLineIN[row]._silent);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
                             break;
                         // As in fillGridHSIcons, the siren-delay icon is shown only for non-silent
                         // zones.
                         case 5:
-                            if (pribor._arrLineIN[yyy]._typeLine != 0 && pribor._arrLineIN[yyy]._silent == 0)
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("delSir" + pribor._arrLineIN[yyy]._delSir);
+                            if (pribor._arrLineIN[row]._typeLine != 0 && pribor._arrLineIN[row]._silent == 0)
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("delSir" + pribor._arrLineIN[row]._delSir);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
                             break;
                         case 6:
-                            if (pribor._arrLineIN[yyy]._typeLine != 0 && pribor._arrLineIN[yyy]._delSir == 1)
-                                iconLineGrid = imgListIconHS.Images.IndexOfKey("delSirZv" + pribor._arrLineIN[yyy]._delSiriZv);
+                            if (pribor._arrLineIN[row]._typeLine != 0 && pribor._arrLineIN[row]._delSir == 1)
+                                iconLineGrid = imgListIconHS.Images.IndexOfKey("delSirZv" + pribor._arrLineIN[row]._delSiriZv);
                             else
                                 iconLineGrid = imgListIconHS.Images.IndexOfKey("empty");
                             break;
                         default:
                             break;
                     }
-                    DGVSHParamm.CellsArea.SetCellDisplaySettings(DGVSHParamm.RowsHierarchy.Items[yyy], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], DisplaySettings.ImageOnly);
-                    DGVSHParamm.CellsArea.SetCellImage(DGVSHParamm.RowsHierarchy.Items[yyy], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], iconLineGrid);
+                    DGVSHParamm.CellsArea.SetCellDisplaySettings(DGVSHParamm.RowsHierarchy.Items[row], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], DisplaySettings.ImageOnly);
+                    DGVSHParamm.CellsArea.SetCellImage(DGVSHParamm.RowsHierarchy.Items[row], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], iconLineGrid);
                 }
             }
-            else if (pribor._arrLineIN[yyy]._typeLine == 4)
+            else if (pribor._arrLineIN[row]._typeLine == 4)
             {
                 for (int j = 0; j < 7; j++)
                 {
@@ -558,8 +558,8 @@ namespace SettingPribors
                         default:
                             break;
                     }
-                    DGVSHParamm.CellsArea.SetCellDisplaySettings(DGVSHParamm.RowsHierarchy.Items[yyy], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], DisplaySettings.ImageOnly);
-                    DGVSHParamm.CellsArea.SetCellImage(DGVSHParamm.RowsHierarchy.Items[yyy], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], iconLineGrid);
+                    DGVSHParamm.CellsArea.SetCellDisplaySettings(DGVSHParamm.RowsHierarchy.Items[row], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], DisplaySettings.ImageOnly);
+                    DGVSHParamm.CellsArea.SetCellImage(DGVSHParamm.RowsHierarchy.Items[row], DGVSHParamm.ColumnsHierarchy.Items[3].Items[j], iconLineGrid);
                 }
             }
             DGVSHParamm.Refresh();
