@@ -694,11 +694,11 @@ namespace SettingPribors
                 // The multiply and divide run in int arithmetic, so the result is already
                 // truncated before Math.Floor. For example, 10 × 36 / 25 gives 14, not 14.4, and
                 // 50 gives 72. Both combo values must be numeric.
-                double diag = Math.Floor((double)(Convert.ToInt32(cbP.SelectedItem.Value) * 36 / 25));
+                double limit = Math.Floor((double)(Convert.ToInt32(cbP.SelectedItem.Value) * 36 / 25));
 
                 // A value equal to the limit stays disabled. With a cbP value of 50, item 72 is
                 // disabled and item 73 is enabled.
-                if (diag < Convert.ToInt32(item.Value))
+                if (limit < Convert.ToInt32(item.Value))
                 {
                     item.Enabled = true;
                 }

@@ -105,13 +105,13 @@ namespace SettingPribors
             DGVStateDeviceRR.ColumnsHierarchy.Fixed = true;
             DGVStateDeviceRR.ScrollBarsEnabled = true;
 
-            foreach (arrFieldObj obj in pribor._arrFieldStateDevice)
+            foreach (arrFieldObj field in pribor._arrFieldStateDevice)
             {
-                HierarchyItem col = DGVStateDeviceRR.ColumnsHierarchy.Items.Add(obj._name);
+                HierarchyItem col = DGVStateDeviceRR.ColumnsHierarchy.Items.Add(field._name);
                 col.Resizable = false;
                 // The column width is stored in _nameField as text. It must parse as an integer,
                 // or Convert.ToInt32 throws.
-                col.Width = Convert.ToInt32(obj._nameField);
+                col.Width = Convert.ToInt32(field._nameField);
             }
 
             int j3 = 0;
@@ -312,9 +312,9 @@ namespace SettingPribors
                 dgvStateKommGSM.ScrollBarsEnabled = true;
                 dgvStateKommGSM.ColumnsHierarchy.Items.Add("Значение");
                 dgvStateKommGSM.ColumnsHierarchy.Items[0].Width = 200;
-                foreach (arrFieldObj obj in pribor._arrFieldStateKomm)
+                foreach (arrFieldObj field in pribor._arrFieldStateKomm)
                 {
-                    HierarchyItem row = dgvStateKommGSM.RowsHierarchy.Items.Add(obj._name);
+                    HierarchyItem row = dgvStateKommGSM.RowsHierarchy.Items.Add(field._name);
                     row.Resizable = false;
                     row.Width = 200;
                 }
@@ -451,8 +451,8 @@ namespace SettingPribors
                 // Integer division already truncates, so the Floor changes nothing. With P = 25
                 // the limit is 36, so "1 мин." (8) is disabled and "5 мин." (38) is enabled. With
                 // P = 1 the limit is 1 and all options are enabled.
-                double a = Math.Floor((double)(Convert.ToInt32(cbP.SelectedItem.Value) * 36 / 25));
-                if (a < Convert.ToInt32(stitem.Value))
+                double limit = Math.Floor((double)(Convert.ToInt32(cbP.SelectedItem.Value) * 36 / 25));
+                if (limit < Convert.ToInt32(stitem.Value))
                 {
                     stitem.Enabled = true;
                 }
