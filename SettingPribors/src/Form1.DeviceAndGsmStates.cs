@@ -114,20 +114,20 @@ namespace SettingPribors
                 col.Width = Convert.ToInt32(field._nameField);
             }
 
-            int j3 = 0;
+            int rowIndex = 0;
             int numberRR = 0;
-            int iRow3;
+            int offset;
             // The device table is 32 records of 5 bytes each (3472 to 3631). Byte +0 is the type
             // code, +1 the address, +2 the state bits, and +4 the version. numberRR counts every
-            // slot, empty ones included, so it stays the device number. j3 counts only the rows
+            // slot, empty ones included, so it stays the device number. rowIndex counts only the rows
             // actually added to the grid.
-            for (iRow3 = 3472; iRow3 < 3632; iRow3 = iRow3 + 5)
+            for (offset = 3472; offset < 3632; offset = offset + 5)
             {
 
-                if (Convert.ToInt32(dataSettings[iRow3]) != 0)
+                if (Convert.ToInt32(dataSettings[offset]) != 0)
                 {
-                    int typeDevice = Convert.ToInt32(dataSettings[iRow3]);
-                    dopInfoDip = Convert.ToInt32(dataSettings[iRow3 + 2]);
+                    int typeDevice = Convert.ToInt32(dataSettings[offset]);
+                    dopInfoDip = Convert.ToInt32(dataSettings[offset + 2]);
 
                     DataView dvTypeName = Func.getSelectDb(connIntegr, "select НАИМЕНОВАНИЕ, ПОДТИП_ДАТЧИКА from ТИП_ДАТЧИКА where КОД_ТИПА_ДАТЧИКА = " + typeDevice);
                     
@@ -137,34 +137,34 @@ namespace SettingPribors
                     }
                     // Row captions start at 1. Column 0 holds the slot number numberRR + 1, which
                     // can skip values where slots are empty.
-                    HierarchyItem row = DGVStateDeviceRR.RowsHierarchy.Items.Add((j3 + 1).ToString());
+                    HierarchyItem row = DGVStateDeviceRR.RowsHierarchy.Items.Add((rowIndex + 1).ToString());
                     row.Resizable = false;
 
-                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[0], numberRR + 1);//Номер RR 
+                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[0], numberRR + 1);//Номер RR 
                     // A version byte of 0 means no version, so only the type name from the
                     // database is shown. An unknown type code gives an empty name.
-                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[1], Name + (dataSettings[iRow3 + 4] == 0 ? "" : " (ver. " + dataSettings[iRow3 + 4] + ")"));
-                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[2], Convert.ToInt32(dataSettings[iRow3 + 1]));//Адресс RR
+                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[1], Name + (dataSettings[offset + 4] == 0 ? "" : " (ver. " + dataSettings[offset + 4] + ")"));
+                    DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[2], Convert.ToInt32(dataSettings[offset + 1]));//Адресс RR
 
                     // The link bit is at position 7 of the state byte. 0 shows "Есть". This value
                     // is also passed as stateText to every later cell, so a device without a link
                     // gets its texts recoloured across the whole row.
-                    int intState = Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 7, 1);
+                    int intState = Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 7, 1);
                     if (intState == 0)
                     {
-                        DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[3], "Есть");//Состояние RR 
-                        DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[3], changeColorCell(DGVStateDeviceRR, intState, intState, Color.Red, Color.Black));
+                        DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[3], "Есть");//Состояние RR 
+                        DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[3], changeColorCell(DGVStateDeviceRR, intState, intState, Color.Red, Color.Black));
                     }
                     else if (intState == 1)
                     {
-                        DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[3], "Нет");//Состояние RR 
-                        DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[3], changeColorCell(DGVStateDeviceRR, intState, intState, Color.Red, Color.Black));
+                        DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[3], "Нет");//Состояние RR 
+                        DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[3], changeColorCell(DGVStateDeviceRR, intState, intState, Color.Red, Color.Black));
                     }
 
                     // Bits 0 and 1 of the state byte are the two battery flags. 1 means charged,
                     // or for type 5, power normal. Types not listed get no battery text.
-                    int bat1 = Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 0, 1);//Состояние RR
-                    int bat2 = Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 1, 1);//Состояние RR
+                    int bat1 = Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 0, 1);//Состояние RR
+                    int bat2 = Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 1, 1);//Состояние RR
                     string stringBat2;
                     switch (typeDevice)
                     { 
@@ -172,28 +172,28 @@ namespace SettingPribors
                         case 4:
                             stringBat2 = (bat1 == 1) ? "Батарея 1 - Заряжена" : "Батарея 1 - Разряжена";
                             stringBat2 = stringBat2 + ((bat2 == 1) ? "; Батарея 2 - Заряжена" : "; Батарея 2 - Разряжена");
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);
                             break;
                         case 6:
                         case 7:
                         case 8:
                             stringBat2 = (bat1 == 1) ? "Батарея - Заряжена" : "Батарея - Разряжена";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);
                             break;
                         case 1:
                             stringBat2 = (bat1 == 1) ? "Батарея 1 - Заряжена" : "Батарея 1 - Разряжена";
                             stringBat2 = stringBat2 + ((bat2 == 1) ? "; Батарея 2 - Заряжена" : "; Батарея 2 - Разряжена");
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);//Состояние RR
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);//Состояние RR
                             break;
                         case 5:
                             stringBat2 = (bat1 == 1) ? "Питание - Норма" : "Питание - Неисправно";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);//Состояние RR
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[4], stringBat2);//Состояние RR
                             break;
                     }
 
                     // stateFon is fixed at 0, so the battery cell never gets the red background.
                     // Only its text colour follows the link state.
-                    DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[4], changeColorCell(DGVStateDeviceRR, 0, intState, Color.Red, Color.Gray));
+                    DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[4], changeColorCell(DGVStateDeviceRR, 0, intState, Color.Red, Color.Gray));
                     
                     
                     switch (typeDevice)
@@ -206,12 +206,12 @@ namespace SettingPribors
                             // Bit 2 is the fault flag for types 2, 4, 6, 7 and 8. Bit 5 (types 6
                             // to 8) and bit 3 (type 5) are the open/closed contact, and bit 6 is
                             // fire or alarm.
-                            string stringConnect = ( Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 2, 1) == 1) ? "Неисправность" : "Норма";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[5], stringConnect);//Состояние RR
-                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[5], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 2, 1), intState, Color.Red, Color.Gray));
+                            string stringConnect = ( Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 2, 1) == 1) ? "Неисправность" : "Норма";
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[5], stringConnect);//Состояние RR
+                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[5], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 2, 1), intState, Color.Red, Color.Gray));
                             break;
                         default:
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[5], "-");//Состояние RR
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[5], "-");//Состояние RR
                             break;
                     }
 
@@ -220,17 +220,17 @@ namespace SettingPribors
                         case 6:
                         case 7:
                         case 8:
-                            string stateConnect = (Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 5, 1) == 1) ? "Открыт" : "Закрыт";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[6], stateConnect);//Состояние RR                           
-                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[6], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 5, 1), intState, Color.Red, Color.Gray));
+                            string stateConnect = (Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 5, 1) == 1) ? "Открыт" : "Закрыт";
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[6], stateConnect);//Состояние RR                           
+                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[6], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 5, 1), intState, Color.Red, Color.Gray));
                             break;
                         case 5:
-                            stateConnect = (Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 3, 1) == 1) ? "Открыт" : "Закрыт";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[6], stateConnect);//Состояние RR
-                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[6], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 3, 1), intState, Color.Red, Color.Gray));
+                            stateConnect = (Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 3, 1) == 1) ? "Открыт" : "Закрыт";
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[6], stateConnect);//Состояние RR
+                            DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[6], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 3, 1), intState, Color.Red, Color.Gray));
                             break;
                         default:
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[6], "-");
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[6], "-");
                             break;
                     }
 
@@ -239,30 +239,30 @@ namespace SettingPribors
                     {
                         case 2:
                         case 4:
-                            string stateFire = (Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 6, 1) == 1) ? "Пожар" : "Норма";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[7], stateFire);//Состояние RR                            
+                            string stateFire = (Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 6, 1) == 1) ? "Пожар" : "Норма";
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[7], stateFire);//Состояние RR                            
                             break;
                         case 6:
                         case 7:
                         case 8:
-                            string stateAlarm = (Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 6, 1) == 1) ? "Тревога" : "Норма";
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[7], stateAlarm);                        
+                            string stateAlarm = (Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 6, 1) == 1) ? "Тревога" : "Норма";
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[7], stateAlarm);                        
                             break;
                         default:
-                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[7], "-");
+                            DGVStateDeviceRR.CellsArea.SetCellValue(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[7], "-");
                             break;
                     }
                     // This colour is applied for every type, including the "-" cells. It uses bit
                     // 6 even where no alarm text is shown.
-                    DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[j3], DGVStateDeviceRR.ColumnsHierarchy.Items[7], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[iRow3 + 2]), 6, 1), intState, Color.Red, Color.Gray));
+                    DGVStateDeviceRR.CellsArea.SetCellDrawStyle(DGVStateDeviceRR.RowsHierarchy.Items[rowIndex], DGVStateDeviceRR.ColumnsHierarchy.Items[7], changeColorCell(DGVStateDeviceRR, Func.getIntFromByte(Convert.ToInt32(dataSettings[offset + 2]), 6, 1), intState, Color.Red, Color.Gray));
                     
                     // Devices are registered in the model only when a configuration read is being
                     // processed. Other refreshes just redraw the grid from the block.
                     if (actionRead == "configParamm")
                     {
-                        AddDeviceRR(Convert.ToInt32(dataSettings[iRow3 + 1]), typeDevice, numberRR);
+                        AddDeviceRR(Convert.ToInt32(dataSettings[offset + 1]), typeDevice, numberRR);
                     }
-                    j3++;
+                    rowIndex++;
                 }
                 else pribor._arrRR[numberRR]._typeDevice = -1;
                 numberRR++;
