@@ -665,7 +665,7 @@ namespace SettingPribors
         void tb_KeyDown(object sender, KeyEventArgs e)
         {
             // Key value 13 is Enter. It closes the editing controls and returns focus to the grid.
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 HideEditingControls();
             }
