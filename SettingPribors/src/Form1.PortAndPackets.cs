@@ -311,7 +311,7 @@ namespace SettingPribors
             if (!Func.comparArr(testData, bt))
             {
                 dt2 = DateTime.Now;
-                bool b = false;
+                bool recognized = false;
                 // This is a metadata reply with sub-codes 0xD1 to 0xE3. Bytes 4 to 19 (16 bytes)
                 // are payload and byte 20 is the checksum, so the packet must be at least 21 bytes
                 // long.
@@ -336,7 +336,7 @@ namespace SettingPribors
                     if (bt[3] == 0xE3 || bt[3] == 0xD5 || bt[3] == 0xD7)
                         statusStrip1.BeginInvoke(new ChangeStateLineRRD(ChangeStateLineRR), new object[] { bt[3] });
                     
-                    b = true;
+                    recognized = true;
                 }
                 // This is a settings block reply with sub-codes 0x01 to 0xD0. It uses the same
                 // 16-byte layout, except for 0x37, which reports a trained radio device.
@@ -377,7 +377,7 @@ namespace SettingPribors
                         else queue.Clear();
                     }
                     isExecuteCMD = true;
-                    b = true;
+                    recognized = true;
                 }
                 // Key packet (0x8D). Bytes 3 to 9 are the 7-byte key code.
                 if (bt[0] == 0x8D && bt[2] == 0x68 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1])
@@ -401,7 +401,7 @@ namespace SettingPribors
                             break;
                     }
                     isExecuteCMD = true;
-                    b = true;
+                    recognized = true;
                 }
 
                 // Key packet (0x8C). The type is 2 by default and becomes 3 when the first two key
@@ -429,7 +429,7 @@ namespace SettingPribors
                     // action is cleared here, but actionKey is kept, so further keys are still
                     // routed until the dialog closes.
                     action = "";
-                    b = true;
+                    recognized = true;
                 }
                 // Plain write acknowledgments (0x04 and 0x05 with 0x23) count only during a write.
                 // Each one removes one queued command.
@@ -437,13 +437,13 @@ namespace SettingPribors
                 {                    
                     queue.Dequeue();
                     isExecuteCMD = true;                    
-                    b = true;
+                    recognized = true;
                 }
                 if (bt[0] == 0x05 && bt[2] == 0x23 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1] && actionRW == "write")
                 {                    
                     queue.Dequeue();
                     isExecuteCMD = true;                    
-                    b = true;
+                    recognized = true;
                 }
                 if (bt[0] == 0x0E && bt[2] == 0x23 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1] && actionRW == "write")
                 {
@@ -467,7 +467,7 @@ namespace SettingPribors
                     }
 
                     isExecuteCMD = true;                    
-                    b = true;
+                    recognized = true;
 
                 }
                 if (bt[0] == 0x06 && bt[2] == 0x23 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1] && actionRW == "write")
@@ -479,7 +479,7 @@ namespace SettingPribors
                     {
                         queue.Dequeue();
                         isExecuteCMD = true;                        
-                        b = true;
+                        recognized = true;
                     }
                     else
                     {
@@ -488,7 +488,7 @@ namespace SettingPribors
                         {
                             case 0://Устройство зарегистрировано в приборе
                                 isExecuteCMD = true;                                
-                                b = true;
+                                recognized = true;
                                 // Byte 8 of the head command says which operation sent it, and
                                 // that decides how much of the queue this reply completes.
                                 switch (((ObjPockets)queue.Peek()).pocket[8])
@@ -546,12 +546,12 @@ namespace SettingPribors
                             // command stays queued and the send gate is reopened.
                             case 1://Модуль для работы с устройствами переполнен
                                 isExecuteCMD = true;
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Адресное пространство прибора заполнено. Максимальное количество 32 устройства (с адресами от 0 до 31).", "", -1, Color.Black });
                                 break;
                             case 2://Несоответствующий тип устройства
                                 isExecuteCMD = true;
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Несоответствующий тип устройства.", "", -1, Color.Black });
                                 break;
                             case 3://Устройство успешно зарегистрировано в приборе
@@ -560,7 +560,7 @@ namespace SettingPribors
                                 if (structType.Count != 0) strKey = structType[0][0].ToString();
 
                                 isExecuteCMD = true;                                
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Устройство типа " + strKey + " успешно добавлено. Включите следующее устройство или нажмите 'Выход'", strKey, (int)bt[4], Color.Black });
                                 // The new device goes into the grid using the zone and type the
                                 // user chose and the address in bt[4].
@@ -568,28 +568,28 @@ namespace SettingPribors
                                 break;
                             case 4://Модуль находится в режиме записи устройств
                                 isExecuteCMD = true;                                
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Прибор в режиме записи устройств.", "", -1, Color.Black });
                                 break;
                             case 5://Команда не обрабатывается прибором, т.к. он не в режиме программирования
                                 isExecuteCMD = true;
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Прибор не в режиме программирования.", "", -1, Color.Black });
                                 break;
                             case 6://Устройство уже зарегистрировано в других зонах
                                 isExecuteCMD = true;
-                                b = true;
+                                recognized = true;
                                 statusStrip1.BeginInvoke(new ChangeStateDevice(ChangeStateD), new object[] { "Данное устройство уже зарегистрировано в приборе.", "", -1, Color.Black });
                                 break;
                             case 7://Запись прошла успешно
                                 queue.Dequeue();
                                 isExecuteCMD = true;                                
-                                b = true;
+                                recognized = true;
                                 break;
                             case 8://Удаление прошло успешно
                                 queue.Dequeue();
                                 isExecuteCMD = true;                               
-                                b = true;
+                                recognized = true;
                                 break;
                             case 9://Ошибка при записи радиоустройства
                                 // A radio write error is recorded, and the queue still moves on so
@@ -597,10 +597,10 @@ namespace SettingPribors
                                 isErrorSettingsRR = true;
                                 queue.Dequeue();
                                 isExecuteCMD = true;                                
-                                b = true;
+                                recognized = true;
                                 break;
                         }
-                        b = true;
+                        recognized = true;
                     }
                 }
 
@@ -608,18 +608,18 @@ namespace SettingPribors
                 // toward the lost-device limit.
                 if (bt[0] == 0x4 && bt[2] == 0x17 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1] && errorPocketsRR)
                 {
-                    b = false;
+                    recognized = false;
                 }
                 if (bt[0] == 0x5 && bt[2] == 0x17 && (byte)Func.calcCheckSumm(bt) == bt[bt.Length - 1] && errorPocketsRR)
                 {
-                    b = false;
+                    recognized = false;
                 }
 
 
 
                 // Every unrecognized reply increments counterIsConnect, and any recognized one
                 // resets it to 0.
-                if (!b)
+                if (!recognized)
                     counterIsConnect++;
                 else
                     counterIsConnect = 0;
@@ -714,7 +714,7 @@ namespace SettingPribors
             // digit, for example '8' (56) − 48 = 8.
             Array.Copy(dataSettings, 0xD00, metaData, 0, 2);
 
-            Encoding encoce = Encoding.ASCII;
+            Encoding ascii = Encoding.ASCII;
             // 'R' at 3330 marks the radio model. It adds the "Р" suffix to the name.
             typeRRPribor = dataSettings[3330] == 'R'? true : false;
 
@@ -733,8 +733,8 @@ namespace SettingPribors
 
             // The version digits are stored low digit first. For example, '2' at 3332 and '1' at
             // 3333 give "12". Convert.ToInt32 below expects these to be digits.
-            versHard = encoce.GetString(dataSettings, 3333, 1) + encoce.GetString(dataSettings, 3332, 1);
-            versWeaving = encoce.GetString(dataSettings, 3335, 1) + encoce.GetString(dataSettings, 3334, 1);
+            versHard = ascii.GetString(dataSettings, 3333, 1) + ascii.GetString(dataSettings, 3332, 1);
+            versWeaving = ascii.GetString(dataSettings, 3335, 1) + ascii.GetString(dataSettings, 3334, 1);
             // Hardware above 90 gets one extra query (0xDA) during a read.
             if (Convert.ToInt32(versHard) > 90 && buttonRW == "read")
                 queue.Enqueue(new sendQueryPocket(0xDA));
@@ -758,10 +758,8 @@ namespace SettingPribors
             statusStrip1.BeginInvoke(new ChangeStateLabel(ChangeState), new object[] { infoFW, "Версия прошивки - " + versWeaving, Color.LightGray });
             statusStrip1.BeginInvoke(new ChangeStateLabel(ChangeState), new object[] { infoIdentif, "Заводской номер - " + (identifPribor == 0 ? "Нет" : BitConverter.ToString(idPribor, 0, 4)), Color.LightGray });
 
-            string tempRRText = "Радиорасширитель - ";
-            statusStrip1.BeginInvoke(new isRRD(isRRE), new object[] { infoRR, 3440, tempRRText});
-            string tempKomm1Text = "Коммуникатор - ";
-            statusStrip1.BeginInvoke(new isKomm1D(isKomm1E), new object[] { infoKomm1, 3408, tempKomm1Text});
+            statusStrip1.BeginInvoke(new isRRD(isRRE), new object[] { infoRR, 3440, "Радиорасширитель - "});
+            statusStrip1.BeginInvoke(new isKomm1D(isKomm1E), new object[] { infoKomm1, 3408, "Коммуникатор - "});
 
             statusStrip1.BeginInvoke(new isConnectD(isConnE), new object[] { isConnect });
 

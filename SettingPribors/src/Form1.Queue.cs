@@ -58,21 +58,21 @@ namespace SettingPribors
                 // index counts only devices whose _typeDevice is not -1, so the grid rows must
                 // list exactly those devices in _arrRR order.
                 int index = 0;
-                List<LinesIN> l = null;
+                List<LinesIN> clashLines = null;
                 foreach (RR rr in this.pribor._arrRR)
                 {
                     if (rr._typeDevice != -1)
                     {
-                        l = new List<LinesIN>();
+                        clashLines = new List<LinesIN>();
                         if (rr._subType == 1)
                         {
-                            l = this.pribor._arrLineIN.FindAll(delegate(LinesIN line) { if (line._mode == 0 && line._idLine == rr._nummLine - 1) return true; return false; });
+                            clashLines = this.pribor._arrLineIN.FindAll(delegate(LinesIN line) { if (line._mode == 0 && line._idLine == rr._nummLine - 1) return true; return false; });
                         }
                         else if (rr._subType == 2)
                         {
-                            l = this.pribor._arrLineIN.FindAll(delegate(LinesIN line) { if (line._mode == 2 || line._mode == 3) { if (line._idLine == rr._nummLine - 1)return true; } return false; });
+                            clashLines = this.pribor._arrLineIN.FindAll(delegate(LinesIN line) { if (line._mode == 2 || line._mode == 3) { if (line._idLine == rr._nummLine - 1)return true; } return false; });
                         }
-                        if (l.Count != 0)
+                        if (clashLines.Count != 0)
                         {
                             DGVDeviceZone.CellsArea.SetCellDrawStyle(DGVDeviceZone.RowsHierarchy.Items[index], changeColorCell(DGVDeviceZone, 1, 1, Color.Red, Color.Black));
                         }
@@ -516,18 +516,16 @@ namespace SettingPribors
                             // turned into spaces and trimmed. Others keep the raw text.
                             if (Convert.ToInt32(r["PositionInByte"]) == -1)
                             {
-                                byte[] Ts1s = new byte[Convert.ToInt32(r["Length"])];
-                                ASCIIEncoding converTTain = new ASCIIEncoding();
-                                Array.Copy(dataSettings, startRow, Ts1s, 0, Ts1s.Length);
-                                resSt = Func.AsciiArrayToString(Ts1s);
+                                byte[] fieldBytes = new byte[Convert.ToInt32(r["Length"])];
+                                Array.Copy(dataSettings, startRow, fieldBytes, 0, fieldBytes.Length);
+                                resSt = Func.AsciiArrayToString(fieldBytes);
                                 resSt = resSt.Replace('\0', ' ').Trim();
                             }
                             else
                             {
-                                byte[] Ts1s = new byte[Convert.ToInt32(r["Length"])];
-                                ASCIIEncoding converTTain = new ASCIIEncoding();
-                                Array.Copy(dataSettings, startRow, Ts1s, 0, Ts1s.Length);
-                                resSt = Func.AsciiArrayToString(Ts1s);
+                                byte[] fieldBytes = new byte[Convert.ToInt32(r["Length"])];
+                                Array.Copy(dataSettings, startRow, fieldBytes, 0, fieldBytes.Length);
+                                resSt = Func.AsciiArrayToString(fieldBytes);
                             }
                             // Single quotes are doubled because the text is placed inside an SQL
                             // string literal.
