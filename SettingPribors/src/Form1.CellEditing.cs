@@ -345,23 +345,23 @@ namespace SettingPribors
                     cb.Items.Clear();
                     result = "";
                     int countItemList = 0;
-                    foreach (NV a in pribor._arrNV)
+                    foreach (NV nv in pribor._arrNV)
                     {
                         ListItem li = new ListItem();
                         try
                         {
-                            li.Description = a.name;
+                            li.Description = nv.name;
                         }
                         catch
                         {
                             li.Description = "Неизвестный параметр.";
                         }
-                        li.Text = a.name;
-                        li.Value = a.value;
+                        li.Text = nv.name;
+                        li.Value = nv.value;
                         cb.Items.Add(li);
                         // The item whose value equals the stored selection becomes the selected
                         // one; if several match, the last one wins.
-                        if (a.value == a.select)
+                        if (nv.value == nv.select)
                         {
                             cb.SelectedIndex = countItemList;
                         }
@@ -384,7 +384,6 @@ namespace SettingPribors
                                     int countNum = 10;
                                     if (dv != null && dv.Count > 0)
                                     {
-                                        int count = dv.Count;
                                         countNum = Convert.ToInt32(dv[0][0]);
                                     }
 
@@ -463,27 +462,27 @@ namespace SettingPribors
                             cb.Items.Clear();
                             result = "";
                             int countItemList = 0;
-                            foreach (NV a in pribor._arrNV)
+                            foreach (NV nv in pribor._arrNV)
                             {
                                 // Entries with an empty name are not shown in the phone list.
-                                if (a.name != "")
+                                if (nv.name != "")
                                 {
                                     ListItem li = new ListItem();
                                     try
                                     {
-                                        li.Description = a.name;
+                                        li.Description = nv.name;
                                     }
                                     catch
                                     {
                                         li.Description = "Неизвестный параметр.";
                                     }
-                                    li.Text = a.name;
-                                    li.Value = a.value;
+                                    li.Text = nv.name;
+                                    li.Value = nv.value;
                                     cb.Items.Add(li);
                                     // The entry that matches the user's current phone becomes
                                     // selected; the text is then set to the stored phone, so a
                                     // number not in the list still shows.
-                                    if (a.name == pribor._arrUsers[Convert.ToInt32(DGVUsers.RowsHierarchy.Items[rowGrid].Caption) - 1]._NumberPhone)
+                                    if (nv.name == pribor._arrUsers[Convert.ToInt32(DGVUsers.RowsHierarchy.Items[rowGrid].Caption) - 1]._NumberPhone)
                                     {
                                         cb.SelectedIndex = countItemList;
                                 }
@@ -535,8 +534,7 @@ namespace SettingPribors
         /// </summary>
         private void saveTextCells()
         {
-            string s = nameGrid;
-            switch (s)
+            switch (nameGrid)
             {
                 case "DGVGenParamm":
                     {
@@ -868,7 +866,6 @@ namespace SettingPribors
                     return false;
                 });
             }
-            int countDevice = listDeviceSelect.Count;
 
             return true;
         }

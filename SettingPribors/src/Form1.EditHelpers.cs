@@ -134,9 +134,9 @@ namespace SettingPribors
                 pribor._arrRR[adress]._nummLine = nummZone;
                 // If no device type matches, device is null, and the next line throws. The catch
                 // then skips the grid refresh, leaving the type, address and line already written.
-                var device = pribor._arrTypeDevice.Find(rr =>
+                var device = pribor._arrTypeDevice.Find(typeDevice =>
                 {
-                    if (rr._typeDevice == deviceIndex)
+                    if (typeDevice._typeDevice == deviceIndex)
                     {
                         return true;
                     }
@@ -300,9 +300,9 @@ namespace SettingPribors
                         DGVKey.CellsArea.SetCellDrawStyle(DGVKey.RowsHierarchy.Items[i], cellStyle);
                     }
                     HierarchyItem[] selectedItems = DGVKey.RowsHierarchy.SelectedItems;
-                    foreach (HierarchyItem item2 in selectedItems)
+                    foreach (HierarchyItem selectedItem in selectedItems)
                     {
-                        DGVKey.RowsHierarchy.UnSelectItem(item2);
+                        DGVKey.RowsHierarchy.UnSelectItem(selectedItem);
                     }
                     DGVKey.RowsHierarchy.Items[item].Selected = true;
                     DGVKey.EnsureVisible(DGVKey.RowsHierarchy.Items[item]);
@@ -467,9 +467,9 @@ namespace SettingPribors
                 {
                     DGVKey.CellsArea.SetCellDrawStyle(DGVKey.RowsHierarchy.Items[item], cellStyle);
                     HierarchyItem[] selectedItems = DGVKey.RowsHierarchy.SelectedItems;
-                    foreach (HierarchyItem item2 in selectedItems)
+                    foreach (HierarchyItem selectedItem in selectedItems)
                     {
-                        DGVKey.RowsHierarchy.UnSelectItem(item2);
+                        DGVKey.RowsHierarchy.UnSelectItem(selectedItem);
                     }
                     DGVKey.RowsHierarchy.Items[item].Selected = true;
                     DGVKey.EnsureVisible(DGVKey.RowsHierarchy.Items[item]);
@@ -739,7 +739,7 @@ namespace SettingPribors
                 // each key sits.
                 int start = 1024 + Convert.ToInt32(dr["SortKey"]) * 16;
                 DataView dvKey = Func.getSelectDb(conn, "select * from KeyParamm where IdPribor = " + idPriborDB + " and [Position] = " + Convert.ToInt32(dr["IdPartition"]));
-                byte[] arr = new byte[16];
+                byte[] keyRecord = new byte[16];
                 // A key with an empty identifier is written as 16 zero bytes, which clears its
                 // slot in the settings image.
                 if (dr["Identif"].ToString().Length > 0)
@@ -749,10 +749,10 @@ namespace SettingPribors
                         // Identif holds 14 hex characters, two per byte, giving 7 bytes. A shorter
                         // string throws here.
                         byte chislo = (byte)int.Parse(dr["Identif"].ToString().Substring(i * 2, 2), System.Globalization.NumberStyles.HexNumber);
-                        arr[i] = chislo;
+                        keyRecord[i] = chislo;
                     }
-                    arr[7] = (byte)Convert.ToInt32(dr["Attribute"]);
-                    int countZone1 = 0;
+                    keyRecord[7] = (byte)Convert.ToInt32(dr["Attribute"]);
+                    int zoneIndex = 0;
                     for (int j = 8; j <= 9; j++)
                     {
                         for (int k = 0; k <= 7; k++)
@@ -760,17 +760,17 @@ namespace SettingPribors
                             // Zones are packed eight per byte, least significant bit first, into
                             // bytes 8 and 9, which covers up to 16 zones. Bits at countZone and
                             // above are left at zero.
-                            if (countZone1 < countZone)
+                            if (zoneIndex < countZone)
                             {
                                 // dvKey[0] requires a KeyParamm row for the key's IdPartition,
                                 // otherwise indexing the empty view fails.
-                                arr[j] = Func.getByteFromInt(arr[j], Convert.ToInt32(dvKey[0]["Line" + countZone1]), k);
+                                keyRecord[j] = Func.getByteFromInt(keyRecord[j], Convert.ToInt32(dvKey[0]["Line" + zoneIndex]), k);
                             }
-                            countZone1++;
+                            zoneIndex++;
                         }
                     }
                 }
-                Array.Copy(arr, 0, dataSettings, start, arr.Length);
+                Array.Copy(keyRecord, 0, dataSettings, start, keyRecord.Length);
             }
         }
 
@@ -779,7 +779,7 @@ namespace SettingPribors
         /// </summary>
         void convertKeyToDB()
         {
-            ArrayList arr1 = new ArrayList();
+            ArrayList zoneMasks = new ArrayList();
             for (int i = 0; i < 64; i++)
             {
                 // Each key occupies a 16-byte record starting at offset 1024, so key i spans 1024
@@ -811,67 +811,67 @@ namespace SettingPribors
                                 // bytes 8 and 9 are turned into Line columns below, but all four
                                 // decide whether two keys share a partition row.
                                 Array.Copy(fullArr, 8, arrByteLine, 0, 4);
-                                int getInt = 0;
-                                // arr1 collects the distinct masks in the order they are first
-                                // seen. The index of a mask in arr1 becomes the [Position] of its
+                                int maskIndex = 0;
+                                // zoneMasks collects the distinct masks in the order they are first
+                                // seen. The index of a mask in zoneMasks becomes the [Position] of its
                                 // KeyParamm row and the IdPartition of the key, so keys with
                                 // identical masks point to the same row.
-                                if (arr1.Count != 0)
+                                if (zoneMasks.Count != 0)
                                 {
-                                    foreach (byte[] bb in arr1)
+                                    foreach (byte[] knownMask in zoneMasks)
                                     {
                                         // The loop does not break on a match, so if a mask
                                         // appeared twice the last match would win. Masks are only
                                         // added when not found, so at most one entry matches.
-                                        if (Func.comparArr(arrByteLine, bb) == true) { findAttchInArr = getInt; }
-                                        getInt++;
+                                        if (Func.comparArr(arrByteLine, knownMask) == true) { findAttchInArr = maskIndex; }
+                                        maskIndex++;
                                     }
                                     if (findAttchInArr == -1)
                                     {
-                                        findAttchInArr = arr1.Count;
-                                        arr1.Add(arrByteLine);
+                                        findAttchInArr = zoneMasks.Count;
+                                        zoneMasks.Add(arrByteLine);
 
-                                        int countZone1 = 0;
-                                        string arr = "";
+                                        int zoneIndex = 0;
+                                        string lineValues = "";
                                         for (int j = 0; j <= 1; j++)
                                         {
                                             for (int k = 0; k < 8; k++)
                                             {
-                                                if (countZone1 < countZone)
+                                                if (zoneIndex < countZone)
                                                 {
                                                     // Each bit k of byte j becomes column Line(j*8+k),
                                                     // for at most countZone columns. The separator is
                                                     // left off after column countZone-1, so the SET list
                                                     // has no trailing comma. For example, countZone = 12
                                                     // writes Line0 to Line11.
-                                                    arr += "Line" + countZone1 + " = " + Func.getIntFromByte(arrByteLine[j], k, 1) + ((countZone1 != (countZone - 1)) ? ", " : "");
+                                                    lineValues += "Line" + zoneIndex + " = " + Func.getIntFromByte(arrByteLine[j], k, 1) + ((zoneIndex != (countZone - 1)) ? ", " : "");
                                                 }
-                                                countZone1++;
+                                                zoneIndex++;
                                             }
                                         }
                                         // The KeyParamm row with this [Position] has to exist
                                         // already, since only an update is issued here.
-                                        Func.getUpdatеDb(conn, "update KeyParamm set " + arr + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
+                                        Func.getUpdatеDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
                                     }
                                 }
                                 else
                                 {
-                                    arr1.Add(arrByteLine);
+                                    zoneMasks.Add(arrByteLine);
                                     findAttchInArr = 0;
-                                    int countZone1 = 0;
-                                    string arr = "";
+                                    int zoneIndex = 0;
+                                    string lineValues = "";
                                     for (int j = 0; j <= 1; j++)
                                     {
                                         for (int k = 0; k < 8; k++)
                                         {
-                                            if (countZone1 < countZone)
+                                            if (zoneIndex < countZone)
                                             {
-                                                arr += "Line" + countZone1 + " = " + Func.getIntFromByte(arrByteLine[j], k, 1) + ((countZone1 != (countZone - 1)) ? ", " : "");
+                                                lineValues += "Line" + zoneIndex + " = " + Func.getIntFromByte(arrByteLine[j], k, 1) + ((zoneIndex != (countZone - 1)) ? ", " : "");
                                             }
-                                            countZone1++;
+                                            zoneIndex++;
                                         }
                                     }
-                                    Func.getUpdatеDb(conn, "update KeyParamm set " + arr + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
+                                    Func.getUpdatеDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
                                 }
                                 Func.getUpdatеDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('" + Identif + "', " + idPriborDB + "," + i + "," + findAttchInArr + ", " + att + ")");
                                 break;
