@@ -22,13 +22,13 @@ namespace SettingPribors
             // The model digit is the settings byte at 0x0d00 minus 0x30. The "Р" suffix is added
             // only when the byte at 0x0d02 equals 0x52.
             print.AddText(((("Гранит-" + (this.dataSettings[0x0d00] - 0x30)) + ((this.dataSettings[0x0d02] == 0x52) ? "Р" : "")) + "").ToString(), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
-            byte[] destinationArray = new byte[4];
+            byte[] serialBytes = new byte[4];
             // Copies the four serial-number bytes and reverses them, so BitConverter prints them
             // last-to-first. For example, bytes 01 02 03 04 print as "04-03-02-01".
-            Array.Copy((Array) this.dataSettings, 0x0d0c, (Array) destinationArray, 0, 4);
-            Array.Reverse(destinationArray);
+            Array.Copy((Array) this.dataSettings, 0x0d0c, (Array) serialBytes, 0, 4);
+            Array.Reverse(serialBytes);
             // When identifPribor is 0, "Отсутствует" is printed instead of the bytes.
-            print.AddText("Заводской номер - " + ((this.identifPribor == 0) ? "Отсутствует" : BitConverter.ToString(destinationArray, 0, 4)), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
+            print.AddText("Заводской номер - " + ((this.identifPribor == 0) ? "Отсутствует" : BitConverter.ToString(serialBytes, 0, 4)), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
             // A key counts only when _tma is not -1. Slots holding -1 are treated as empty. The
             // same count decides whether the key page is printed.
             int keyCount = this.pribor._arrKey.FindAll(delegate (Key k) {
