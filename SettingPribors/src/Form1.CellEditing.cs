@@ -128,7 +128,7 @@ namespace SettingPribors
                 ComboBoxEditor cbe = (ComboBoxEditor)DGVKey.CellsArea.GetCellEditor(DGVKey.RowsHierarchy.Items[i], DGVKey.ColumnsHierarchy.Items[3]);
                 // A row whose partition combo has nothing selected is checked first, so
                 // SelectedItem is read only when an item is selected.
-                if (Convert.ToInt32(cbe.SelectedIndex) != -1 && Convert.ToInt32(cbe.SelectedItem.Value) == index)
+                if (cbe.SelectedIndex != -1 && Convert.ToInt32(cbe.SelectedItem.Value) == index)
                 {
                     // Only the first matching row is kept for scrolling, so the view moves to the
                     // topmost key of the partition.

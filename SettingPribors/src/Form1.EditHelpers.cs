@@ -42,7 +42,7 @@ namespace SettingPribors
                         var hour = i / 60;
                         // Minutes are shown as hours and a remainder. For example, 135 becomes "2
                         // ч.15 мин.", with no space before the minutes.
-                        li.Text = beginPrefix + (hour == 0 ? "" : hour + " ч.").ToString() + (i - hour * 60).ToString() + endPrefix;
+                        li.Text = beginPrefix + (hour == 0 ? "" : hour + " ч.") + (i - hour * 60).ToString() + endPrefix;
                     }
                     else if (endPrefix == " сек.")
                     {
@@ -93,18 +93,18 @@ namespace SettingPribors
                 ListItem li = new ListItem();
                 if (endPrefix == "")
                 {
-                    li.Text = beginPrefix + (i).ToString() + endPrefix;
+                    li.Text = beginPrefix + i.ToString() + endPrefix;
                 }
                 else if (endPrefix == " мин.")
                 {
                     // The minute text comes from valueStep*5, not from i. It therefore needs
                     // valueStep other than -1, or the text shows negative minutes.
                     var hour = (valueStep * 5) / 60;
-                    li.Text = beginPrefix + (hour == 0 ? "" : hour + " ч.").ToString() + (valueStep * 5 - hour * 60).ToString() + endPrefix;
+                    li.Text = beginPrefix + (hour == 0 ? "" : hour + " ч.") + (valueStep * 5 - hour * 60).ToString() + endPrefix;
                 }
                 else if (endPrefix == " сек.")
                 {
-                    li.Text = beginPrefix + (i).ToString() + endPrefix;
+                    li.Text = beginPrefix + i.ToString() + endPrefix;
                 }
                 if (valueStep != -1)
                 {
@@ -411,7 +411,7 @@ namespace SettingPribors
                 Array.Reverse(b);
                 strCurrentIdentif = BitConverter.ToString(b, 0, b.Length).Replace("-", "");
             }
-            int res = (pribor._arrKey).FindIndex(
+            int res = pribor._arrKey.FindIndex(
                 key =>
                 {
                     // Slots with _tma == -1 are deleted keys and are skipped even if _tmk still
@@ -453,7 +453,7 @@ namespace SettingPribors
                     }
                 }
                 int item = -1;
-                for(int i=0; i < (DGVKey.RowsHierarchy).Items.Count;i++)
+                for(int i=0; i < DGVKey.RowsHierarchy.Items.Count;i++)
                 {
                     // Rows are matched by their caption, the 1-based key number, because grid
                     // order may differ from array order. If more than one row matches, the last

@@ -720,7 +720,7 @@ namespace SettingPribors
 
             pribor._typeRRPribor = typeRRPribor;
 
-            statusStrip1.BeginInvoke(new ChangeStateLabel(ChangeState), new object[] { infoCom, "Гранит-" + (dataSettings[0xD00] - 48) + (pribor._typeRRPribor ? "Р" : "").ToString() + " обнаружен на " + port, Color.Green });         
+            statusStrip1.BeginInvoke(new ChangeStateLabel(ChangeState), new object[] { infoCom, "Гранит-" + (dataSettings[0xD00] - 48) + (pribor._typeRRPribor ? "Р" : "") + " обнаружен на " + port, Color.Green });         
 
             countZonePribor = dataSettings[0xD00] - 48;
 

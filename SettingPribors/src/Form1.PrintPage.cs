@@ -21,11 +21,11 @@ namespace SettingPribors
             print.AddText("Гранит (" + this.countZone + " линий)  время печати " + DateTime.Now, 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
             // The model digit is the settings byte at 0x0d00 minus 0x30. The "Р" suffix is added
             // only when the byte at 0x0d02 equals 0x52.
-            print.AddText(((("Гранит-" + (this.dataSettings[0x0d00] - 0x30)) + ((this.dataSettings[0x0d02] == 0x52) ? "Р" : "")) + "").ToString(), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
+            print.AddText("Гранит-" + (this.dataSettings[0x0d00] - 0x30) + ((this.dataSettings[0x0d02] == 0x52) ? "Р" : ""), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
             byte[] serialBytes = new byte[4];
             // Copies the four serial-number bytes and reverses them, so BitConverter prints them
             // last-to-first. For example, bytes 01 02 03 04 print as "04-03-02-01".
-            Array.Copy((Array) this.dataSettings, 0x0d0c, (Array) serialBytes, 0, 4);
+            Array.Copy(this.dataSettings, 0x0d0c, serialBytes, 0, 4);
             Array.Reverse(serialBytes);
             // When identifPribor is 0, "Отсутствует" is printed instead of the bytes.
             print.AddText("Заводской номер - " + ((this.identifPribor == 0) ? "Отсутствует" : BitConverter.ToString(serialBytes, 0, 4)), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Center);
@@ -114,7 +114,7 @@ namespace SettingPribors
                         {
                         }
                         dataRow[4] = (line._notm == 0) ? "Нет" : "Да";
-                        dataRow[5] = "" + ((line._numPcnFault + 1).ToString());
+                        dataRow[5] = (line._numPcnFault + 1).ToString();
                         // Mode 1 matches no case, so the tactic cell stays empty for it.
                         switch (line._mode)
                         {
@@ -139,7 +139,7 @@ namespace SettingPribors
                         {
                             // Shown only for mode 3, as _delSet times 0x20. For example, _delSet 3
                             // prints 96.
-                            dataRow[7] = "" + ((line._delSet * 0x20).ToString());
+                            dataRow[7] = (line._delSet * 0x20).ToString();
                         }
                         else
                         {
