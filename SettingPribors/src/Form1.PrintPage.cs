@@ -137,9 +137,9 @@ namespace SettingPribors
                         }
                         if (line._mode == 3)
                         {
-                            // Shown only for mode 3, as _delSet times 0x20. For example, _delSet 3
+                            // Shown only for mode 3, as _delSet times 32. For example, _delSet 3
                             // prints 96.
-                            dataRow[7] = (line._delSet * 0x20).ToString();
+                            dataRow[7] = (line._delSet * 32).ToString();
                         }
                         else
                         {
@@ -159,7 +159,7 @@ namespace SettingPribors
                         }
                         table.Rows.Add(dataRow);
                     }
-                    int[] zoneColumnWidth = new int[] { 20, 30, 50, 110, 0x5f, 0x69, 100, 90, 0x55, 0x55 };
+                    int[] zoneColumnWidth = new int[] { 20, 30, 50, 110, 95, 105, 100, 90, 85, 85 };
                     string[] zoneTitles = new string[] { "№", "Тип", "Раздел", "Описание", "Круглосуточный", "Внимание на ПЦН", "Тактика", "Задержка пост.", "Тихая тревога", "Задержка сир." };
                     print.AddTable(dataView, zoneColumnWidth, zoneTitles, "Настройки зон", StringAlignment.Near, 0, 700, this.Font, 1);
                     print.AddText("Радиорасширитель - " + (this.isRRKomm ? ("есть (" + radioDeviceCount + " радиоустройств)") : "нет"), 0, new Font(this.Font.FontFamily, 10f), StringAlignment.Near);
@@ -247,7 +247,7 @@ namespace SettingPribors
                         }
                         keyTable.Rows.Add(keyRow);
                     }
-                    int[] keyColumnWidth = new int[] { 0x19, 120, 100, 100, 400 };
+                    int[] keyColumnWidth = new int[] { 25, 120, 100, 100, 400 };
                     string[] keyTitles = new string[] { "№", "Идентификатор", "Аттрибут", "Раздел", "Фио" };
                     print.AddTable(keyView, keyColumnWidth, keyTitles, "Ключи", StringAlignment.Near, 0, 800, this.Font, 1);
                     break;
