@@ -84,14 +84,13 @@ namespace SettingPribors
                 FailtGSM += Convert.ToInt32(dv[k]["FailtGSM"]) << k;
                 k++;
             }
-            byte[] temp = new byte[2];
             // BitConverter gives the bytes in machine order, low byte first on x86, and only the
             // low two bytes of the four are kept; e.g. flags on rows 0 and 3 give 0x0009 and are
             // stored as 09 00.
-            temp = BitConverter.GetBytes(FailtGSM);
+            byte[] failtGSMBytes = BitConverter.GetBytes(FailtGSM);
             // Offsets 114 and 115 of dataSettings hold this field; convertFailtGSMtoDB reads it
             // back from the same place, so both methods must be changed together.
-            Array.Copy(temp, 0, dataSettings, 114, 2);
+            Array.Copy(failtGSMBytes, 0, dataSettings, 114, 2);
         }
 
         /// <summary> 
@@ -538,8 +537,7 @@ namespace SettingPribors
             {
                 case "DGVGenParamm":
                     {
-                        Regex reg = new Regex("");
-                        reg = new Regex(@"{/d}*");
+                        Regex reg = new Regex(@"{/d}*");
                         Match mat = reg.Match(tb.Text);
                         if (rowGrid == 11)
                         {

@@ -410,8 +410,7 @@ namespace SettingPribors
                 {
                     byte[] keyData = new byte[7];
                     Array.Copy(bt, 3, keyData, 0, 7);
-                    int type;
-                    type = 2;
+                    int type = 2;
                     if (keyData[1] == 0x1 && keyData[0] == 0x2)
                     {
                         type = 3;

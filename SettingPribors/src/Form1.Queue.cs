@@ -487,14 +487,14 @@ namespace SettingPribors
         void fillDBFromArrayIndex(string viewAction)
         {
             string sqlQuery = "";
-            DataView od = Func.getSelectDb(conn, "select * from StructurePockets where TableName='" + viewAction + "'");
+            DataView structure = Func.getSelectDb(conn, "select * from StructurePockets where TableName='" + viewAction + "'");
             // One pass runs for each record this pribor owns in the target table, and record i
             // updates the row whose Position is i.
             int countInTable = Convert.ToInt32(Func.getSelectDb(conn, "select Count(*) from " + viewAction + " where IdPribor=" + idPriborDB)[0][0]);
             int dataBias = 0;
             for (int i = 0; i < countInTable; i++)
             {
-                foreach (DataRowView r in od)
+                foreach (DataRowView r in structure)
                 {
                     int numberRow = Convert.ToInt32(r["Position"]);
                     int startRow = Convert.ToInt32(r["Position"]) + dataBias;
@@ -628,8 +628,8 @@ namespace SettingPribors
 
         void EmptyAllTelephone()
         {
-            DataView od = Func.getSelectDb(conn, "select [Position] from StructurePockets where TableName='UsersParamm'");
-            int position = Convert.ToInt32(od[0][0]);
+            DataView usersStructure = Func.getSelectDb(conn, "select [Position] from StructurePockets where TableName='UsersParamm'");
+            int position = Convert.ToInt32(usersStructure[0][0]);
             // Sets the first byte of each of 16 slots of 32 bytes (512 bytes in all) to 0xFF. The
             // slots start at the Position of the first UsersParamm row.
             for (int i = 0; i < 512; i = i + 32)
@@ -642,8 +642,8 @@ namespace SettingPribors
         {
             // The view is read once, so a line moved here from mode 1 to mode 2 is not seen again
             // by the mode 2 check. Its DelSet is already -1.
-            DataView od = Func.getSelectDb(conn, "select * from LineParamm where IdPribor = " + idPriborDB);
-            foreach (DataRowView r in od)
+            DataView lines = Func.getSelectDb(conn, "select * from LineParamm where IdPribor = " + idPriborDB);
+            foreach (DataRowView r in lines)
             {
                 //  если ключ , то удаляем задержку .. Для ключа имеет смысл только задержка тревоги
                 if (Convert.ToInt32(r["Mode"]) == 1)
