@@ -922,10 +922,10 @@ namespace SettingPribors
         }
         void ChangeStateD(String text, String type, int address, Color color)
         {
-            String nameDevice = DateTime.Now.ToString() + "  ";
+            String dateTime = DateTime.Now.ToString() + "  ";
             wd._address = address;
             wd._colortext = color;
-            wd._dateTime = nameDevice;
+            wd._dateTime = dateTime;
             wd._text = text;
         }
 
