@@ -128,7 +128,7 @@ namespace Tests
                     // раздел первой зоны, мастер-ключ и радиоустройство (адрес, тип, зона)
                     // выбранной конфигурации; без полного блока коммуникатора конфигурация
                     // тоже загружается
-                    Func.getUpdatеDb(conn, "update МОДЕМ set ДАННЫЕ2 = NULL where КОД_ПРИБОРА = (select КОД_ПРИБОРА from ПРИБОР where ХАРАКТЕРИСТИКА = 'Первая снова')");
+                    Func.getUpdateDb(conn, "update МОДЕМ set ДАННЫЕ2 = NULL where КОД_ПРИБОРА = (select КОД_ПРИБОРА from ПРИБОР where ХАРАКТЕРИСТИКА = 'Первая снова')");
                     Load(host, 0);
                     Assert.Equal("Раздел 1", Cell(host, "DGVSHParamm", 1));
                     Assert.Equal("Мастер ключ", ReadWriteTests.Cell(host, "DGVKey", 1, 2));
@@ -195,7 +195,7 @@ namespace Tests
             string good = Paths.CopyDb();
             string old = Paths.CopyDb();
             OleDbConnection conn = Open(old + @"\Archive.sar");
-            Func.getUpdatеDb(conn, "update PCNdb set dbVer = 629");
+            Func.getUpdateDb(conn, "update PCNdb set dbVer = 629");
             conn.Close();
             File.Delete(Paths.ConfIni);
             using (Dialogs dialogs = new Dialogs())

@@ -49,8 +49,8 @@ namespace Tests
         public void UpdateChangesTheRowAndSwallowsErrors()
         {
             OleDbConnection conn = OpenIntegrity();
-            Func.getUpdatеDb(conn, "update ГОРОД set ДЛИНА_GSM = 11 where Default = true");
-            Func.getUpdatеDb(conn, "update НЕТ_ТАКОЙ set А = 1");
+            Func.getUpdateDb(conn, "update ГОРОД set ДЛИНА_GSM = 11 where Default = true");
+            Func.getUpdateDb(conn, "update НЕТ_ТАКОЙ set А = 1");
             Assert.Equal(11, Convert.ToInt32(Func.getSelectDb(conn, "select ДЛИНА_GSM from ГОРОД where Default = true")[0][0]));
         }
     }

@@ -46,7 +46,7 @@ namespace Tests
             string dir = Paths.CopyDb();
             OleDbConnection old = new OleDbConnection(Func.GetConnectionString(dir + @"\Integrity.sar"));
             old.Open();
-            Func.getUpdatеDb(old, "update PCNdb set dbVer = 629");
+            Func.getUpdateDb(old, "update PCNdb set dbVer = 629");
             old.Close();
             File.Delete(Paths.ConfIni);
             Ini.WriteValue("connectionStrings", "connIntegr", Func.GetConnectionString(dir + @"\Integrity.sar"), Paths.ConfIni);

@@ -108,7 +108,7 @@ namespace SettingPribors
                 int bitFailtGSM = (FailtGSM >> i) & 1;
                 // Row Position i gets bit i of the word, the reverse of the packing in
                 // convertFailtGSMtoByte.
-                Func.getUpdatеDb(conn, "update UsersParamm set FailtGSM = "+ bitFailtGSM + " where idPribor = "+ idPriborDB + " and [Position] = "+ i);
+                Func.getUpdateDb(conn, "update UsersParamm set FailtGSM = "+ bitFailtGSM + " where idPribor = "+ idPriborDB + " and [Position] = "+ i);
             }
         }
 

@@ -186,15 +186,15 @@ namespace SettingPribors
             {
                 // The panel row and all its child rows are deleted by Id one after another. If one
                 // delete throws, the remaining ones are skipped.
-                Func.getUpdatеDb(conn, "delete from Pribors where Id = " + idPr);
-                Func.getUpdatеDb(conn, "delete from genParamm where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from KeyParamm where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from KeyAttribute where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from KommGSMParamm where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from LineParamm where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from UsersParamm where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from NameZone where IdPribor = " + idPr);
-                Func.getUpdatеDb(conn, "delete from DevParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from Pribors where Id = " + idPr);
+                Func.getUpdateDb(conn, "delete from genParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from KeyParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from KeyAttribute where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from KommGSMParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from LineParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from UsersParamm where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from NameZone where IdPribor = " + idPr);
+                Func.getUpdateDb(conn, "delete from DevParamm where IdPribor = " + idPr);
             }
             catch
             {
@@ -800,7 +800,7 @@ namespace SettingPribors
                         case 255:
                         case 0:
                             {
-                                Func.getUpdatеDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('', " + idPriborDB + "," + i + ",0, 0)");
+                                Func.getUpdateDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('', " + idPriborDB + "," + i + ",0, 0)");
                                 break;
                             }
                         default:
@@ -851,7 +851,7 @@ namespace SettingPribors
                                         }
                                         // The KeyParamm row with this [Position] has to exist
                                         // already, since only an update is issued here.
-                                        Func.getUpdatеDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
+                                        Func.getUpdateDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
                                     }
                                 }
                                 else
@@ -871,9 +871,9 @@ namespace SettingPribors
                                             zoneIndex++;
                                         }
                                     }
-                                    Func.getUpdatеDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
+                                    Func.getUpdateDb(conn, "update KeyParamm set " + lineValues + " where [Position] = " + findAttchInArr + " and IdPribor = " + idPriborDB);
                                 }
-                                Func.getUpdatеDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('" + Identif + "', " + idPriborDB + "," + i + "," + findAttchInArr + ", " + att + ")");
+                                Func.getUpdateDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('" + Identif + "', " + idPriborDB + "," + i + "," + findAttchInArr + ", " + att + ")");
                                 break;
                             }
                     }
@@ -881,7 +881,7 @@ namespace SettingPribors
                 else
                 {
                     string Identif = BitConverter.ToString(fullArr, 0, 7).Replace("-", "");
-                    Func.getUpdatеDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('" + Identif + "', " + idPriborDB + "," + i + ", 0, " + att + ")");
+                    Func.getUpdateDb(conn, "insert into KeyAttribute(Identif,IdPribor, SortKey, IdPartition, Attribute)values('" + Identif + "', " + idPriborDB + "," + i + ", 0, " + att + ")");
 
                 }
             }

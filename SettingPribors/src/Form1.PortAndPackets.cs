@@ -226,7 +226,7 @@ namespace SettingPribors
                             if (testbyte.Length != 0)
                             {
                                 // Data arrived, so the empty-read counter is reset.
-                                whiteNull = 0;
+                                countEmptyReads = 0;
                                 
                                 for (int i = 0; i < testbyte.Length; i++)
                                 {
@@ -282,9 +282,9 @@ namespace SettingPribors
                                 }
                             }
                             else
-                                whiteNull++;
+                                countEmptyReads++;
                             // Four or more reads in a row with no data mark the panel as lost.
-                            if (whiteNull > 3)
+                            if (countEmptyReads > 3)
                                 isConnect = false;
                         }
                     }
@@ -310,7 +310,7 @@ namespace SettingPribors
             // tick that sends the next queued command.
             if (!Func.comparArr(testData, bt))
             {
-                dt2 = DateTime.Now;
+                dtLastReply = DateTime.Now;
                 bool recognized = false;
                 // This is a metadata reply with sub-codes 0xD1 to 0xE3. Bytes 4 to 19 (16 bytes)
                 // are payload and byte 20 is the checksum, so the packet must be at least 21 bytes
@@ -696,12 +696,12 @@ namespace SettingPribors
         void CheckConnectPribor()
         {
             // The comm and radio status is polled again after more than five seconds without a
-            // reply. dt2 is refreshed by every decoded packet.
-            TimeSpan ts = DateTime.Now.Subtract(dt2);
+            // reply. dtLastReply is refreshed by every decoded packet.
+            TimeSpan ts = DateTime.Now.Subtract(dtLastReply);
             if (ts.TotalSeconds > 5)
             {
                 fillQueueReadEntity("changeKommRR");
-                dt2 = DateTime.Now;
+                dtLastReply = DateTime.Now;
             }
         }
         /// <summary>

@@ -585,7 +585,7 @@ namespace SettingPribors
                                                 " and [Position] = " + i;
                             break;
                     }
-                    Func.getUpdatеDb(conn, sqlQuery);
+                    Func.getUpdateDb(conn, sqlQuery);
                     // dataBias grows by every field's Step and is never reset between records, so
                     // record i reads each field at its Position plus the Steps of all fields
                     // handled before it. With fields at 100 and 101 and Steps 0 and 16, record 0
@@ -648,13 +648,13 @@ namespace SettingPribors
                 //  если ключ , то удаляем задержку .. Для ключа имеет смысл только задержка тревоги
                 if (Convert.ToInt32(r["Mode"]) == 1)
                 {
-                    Func.getUpdatеDb(conn, "update LineParamm set Mode = 2, DelSet = -1 where IdPribor = " + idPriborDB +
+                    Func.getUpdateDb(conn, "update LineParamm set Mode = 2, DelSet = -1 where IdPribor = " + idPriborDB +
                                            " and [Position] = " + r["Position"]);
                 }
                 //  если ХС, то в настройках будет только, задержка тревоги и задержка возвращения
                 if (Convert.ToInt32(r["Mode"]) == 0)
                 {
-                    Func.getUpdatеDb(conn, "update LineParamm set Silent = -1, DelSir = -1 where IdPribor = " + idPriborDB +
+                    Func.getUpdateDb(conn, "update LineParamm set Silent = -1, DelSir = -1 where IdPribor = " + idPriborDB +
                                            " and [Position] = " + r["Position"]);
 
                 }
@@ -662,7 +662,7 @@ namespace SettingPribors
                 if (Convert.ToInt32(r["Mode"]) == 2)
                 {
 
-                    Func.getUpdatеDb(conn, "update LineParamm set DelSet = -1 where IdPribor = " + idPriborDB +
+                    Func.getUpdateDb(conn, "update LineParamm set DelSet = -1 where IdPribor = " + idPriborDB +
                                            " and [Position] = " + r["Position"]);
 
 
@@ -703,7 +703,7 @@ namespace SettingPribors
             visibleControlsSettings(true);
             // This pribor's device rows are deleted before the grid is filled, so an archive load
             // shows no radio devices.
-            Func.getUpdatеDb(conn, "delete from DevParamm where IdPribor = " + idPriborDB);
+            Func.getUpdateDb(conn, "delete from DevParamm where IdPribor = " + idPriborDB);
             fillGridDeviceZone();
        }
 

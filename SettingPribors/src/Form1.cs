@@ -93,7 +93,7 @@ namespace SettingPribors
         int waitExecCMD;
         bool resetArrByte;
         int poinByteNextArr;
-        int whiteNull;
+        int countEmptyReads;
         int countCMDforPercent;
         string actionRW;
         bool refreshControls;
@@ -103,7 +103,7 @@ namespace SettingPribors
         bool IsQueueFill;
         bool pocketAddDevice;
         bool isErrorSettingsRR;
-        DateTime dt2;
+        DateTime dtLastReply;
 
         /// <summary>
         /// When this is 0, the serial number is printed as absent.

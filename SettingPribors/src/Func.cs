@@ -59,7 +59,7 @@ namespace SettingPribors
             }
             return new DataView(dt);
         }
-        public static void getUpdatеDb(OleDbConnection conn, string query)
+        public static void getUpdateDb(OleDbConnection conn, string query)
         {
             try
             {

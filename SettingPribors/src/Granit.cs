@@ -2696,7 +2696,7 @@ namespace SettingPribors
                 }
 
                 // Обновление записей в КЛЮЧИ
-                Func.getUpdatеDb(connIntegr, "update КЛЮЧИ set УДАЛЕН = true where КОД_ПРИБОРА = " + idPribor);
+                Func.getUpdateDb(connIntegr, "update КЛЮЧИ set УДАЛЕН = true where КОД_ПРИБОРА = " + idPribor);
 
                 ind = 1;
                 foreach (Key key in arrKey)
@@ -2782,14 +2782,14 @@ namespace SettingPribors
                         if (dvKeys != null && dvKeys.Count != 0)
                         {
                             idKey = Convert.ToInt32(dvKeys[0][0]);
-                            Func.getUpdatеDb(connIntegr, "update КЛЮЧИ set КОД_ИДЕНТИФИКАТОРА = '" + idIndef + "', КОД_ТИПА_КЛЮЧА = " + attribute + ", ХАРАКТЕРИСТИКА = '" + sqlText(key._def) + "', УДАЛЕН = false where КОД_КЛЮЧА = " + idKey);
+                            Func.getUpdateDb(connIntegr, "update КЛЮЧИ set КОД_ИДЕНТИФИКАТОРА = '" + idIndef + "', КОД_ТИПА_КЛЮЧА = " + attribute + ", ХАРАКТЕРИСТИКА = '" + sqlText(key._def) + "', УДАЛЕН = false where КОД_КЛЮЧА = " + idKey);
                             DataView dRK = Func.getSelectDb(connIntegr, "select КОД_ЗАПИСИ from [Р-К] inner join КЛЮЧИ on КЛЮЧИ.КОД_КЛЮЧА = [Р-К].КОД_КЛЮЧА where КЛЮЧИ.КОД_КЛЮЧА = " + idKey + " and КЛЮЧИ.КОД_ПРИБОРА = " + idPribor);
                             // A partition of -1 removes the key's partition link.
                             if (key._partition != -1)
                             {
                                 if (dRK != null && dRK.Count != 0)
                                 {
-                                    Func.getUpdatеDb(connIntegr, "update [Р-К] set КОД_РАЗДЕЛА = " + idPartition + " where КОД_ЗАПИСИ = " + Convert.ToInt32(dRK[0][0]));
+                                    Func.getUpdateDb(connIntegr, "update [Р-К] set КОД_РАЗДЕЛА = " + idPartition + " where КОД_ЗАПИСИ = " + Convert.ToInt32(dRK[0][0]));
                                 }
                                 else
                                 {
